@@ -176,7 +176,7 @@ public class BoxUI : MonoBehaviour {
 			}
 			
 			if (allodds == fixedodds)
-				break;
+				continue;
 			
 			if (allopennum % 10 == 9){
 				oddsran = UnityEngine.Random.Range(0,allodds-fixedodds);

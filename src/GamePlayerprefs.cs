@@ -388,6 +388,8 @@ public class GamePlayerprefs : MonoBehaviour
 			if(expnum-playerExp[i]>=0){
 				expnum-=playerExp[i];
 				arraytempnum=i+1;				
+			}else{
+				break;
 			}
 		}		
 		edata.level=arraytempnum+1;

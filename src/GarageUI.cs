@@ -406,7 +406,7 @@ public class GarageUI : MonoBehaviour
         bool prompt = false;
         for (int i = 0; i < 10; i++)
         {
-            planebuydata = MenuDataController.instance.PlaneData[i];
+            plane_buy planebuydata = MenuDataController.instance.PlaneData[i];
             if (ranklevel >= planebuydata.unlocklevel && MenuPlayerprefs.instance.planehint[i] == 1)
             {
                 hintflags[i].enabled = true;

@@ -74,7 +74,7 @@ public class Joystick : MonoBehaviour {
   
     void Update()  
     {  
-            if (GlobalInf.PlaneCtrlType == CTRLTYPE.ONSCREEN)
+            if (GlobalInf.PlaneCtrlType == PLANECTRLTYPE.BUTTON)
             {
                 if (isPressed)
                 {

@@ -206,6 +206,11 @@ public class MenuUIController : MonoBehaviour
 	public void enable_saleui1()
 	{
 		Debug.Log("!! enable_saleui1 ==================");
+		if(MenuBackController.instance.curstate != MenuUIState.sale1)
+		{
+			saleui1.enable();
+			MenuBackController.instance.ChangeMenuUIstate(MenuUIState.sale1);
+		}
 	}
 
 	public void enable_getreward(int id,bool isone)

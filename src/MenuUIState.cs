@@ -1,0 +1,32 @@
+//菜单界面状态 (menu screen states, kept on MenuBackController's stack)
+public enum MenuUIState
+{
+	loading,
+	mainui,
+	garageui,
+	chargeui,
+	challengeui,
+	battleui,
+	levelui,
+	startui,
+	rewardui,
+	upgradeui,
+	confirm_buyplane,
+	confirm_unlocklevel,
+	showplaneui,
+	showpieceui,
+	showjunxian,
+	getpiece,
+	challinfo,
+	exitui,
+	bonusui,
+	optionui,
+	creditsui,
+	sale1,
+	sale2,
+	getreward,
+	boxinfo,
+	ADReward,
+	hitinfoui,
+	openboxui
+}

@@ -1,0 +1,195 @@
+// One weapon tab of UpgradeUI (missing from the sources): the weapons of its kind with their level and
+// next-level values from MenuDataController's weapon tables; upgrade for coins, equip on the plane.
+// weapontype = the tab: 0 armour, 1 machine gun, 2 multi-target missile, 3 long-range missile, 4 missile lure.
+using UnityEngine;
+
+public class WeaponItem : MonoBehaviour {
+
+	public int weapontype;
+
+	public GameObject[] itemobj;
+	public UILabel[] namelabel;
+	public UILabel[] levellabel;
+	public UILabel[] valuelabel;
+	public UILabel[] nextlabel;
+	public UILabel[] pricelabel;
+	public UIEventListener[] upgradebtn;
+	public UIEventListener[] equipbtn;
+	public UISprite[] equipflag;
+	public UIScrollBar scrollbar;
+
+	private int curplane;
+
+	void Start () {
+		for(int i = 0; i < upgradebtn.Length; i++){
+			upgradebtn[i].onClick = OnClickupgradeBtn;
+			equipbtn[i].onClick = OnClickequipBtn;
+		}
+	}
+
+	public void enable(int planeindex){
+		curplane = planeindex;
+		showinfo();
+	}
+
+	public void resetScroll(){
+		scrollbar.value = 0f;
+	}
+
+	public void showinfo(){
+		bool canequip = weapontype + 1 <= MenuDataController.instance.PlaneData[curplane].weapons;
+		for(int i = 0; i < itemobj.Length; i++){
+			if(i >= getcount()){
+				NGUITools.SetActive(itemobj[i], false);
+				continue;
+			}
+			NGUITools.SetActive(itemobj[i], true);
+			int lv = getlv(i);
+			bool canup = lv >= 0 && lv + 1 < getmaxlv(i);
+			namelabel[i].text = getname(i);
+			levellabel[i].text = lv < 0 ? "未解锁" : "等级 " + (lv + 1);
+			valuelabel[i].text = getvalue(i, Mathf.Max(lv, 0));
+			nextlabel[i].text = canup ? getvalue(i, lv + 1) : (lv < 0 ? string.Empty : "MAX");
+			pricelabel[i].text = canup ? string.Empty + getprice(i, lv) : string.Empty;
+			NGUITools.SetActive(upgradebtn[i].gameObject, canup);
+			equipflag[i].enabled = getequip() == i;
+			NGUITools.SetActive(equipbtn[i].gameObject, canequip && lv >= 0 && getequip() != i);
+		}
+	}
+
+	int getcount(){
+		MenuDataController md = MenuDataController.instance;
+		switch(weapontype){
+			case 0: return md.ArmourData.Count;
+			case 1: return md.MachineGunData.Count;
+			case 2: return md.MultipleData.Count;
+			case 3: return md.longmissileData.Count;
+		}
+		return md.YoudaodanData.Count;
+	}
+
+	//-1 未解锁 (随飞机解锁); 导弹诱饵没有等级
+	int getlv(int k){
+		MenuPlayerprefs mp = MenuPlayerprefs.instance;
+		switch(weapontype){
+			case 0: return mp.armourlock[k].curlv;
+			case 1: return mp.gunlock[k].curlv;
+			case 2: return mp.multiplelock[k].curlv;
+			case 3: return mp.longlock[k].curlv;
+		}
+		return 0;
+	}
+
+	void setlv(int k,int lv){
+		MenuPlayerprefs mp = MenuPlayerprefs.instance;
+		switch(weapontype){
+			case 0: mp.armourlock[k].curlv = lv; break;
+			case 1: mp.gunlock[k].curlv = lv; break;
+			case 2: mp.multiplelock[k].curlv = lv; break;
+			case 3: mp.longlock[k].curlv = lv; break;
+		}
+	}
+
+	int getmaxlv(int k){
+		MenuDataController md = MenuDataController.instance;
+		switch(weapontype){
+			case 0: return md.ArmourData[k].hp.Length;
+			case 1: return md.MachineGunData[k].att.Length;
+			case 2: return md.MultipleData[k].att.Length;
+			case 3: return md.longmissileData[k].att.Length;
+		}
+		return 1;
+	}
+
+	//lv 升到 lv+1 的金币
+	int getprice(int k,int lv){
+		MenuDataController md = MenuDataController.instance;
+		switch(weapontype){
+			case 0: return md.ArmourData[k].price[lv];
+			case 1: return md.MachineGunData[k].price[lv];
+			case 2: return md.MultipleData[k].price[lv];
+			case 3: return md.longmissileData[k].price[lv];
+		}
+		return 0;
+	}
+
+	string getname(int k){
+		MenuDataController md = MenuDataController.instance;
+		switch(weapontype){
+			case 0: return md.ArmourData[k].name;
+			case 1: return md.MachineGunData[k].name;
+			case 2: return md.MultipleData[k].name;
+			case 3: return md.longmissileData[k].name;
+		}
+		return md.YoudaodanData[k].name;
+	}
+
+	string getvalue(int k,int lv){
+		MenuDataController md = MenuDataController.instance;
+		switch(weapontype){
+			case 0: return "血量 " + md.ArmourData[k].hp[lv] + " 防御 " + md.ArmourData[k].def[lv];
+			case 1: return "攻击 " + md.MachineGunData[k].att[lv];
+			case 2: return "攻击 " + md.MultipleData[k].att[lv];
+			case 3: return "攻击 " + md.longmissileData[k].att[lv];
+		}
+		return "数量 " + md.YoudaodanData[k].num;
+	}
+
+	int getequip(){
+		MenuPlayerprefs mp = MenuPlayerprefs.instance;
+		switch(weapontype){
+			case 0: return mp.DS_Plane[curplane].armourtype;
+			case 1: return mp.DS_Plane[curplane].guntype;
+			case 2: return mp.DS_Plane[curplane].multipletype;
+			case 3: return mp.DS_Plane[curplane].longtype;
+		}
+		return mp.DS_Plane[curplane].misstype;
+	}
+
+	void setequip(int k){
+		MenuPlayerprefs mp = MenuPlayerprefs.instance;
+		switch(weapontype){
+			case 0: mp.DS_Plane[curplane].armourtype = k; break;
+			case 1: mp.DS_Plane[curplane].guntype = k; break;
+			case 2: mp.DS_Plane[curplane].multipletype = k; break;
+			case 3: mp.DS_Plane[curplane].longtype = k; break;
+			case 4: mp.DS_Plane[curplane].misstype = k; break;
+		}
+	}
+
+	int getindex(GameObject btn,UIEventListener[] btns){
+		for(int i = 0; i < btns.Length; i++){
+			if(btns[i].gameObject == btn){
+				return i;
+			}
+		}
+		return -1;
+	}
+
+	public void OnClickupgradeBtn(GameObject btn){
+		int k = getindex(btn, upgradebtn);
+		int lv = getlv(k);
+		if(lv < 0 || lv + 1 >= getmaxlv(k)){
+			MonoInstance<AudioController>.instance.play(AudioType.UI_pophit);
+			return;
+		}
+		if(MenuPlayerprefs.instance.DecMoney(getprice(k, lv))){
+			MonoInstance<AudioController>.instance.play(AudioType.UI_BUY);
+			setlv(k, lv + 1);
+			MenuPlayerprefs.instance.saveStoreData();
+			MenuPlayerprefs.instance.savedailytask(3);
+			showinfo();
+		}else{
+			MonoInstance<AudioController>.instance.play(AudioType.UI_BTN1);
+			MenuUIController.instance.enable_chargeui(0);
+		}
+	}
+
+	public void OnClickequipBtn(GameObject btn){
+		int k = getindex(btn, equipbtn);
+		MonoInstance<AudioController>.instance.play(AudioType.UI_equiped);
+		setequip(k);
+		MenuPlayerprefs.instance.saveStoreData();
+		showinfo();
+	}
+}

@@ -1,0 +1,34 @@
+// Drives the game as the host's commands do (the engine is static: tests run one at a time).
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Drive
+{
+	// Runs host commands, returns what they printed.
+	public static string Run(params string[] lines)
+	{
+		StringWriter w = new StringWriter();
+		foreach (string l in lines) Commands.Run(l, w);
+		return w.ToString();
+	}
+
+	// `show` as a list of "path: text" lines.
+	public static string Show()
+	{
+		return Run("show");
+	}
+
+	// A new game process with the given save (key, value pairs), Debug.Log silenced.
+	public static void Fresh(params object[] save)
+	{
+		Commands.Reset();
+		Debug.Output = TextWriter.Null;
+		for (int i = 0; i < save.Length; i += 2) {
+			if (save[i + 1] is int) PlayerPrefs.SetInt((string)save[i], (int)save[i + 1]);
+			else PlayerPrefs.SetString((string)save[i], save[i + 1].ToString());
+		}
+	}
+}
