@@ -60,16 +60,24 @@ public static class Commands
 				output.WriteLine("no such AI_TYPE: " + arg + " (" + string.Join(", ", Enum.GetNames(typeof(AI_TYPE))) + ")");
 				return true;
 			}
-			Battle.Kill(type);
+			try { Battle.Kill(type); } catch (Exception e) { Error(e, line.Trim()); }
 			Frames(SettleFrames);
 			return true;
 		case "die":
-			Battle.Die();
+			try { Battle.Die(); } catch (Exception e) { Error(e, "die"); }
 			Frames(SettleFrames);
 			return true;
 		}
 		output.WriteLine("not a command: " + line.Trim() + " (tap NAME, back, wait S, show, prefs, kill TYPE, die, quit)");
 		return true;
+	}
+
+	// As the engine reports an exception in a script: logged, and the game goes on.
+	static void Error(Exception e, string where)
+	{
+		string msg = e.GetType().Name + ": " + e.Message + " (in " + where + ")\n" + e.StackTrace;
+		Engine.Errors.Add(msg);
+		Debug.Output.WriteLine(msg);
 	}
 
 	static void Frames(int n)
@@ -82,19 +90,26 @@ public static class Commands
 	{
 		GameObject go = Find(name);
 		if (go == null) { output.WriteLine("no active object " + name); return; }
+		if (Hidden(go.transform)) { output.WriteLine(name + " is hidden (alpha 0)"); return; }
 		UIEventListener l = go.GetComponent<UIEventListener>();
 		if (l == null || (l.onClick == null && l.onPress == null)) { output.WriteLine(name + " does nothing on a tap"); return; }
-		if (l.onPress != null) l.onPress(go, true);
-		if (l.onPress != null) l.onPress(go, false);
-		if (l.onClick != null) l.onClick(go);
+		try {
+			if (l.onPress != null) l.onPress(go, true);
+			if (l.onPress != null) l.onPress(go, false);
+			if (l.onClick != null) l.onClick(go);
+		} catch (Exception e) {
+			Error(e, "tap " + name);
+		}
 		Frames(SettleFrames);
 	}
 
-	// The active object whose path ends with name (a name or a/b/c path); one with a listener first.
+	// The active object whose path ends with name (a name or a/b/c path); a visible button first.
 	public static GameObject Find(string name)
 	{
 		List<GameObject> found = new List<GameObject>();
 		foreach (GameObject root in Engine.Roots()) Collect(root.transform, root.name, "/" + name.Trim('/'), found);
+		foreach (GameObject go in found)
+			if (go.GetComponent<UIEventListener>() != null && !Hidden(go.transform)) return go;
 		foreach (GameObject go in found)
 			if (go.GetComponent<UIEventListener>() != null) return go;
 		return found.Count > 0 ? found[0] : null;
@@ -105,6 +120,17 @@ public static class Commands
 		if (!t.gameObject.activeSelf) return;
 		if (("/" + path).EndsWith(end, StringComparison.Ordinal)) found.Add(t.gameObject);
 		foreach (Transform c in t) Collect(c, path + "/" + c.name, end, found);
+	}
+
+	// NGUI takes no touch on a widget faded out, with its containers.
+	static bool Hidden(Transform t)
+	{
+		for (; t != null; t = t.parent) {
+			foreach (UIWidget w in t.GetComponents<UIWidget>()) if (w.alpha <= 0) return true;
+			UIPanel p = t.GetComponent<UIPanel>();
+			if (p != null && p.alpha <= 0) return true;
+		}
+		return false;
 	}
 
 	// show: every active label's text and sprite's name that can be seen (enabled, not faded to 0), path first.

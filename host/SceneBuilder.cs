@@ -11,41 +11,63 @@ public class SceneBuilder
 	// Array and list lengths, keyed by Type.field: "N" or "N pattern" ({0} = index, {1} = index+1) or a list of names.
 	// Arrays of scene objects not listed here get 3 elements; other arrays stay empty.
 	static readonly Dictionary<string, string> Sizes = new Dictionary<string, string> {
-		{"BattleUI.islandbtns", "8 btn{1}"}, {"BattleUI.islandflags", "8"}, {"BattleUI.starwis", "8"},
-		{"BattleUI.starlabels", "8"}, {"BattleUI.requirewi", "8"}, {"BattleUI.requirelabel", "8"},
+		{"BattleUI.*", "8"}, {"BattleUI.islandbtns", "8 btn{1}"},
 		{"ChargeUI.moneyitems", "6 money{0}"}, {"ChargeUI.diamonditems", "6 diamond{0}"},
-		{"ChargeUI.energyitems", "3 energy{0}"},
-		{"GarageUI.planebtn", "10 item{0}"}, {"GarageUI.weaponbtn", "5 weapon{0}"}, {"GarageUI.PlanePrefab", "10"},
-		{"GarageUI.PlanePos", "10"}, {"GarageUI.planelock", "10"}, {"GarageUI.hintflags", "10"},
+		{"ChargeUI.energyitems", "3 energy{0}"}, {"ChargeUI.adfrees", "6"},
+		{"GarageUI.*", "10"}, {"GarageUI.planebtn", "10 item{0}"}, {"GarageUI.weaponbtn", "5 weapon{0}"},
 		{"GarageUI.scrollsp", "4"}, {"GarageUI.valuelabel", "4"}, {"GarageUI.weaponflags", "5"},
 		{"GarageUI.twoweaponflag", "2"}, {"GarageUI.forstars", "5"},
+		{"MainUI.points", "10"}, {"MainUI.forstars", "5"}, {"ShowController.planes", "10 plane{0}"},
 		{"Challenge_item.modebtn", "easy medium hard"}, {"Challenge_item.challdata", "3"},
-		{"MainUI.points", "10"}, {"MainUI.forstars", "5"},
-		{"AchievementUI.items", "18"}, {"DailyUI.items", "7"}, {"DailyBonusUI.bonusitems", "7"},
-		{"ChallengeUI.challengeitem", "4"},
-		{"UpgradeUI.weaponitem", "5"}, {"UpgradeUI.btnsprite", "5"}, {"UpgradeUI.weaponname", "5"},
-		{"UpgradeUI.btnitemflag", "5"}, {"UpgradeUI.itemobj", "5"},
+		{"ChallengeUI.challengeitem", "4"}, {"AchievementUI.items", "18"}, {"DailyUI.items", "7"},
+		{"DailyBonusUI.bonusitems", "7"}, {"JunxianUI.*", "19"}, {"LevelUI.levelitems", "6 level{1}"},
+		{"UpgradeUI.*", "5"}, {"WeaponItem.*", "4"}, {"WeaponItem.itemobj", "4 item{0}"},
 		{"StartUI.getobj", "2"}, {"StartUI.getpieceitem", "2"},
 		{"ResultUI_level_win.fixobj", "2"}, {"ResultUI_level_win.getobj", "2"}, {"ResultUI_level_win.getpiece", "2"},
-		{"PauseUIDTB.infoLabelsFri", "5"}, {"PauseUIDTB.infoLabelsAI", "5"}, {"PauseUITDM.infoLabelsFri", "5"},
-		{"PauseUITDM.infoLabelsAI", "5"}, {"ResultUIDTB.infoLabelsFri", "5"}, {"ResultUIDTB.infoLabelsAI", "5"},
-		{"ResultUITDM.infoLabelsFri", "5"}, {"ResultUITDM.infoLabelsAI", "5"},
-		{"PauseUIFFA.rateinfo", "10"}, {"ResultUIFFA.rateinfo", "10"},
-		{"TickMove.ticks", "12"}, {"ChargeUI.adfrees", "6"}, {"ShowController.planes", "10 plane{0}"},
-		{"LevelUI.levelitems", "6 level{1}"}, {"JunxianUI.rankflags", "19"}, {"JunxianUI.ranknames", "19"},
-		{"minimapcontroller.planeflag", "0"}, {"minimapcontroller.shipflag", "0"}, {"minimapcontroller.building", "0"},
-		{"minimapcontroller.planeflag_fri", "0"}, {"minimapcontroller.shipflag_fri", "0"},
-		{"minimapcontroller.building_fri", "0"},
+		{"PauseUIDTB.*", "5"}, {"PauseUITDM.*", "5"}, {"ResultUIDTB.*", "5"}, {"ResultUITDM.*", "5"},
+		{"PauseUIFFA.*", "10"}, {"ResultUIFFA.*", "10"}, {"TickMove.ticks", "12"},
+		{"minimapcontroller.*", "0"}, {"GetPieceUI.havelist", "0"},	// filled by the scripts
 	};
 
 	// Serialized values that the Inspector would hold, keyed by Type.field.
 	static readonly Dictionary<string, object> Values = new Dictionary<string, object> {
 		{"MenuBackController.curstate", MenuUIState.mainui},
 		{"TasksController.CurTask", null},	// set by Start for a challenge; a level has none
+		{"GetPieceUI.tempgoto", null},	// a working variable
 		{"EffectUI.speed", 1500f},
 		{"MenuLoad.speed", 600f}, {"MenuLoad.startx", -400f}, {"MenuLoad.endx", 400f},
 		{"TickMove.maxval", 100f},
 		{"minimapcontroller.showDis", 2000f},
+	};
+
+	// Containers: the fields whose objects sit inside another field's widget (element by element for two
+	// arrays, or "field@i" in element i), so that the container's alpha or activity hides them;
+	// "0 " first: the container starts at alpha 0.
+	static readonly Dictionary<string, string> Inside = new Dictionary<string, string> {
+		{"GarageUI.confirmwi", "0 okbtn closebtn spendflag spendnumlabel confirmani"},
+		{"GarageUI.buywi", "buybtn buyflag lockflag buybtnflag buynumlabel"}, {"GarageUI.upgradewi", "upgradebtn"},
+		{"GarageUI.hotsalewi", "hotsalebtn"}, {"GarageUI.lastwi", "lastbtn"}, {"GarageUI.nextwi", "nextbtn"},
+		{"BattleUI.confirmwi", "0 buybtn closebtn reqlabel spendnumlabel confirmani"},
+		{"BattleUI.lastwi", "lastbtn"}, {"BattleUI.nextwi", "nextbtn"},
+		{"BattleUI.starwis", "starlabels"}, {"BattleUI.requirewi", "requirelabel"},
+		{"ChallengeUI.lastwi", "lastbtn"}, {"ChallengeUI.nextwi", "nextbtn"},
+		{"Challenge_item.area1wi", "picbtn helpbtn forlockwi forchancewi forhint"},
+		{"Challenge_item.area2wi", "modebtn closebtn backhint"}, {"Challenge_item.modebtn", "lockwi unlockwi"},
+		{"Challenge_item.lockwi", "locklabel"}, {"Challenge_item.unlockwi", "energylabel"},
+		{"Challenge_item.forlockwi", "forlockinfo"}, {"Challenge_item.forchancewi", "timelabel numlabel"},
+		{"Achi_item.notfinishwi", "rewardflag rewardlabel claimsp claimbtn finishsp"},
+		{"Achi_item.finishwi", "completeanima"}, {"level_item_ui.starobj", "startrueflag"},
+		{"RewardUI.itemobj", "boxui@0 achiui@1 dailyui@2"}, {"UpgradeUI.itemobj", "weaponitem"},
+		{"WeaponItem.itemobj", "namelabel levellabel valuelabel nextlabel pricelabel upgradebtn equipbtn equipflag"},
+		{"ResultUI_level_win.ratewi", "0 rateyesbtn rateclosebtn scaleanima"},
+		{"OpenBoxUI.GetRewardwi", "0 backbgbtn backflag"},
+		{"ResultUI_level_win.getobj", "getpiece"}, {"ResultUI_level_win.fixobj", "explabel@0 moneylabel@1"},
+		{"StartUI.getobj", "getpieceitem"}, {"Chall_infoUI.pieceobj", "pieceitem"},
+		{"ChargeUI.chargeitemobj", "moneyitems@0 diamonditems@1 energyitems@2"},
+		{"ResultUITDM.pieceobj", "pieceitem"}, {"ResultUITDM.diamondobj", "diamondlabel"},
+		{"ResultUIDTB.pieceobj", "pieceitem"}, {"ResultUIDTB.diamondobj", "diamondlabel"},
+		{"ResultUIFFA.pieceobj", "pieceitem"}, {"ResultUIFFA.diamondobj", "diamondlabel"},
+		{"ResultUISur.pieceobj", "pieceitem"}, {"ResultUISur.diamondobj", "diamondlabel"},
 	};
 
 	// Widgets and engine parts keep state only: their fields are not filled.
@@ -164,7 +186,34 @@ public class SceneBuilder
 			if (IsSceneType(f.FieldType) && f.IsDefined(typeof(HideInInspector), false)) continue;
 			f.SetValue(c, Make(f.FieldType, f.Name, key, c.transform));
 		}
+		Nest(c);
 		if (After != null) After(this, c);
+	}
+
+	// Moves the contents of c's containers inside them (Inside).
+	void Nest(Component c)
+	{
+		Type t = c.GetType();
+		foreach (KeyValuePair<string, string> n in Inside) {
+			if (!n.Key.StartsWith(t.Name + ".", StringComparison.Ordinal)) continue;
+			object box = t.GetField(n.Key.Substring(t.Name.Length + 1)).GetValue(c);
+			foreach (string name in n.Value.Split(' ')) {
+				if (name == "0") { foreach (Component w in Parts(box)) ((UIWidget)w).alpha = 0; continue; }
+				string[] at = name.Split('@');
+				List<Component> boxes = Parts(box), parts = Parts(t.GetField(at[0]).GetValue(c));
+				for (int i = 0; i < parts.Count; i++)
+					parts[i].transform.parent = boxes[at.Length > 1 ? int.Parse(at[1]) : boxes.Count == parts.Count ? i : 0].transform;
+			}
+		}
+	}
+
+	static List<Component> Parts(object v)
+	{
+		List<Component> l = new List<Component>();
+		if (v is GameObject) l.Add(((GameObject)v).transform);
+		else if (v is Component) l.Add((Component)v);
+		else if (v is IList) foreach (object o in (IList)v) l.AddRange(Parts(o));
+		return l;
 	}
 
 	// A value for a field of type t named name on an object under parent.
@@ -178,8 +227,13 @@ public class SceneBuilder
 			if (Screens.TryGetValue(t, out s)) return s;
 			if (t.IsAbstract) return null;
 			Component c = Child(parent, name).AddComponent(t);
-			if (c is UIEventListener) Child(c.transform, "Label").AddComponent(typeof(UILabel));
-			if (c is UISprite) ((UISprite)c).spriteName = name;	// the atlas picture the scene would name
+			if (c is UIEventListener) {
+				// a button: its picture, named as the field, and its caption
+				c.gameObject.AddComponent(typeof(UISprite));
+				Child(c.transform, "Label").AddComponent(typeof(UILabel));
+			}
+			UISprite sp = c.GetComponent<UISprite>();
+			if (sp != null) sp.spriteName = name;	// the atlas picture the scene would name
 			if (IsOwn(t)) {
 				if (!IsMany(t)) Screens[t] = c;
 				Fill(c);
@@ -189,16 +243,17 @@ public class SceneBuilder
 		Type e = ElementType(t);
 		if (e != null) {
 			string spec;
-			if (!Sizes.TryGetValue(key ?? "", out spec)) spec = IsSceneType(e) ? "3" : "0";
+			if (key == null || !Sizes.TryGetValue(key, out spec) && !Sizes.TryGetValue(key.Split('.')[0] + ".*", out spec))
+				spec = IsSceneType(e) ? "3" : "0";
 			string[] names = Names(spec, name);
 			IList list = t.IsArray ? (IList)Array.CreateInstance(e, names.Length) : (IList)Activator.CreateInstance(t);
 			for (int i = 0; i < names.Length; i++) {
-				object o = IsSceneType(e) ? Make(e, names[i], null, parent) : Data(e);
+				object o = IsSceneType(e) ? Make(e, names[i], null, parent) : Data(e, names[i], parent);
 				if (t.IsArray) list[i] = o; else list.Add(o);
 			}
 			return list;
 		}
-		return Data(t);
+		return Data(t, name, parent);
 	}
 
 	static string[] Names(string spec, string field)
@@ -212,8 +267,9 @@ public class SceneBuilder
 		return names;
 	}
 
-	// Serialized plain data as Unity creates it: classes new, their strings "" and arrays empty.
-	static object Data(Type t)
+	// Serialized plain data as Unity creates it: classes new, their strings "" and arrays empty; a class
+	// that holds scene objects (a table row) gets an object of its own, named name, for them.
+	object Data(Type t, string name, Transform parent)
 	{
 		if (t.IsValueType) return Activator.CreateInstance(t);
 		if (t == typeof(string)) return "";
@@ -221,9 +277,15 @@ public class SceneBuilder
 		if (!t.IsSerializable && t.Namespace != "UnityEngine" && ElementType(t) == null) return null;
 		object o = Activator.CreateInstance(t);
 		if (ElementType(t) != null) return o;
-		foreach (FieldInfo f in Fields(t))
-			if (!f.FieldType.IsValueType && f.GetValue(o) == null && f.FieldType != t)
-				f.SetValue(o, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Data(f.FieldType));
+		Transform row = null;
+		foreach (FieldInfo f in Fields(t)) {
+			if (f.FieldType.IsValueType || f.GetValue(o) != null || f.FieldType == t) continue;
+			if (IsSceneType(f.FieldType) || ElementType(f.FieldType) != null && IsSceneType(ElementType(f.FieldType))) {
+				if (row == null) row = Child(parent, name).transform;
+				f.SetValue(o, Make(f.FieldType, f.Name, null, row));
+			} else
+				f.SetValue(o, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Data(f.FieldType, f.Name, parent));
+		}
 		return o;
 	}
 

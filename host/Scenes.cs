@@ -123,6 +123,7 @@ public static class Scenes
 			for (int k = 0; k < 3 + n; k++) {
 				GameObject go = SceneBuilder.Child(c.transform, k < 3 ? "fix" + k : "piece" + (k - 3));
 				UIWidget w = go.AddComponent<UIWidget>();
+				w.alpha = 0;	// shown one by one when a box opens
 				box.itemanimas[k] = go.AddComponent<TweenPosition>();
 				go.AddComponent<TweenScale>();
 				if (k < 3) {
@@ -141,6 +142,14 @@ public static class Scenes
 			open.itemwi = items.ToArray();
 			open.animaitempos = box.itemanimas;
 			open.animaitemscales = Array.ConvertAll(open.itemwi, w => w.GetComponent<TweenScale>());
+		} else if (c is GetPieceUI) {
+			// the template row that the list copies
+			((GetPieceUI)c).orgitem = b.Add<GotoItem>(SceneBuilder.Child(c.transform, "orgitem")).gameObject;
+		} else if (c is InterfaceUI) {
+			// the two help pages are the containers that hold the pages' labels
+			InterfaceUI h = (InterfaceUI)c;
+			h.contain1 = SceneBuilder.Path(c.transform, "Panel/option_bg/Container1").gameObject.AddComponent<UIWidget>();
+			h.contain2 = SceneBuilder.Path(c.transform, "Panel/option_bg/Container2").gameObject.AddComponent<UIWidget>();
 		} else if (c is GameGuideUI) {
 			GameGuideUI g = (GameGuideUI)c;
 			g.fingerwi = SceneBuilder.Child(c.transform, "fingerflag").AddComponent<UISprite>();
@@ -169,17 +178,25 @@ public static class Scenes
 			ChallengeUI ch = (ChallengeUI)c;
 			int[] ids = { 7, 8, 9, 6 };
 			for (int i = 0; i < ch.challengeitem.Length; i++) ch.challengeitem[i].ID = ids[i];
+		} else if (c is UpgradeUI) {
+			UpgradeUI u = (UpgradeUI)c;
+			for (int i = 0; i < u.weaponitem.Length; i++) u.weaponitem[i].weapontype = i;
 		} else if (c is DailyBonusItem) {
 			((DailyBonusItem)c).selectsp.enabled = false;
 			((DailyBonusItem)c).yessp.enabled = false;
 		} else if (c is ResultUI_level_win) {
 			ResultUI_level_win w = (ResultUI_level_win)c;
 			foreach (UISprite s in w.upstarflag) s.enabled = false;
-			w.ratewi.alpha = 0;
 		} else if (c is ResultUI_level_lose) {
 			((ResultUI_level_lose)c).guidepanel.alpha = 0;
-		} else if (c is OpenBoxUI) {
-			((OpenBoxUI)c).GetRewardwi.alpha = 0;
+		} else if (c is GarageUI) {
+			// the "back from the 3D show" button fades in with showAnima only when the show opens
+			GarageUI g = (GarageUI)c;
+			g.showAnima.gameObject.AddComponent<UIWidget>().alpha = 0;
+			g.showAnima.from = 0;
+			g.showAnima.to = 1;
+			g.showAnima.enabled = false;
+			g.backshowbtn.transform.parent = g.showAnima.transform;
 		} else if (c is EffectUI) {
 			((EffectUI)c).moveeffect.gameObject.SetActive(false);
 		} else if (c is minimapcontroller) {

@@ -4,7 +4,9 @@
 // TasksController asks it to spawn a level's step (DataController.DataStep: enemy_id_num / fri_id_num,
 // NPC_ID_num.ID read as the AI_TYPE value, num units), a survival wave (wave+2 enemy planes) or the
 // sides of a challenge (TDM 5 enemy planes and 4 friends, DTB the same plus 3 enemy buildings,
-// FFA 9 enemy planes; the planes of these modes are back at once after being shot down).
+// FFA 9 enemy planes; the planes of these modes are back at once after being shot down, the buildings
+// are not). When no enemy that stays down is left, TasksController.enemyclear() goes on (next step, next
+// wave, DTB won). A kill also counts as a death of that enemy plane; the player's death as a kill of one.
 // Planes are registered in AIPool / FriendPool; each unit gets its minimap mark; the dials get a fixed
 // speed and height. The first battle's guide goes on by time, as if the player flew, steered and shot.
 // The host's `kill TYPE` calls Battle.Kill(type), `die` calls Battle.Die(); both return false and print
