@@ -94,6 +94,7 @@ public static class Commands
 		UIEventListener l = go.GetComponent<UIEventListener>();
 		if (l == null || (l.onClick == null && l.onPress == null)) { output.WriteLine(name + " does nothing on a tap"); return; }
 		try {
+			UICamera.currentTouch = new UICamera.MouseOrTouch();	// NGUI's touch while it sends the events
 			if (l.onPress != null) l.onPress(go, true);
 			if (l.onPress != null) l.onPress(go, false);
 			if (l.onClick != null) l.onClick(go);

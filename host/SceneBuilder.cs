@@ -32,12 +32,12 @@ public class SceneBuilder
 	// Serialized values that the Inspector would hold, keyed by Type.field.
 	static readonly Dictionary<string, object> Values = new Dictionary<string, object> {
 		{"MenuBackController.curstate", MenuUIState.mainui},
-		{"TasksController.CurTask", null},	// set by Start for a challenge; a level has none
 		{"GetPieceUI.tempgoto", null},	// a working variable
 		{"EffectUI.speed", 1500f},
 		{"MenuLoad.speed", 600f}, {"MenuLoad.startx", -400f}, {"MenuLoad.endx", 400f},
 		{"TickMove.maxval", 100f},
 		{"minimapcontroller.showDis", 2000f},
+		{"Joystick.gravityCurve", AnimationCurve.Linear(-1f, -1f, 1f, 1f)},	// tilt: the phone's tilt to the stick
 	};
 
 	// Containers: the fields whose objects sit inside another field's widget (element by element for two
@@ -60,10 +60,11 @@ public class SceneBuilder
 		{"RewardUI.itemobj", "boxui@0 achiui@1 dailyui@2"}, {"UpgradeUI.itemobj", "weaponitem"},
 		{"WeaponItem.itemobj", "namelabel levellabel valuelabel nextlabel pricelabel upgradebtn equipbtn equipflag"},
 		{"ResultUI_level_win.ratewi", "0 rateyesbtn rateclosebtn scaleanima"},
-		{"OpenBoxUI.GetRewardwi", "0 backbgbtn backflag"},
+		{"OpenBoxUI.GetRewardwi", "0 backbgbtn backflag itemwi"},
 		{"ResultUI_level_win.getobj", "getpiece"}, {"ResultUI_level_win.fixobj", "explabel@0 moneylabel@1"},
 		{"StartUI.getobj", "getpieceitem"}, {"Chall_infoUI.pieceobj", "pieceitem"},
-		{"ChargeUI.chargeitemobj", "moneyitems@0 diamonditems@1 energyitems@2"},
+		{"ChargeUI.chargeitemobj", "moneyitems@0 diamonditems@1 energyitems@2 energylabel@2 timelabel@2 scrollsp@2 item3wi@2"},
+		{"ChargeUI.item3wi", "limittimesflag spendlimitlabel"},
 		{"ResultUITDM.pieceobj", "pieceitem"}, {"ResultUITDM.diamondobj", "diamondlabel"},
 		{"ResultUIDTB.pieceobj", "pieceitem"}, {"ResultUIDTB.diamondobj", "diamondlabel"},
 		{"ResultUIFFA.pieceobj", "pieceitem"}, {"ResultUIFFA.diamondobj", "diamondlabel"},

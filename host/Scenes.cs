@@ -63,6 +63,7 @@ public static class Scenes
 		battle.heighttick = (TickMove)b.Screen(typeof(TickMove), hud, "height", true);
 		b.Fill(battle.speedtick);
 		b.Fill(battle.heighttick);
+		battle.heighttick.maxval = 1000f;	// the height dial's scale (the speed dial's is 100)
 		Screens(b, ui, root);
 	}
 
@@ -143,8 +144,8 @@ public static class Scenes
 			open.animaitempos = box.itemanimas;
 			open.animaitemscales = Array.ConvertAll(open.itemwi, w => w.GetComponent<TweenScale>());
 		} else if (c is GetPieceUI) {
-			// the template row that the list copies
-			((GetPieceUI)c).orgitem = b.Add<GotoItem>(SceneBuilder.Child(c.transform, "orgitem")).gameObject;
+			// the template row that the list copies: a prefab, not a row of the screen
+			((GetPieceUI)c).orgitem = b.Add<GotoItem>(SceneBuilder.Child(null, "orgitem", false)).gameObject;
 		} else if (c is InterfaceUI) {
 			// the two help pages are the containers that hold the pages' labels
 			InterfaceUI h = (InterfaceUI)c;
@@ -156,6 +157,8 @@ public static class Scenes
 			g.fingerflag = g.fingerwi.transform;
 			g.dirwi = SceneBuilder.Child(c.transform, "dirflag").AddComponent<UISprite>();
 			g.dirflag = g.dirwi.transform;
+			((UISprite)g.fingerwi).spriteName = "fingerflag";	// the pictures that point at the HUD part to use
+			((UISprite)g.dirwi).spriteName = "dirflag";
 			// the HUD parts that the guide hides and shows one by one
 			Transform hud = ((GameUIController)b.Screens[typeof(GameUIController)]).mainui2d.transform;
 			g.joystickobj = b.Screens[typeof(Joystick)].gameObject;
@@ -184,6 +187,9 @@ public static class Scenes
 		} else if (c is DailyBonusItem) {
 			((DailyBonusItem)c).selectsp.enabled = false;
 			((DailyBonusItem)c).yessp.enabled = false;
+		} else if (c is Challenge_item) {
+			// the red dots of the difficulties: enable() lights only unlocked ones
+			foreach (UISprite s in ((Challenge_item)c).backhint) s.enabled = false;
 		} else if (c is ResultUI_level_win) {
 			ResultUI_level_win w = (ResultUI_level_win)c;
 			foreach (UISprite s in w.upstarflag) s.enabled = false;
@@ -197,8 +203,16 @@ public static class Scenes
 			g.showAnima.to = 1;
 			g.showAnima.enabled = false;
 			g.backshowbtn.transform.parent = g.showAnima.transform;
+		} else if (c is ChargeUI) {
+			// the third energy item (max energy +10) is the widget that goes once bought 3 times
+			ChargeUI ch = (ChargeUI)c;
+			ch.energyitems[2].transform.parent = ch.item3wi.transform;
 		} else if (c is EffectUI) {
 			((EffectUI)c).moveeffect.gameObject.SetActive(false);
+		} else if (c is UIController) {
+			// the pause button and the stick / tilt control icons are pictures
+			UIController u = (UIController)c;
+			foreach (GameObject go in new[] { u.pausebtn, u.ctrlbtnobj, u.ctrlgraobj }) go.AddComponent<UISprite>().spriteName = go.name;
 		} else if (c is minimapcontroller) {
 			// one mark per unit slot, named as findlist_init sorts them
 			minimapcontroller m = (minimapcontroller)c;

@@ -31,7 +31,7 @@ public class GamePlayerprefs : MonoBehaviour
 	public int[]daytask_item;//每日任务
 	public int[]surbestwave;
 	//玩家经验表
-	int[] playerExp=new int[]{
+	public static int[] playerExp=new int[]{
 		160,
 		307,
 		1010,
@@ -51,7 +51,7 @@ public class GamePlayerprefs : MonoBehaviour
 		20167,
 		21095
 	};
-	string[] rankname = new string[]
+	public static string[] rankname = new string[]
 	{
 		"三等兵",
 		"二等兵",
@@ -232,9 +232,9 @@ public class GamePlayerprefs : MonoBehaviour
 	}
 	public void saveFinishlevel(int curl)
 	{
-		if(ds_item_achi[0]<curl/6){
-			ds_item_achi[0]=curl/6;
-			ds_item_achi[1]=curl/6;
+		if(ds_item_achi[0]<(curl+1)/6){
+			ds_item_achi[0]=(curl+1)/6;
+			ds_item_achi[1]=(curl+1)/6;
 			PlayerPrefs.SetInt("item_achi0",ds_item_achi[0]);
 			PlayerPrefs.SetInt("item_achi1",ds_item_achi[1]);
 		}

@@ -2,8 +2,8 @@
 // isone true (menufirst 1): main -> battle map -> first island -> first level -> start panel.
 // isone false (menufirst 2, after the first defeat): garage -> upgrade.
 // While it runs the back key is blocked (GlobalInf.menuuifirst) and the top bar's home and the garage's
-// hot sale are hidden (their back loops can't pass a blocked back key); leaving the path stops it
-// (it comes again on the next main screen); at its last step menufirst is cleared.
+// hot sale are hidden (their back loops can't pass a blocked back key); off the path it waits hidden,
+// the back key free, until a screen of its path shows again; at its last step menufirst is cleared.
 using UnityEngine;
 
 public class GuideUI : MonoBehaviour {
@@ -23,8 +23,6 @@ public class GuideUI : MonoBehaviour {
 		isone = one;
 		isrun = true;
 		laststate = MenuUIState.loading;
-		GlobalInf.menuuifirst = true;
-		setblock(false);
 		NGUITools.SetActive(uiobj, true);
 		if(isone){
 			point(MenuUIController.instance.mainui.battlebtn, "点击战斗,开始你的第一场战斗");
@@ -64,10 +62,11 @@ public class GuideUI : MonoBehaviour {
 					return;
 			}
 		}
-		disable();
+		setshow(false);
 	}
 
 	void point(UIEventListener target,string info){
+		setshow(true);
 		guidelabel.text = info;
 		fingertra.position = target.transform.position;
 		Debug.Log("!! GuideUI " + info);
@@ -82,9 +81,16 @@ public class GuideUI : MonoBehaviour {
 
 	public void disable(){
 		isrun = false;
-		GlobalInf.menuuifirst = false;
-		setblock(true);
+		setshow(false);
 		NGUITools.SetActive(uiobj, false);
+	}
+
+	//引导中: 挡住返回键 (shown: the back key blocked; hidden off the path)
+	void setshow(bool state){
+		GlobalInf.menuuifirst = state;
+		setblock(!state);
+		guidelabel.enabled = state;
+		NGUITools.SetActive(fingertra.gameObject, state);
 	}
 
 	void setblock(bool state){

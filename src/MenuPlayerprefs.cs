@@ -64,49 +64,9 @@ public class MenuPlayerprefs : MonoBehaviour
 	public DateSave_Challenge[]DS_Challenge=new DateSave_Challenge[4];
 	public int[]challengehint=new int[12];
 
-	//玩家经验表 (GamePlayerprefs)
-	int[] playerExp=new int[]{
-		160,
-		307,
-		1010,
-		1502,
-		1983,
-		3866,
-		4892,
-		5882,
-		6837,
-		10549,
-		15364,
-		13926,
-		15291,
-		16573,
-		22399,
-		19154,
-		20167,
-		21095
-	};
-	string[] rankname = new string[]
-	{
-		"三等兵",
-		"二等兵",
-		"一等兵",
-		"下士",
-		"中士",
-		"上士",
-		"二级准尉",
-		"一级准尉",
-		"少尉",
-		"中尉",
-		"上尉",
-		"少校",
-		"中校",
-		"上校",
-		"准将",
-		"少将",
-		"中将",
-		"上将",
-		"元帅"
-	};
+	//玩家经验表和军衔名 (GamePlayerprefs)
+	int[] playerExp=GamePlayerprefs.playerExp;
+	string[] rankname=GamePlayerprefs.rankname;
 
 	void Awake()
 	{

@@ -12,6 +12,7 @@ public class TasksController : MonoBehaviour {
 	}
 
 	//当前模式的任务 (关卡为 null)
+	[System.NonSerialized]
 	public ModeTask CurTask;
 	public ModeTask freeforall = new ModeTask();
 	public ModeTask teamdeathmatch = new ModeTask();

@@ -8,7 +8,8 @@
 // are not). When no enemy that stays down is left, TasksController.enemyclear() goes on (next step, next
 // wave, DTB won). A kill also counts as a death of that enemy plane; the player's death as a kill of one.
 // Planes are registered in AIPool / FriendPool; each unit gets its minimap mark; the dials get a fixed
-// speed and height. The first battle's guide goes on by time, as if the player flew, steered and shot.
+// speed and height. The first battle's guide goes on by time, as if the player flew, steered and shot;
+// when the battle ends first, the rest of the guide runs at once (it saves gamefirst 0).
 // The host's `kill TYPE` calls Battle.Kill(type), `die` calls Battle.Die(); both return false and print
 // one line when nothing fits.
 using UnityEngine;
@@ -74,7 +75,8 @@ public class Battle : MonoBehaviour {
 			return;
 		}
 		guidetime += Time.deltaTime;
-		if(guidetime < 3f){
+		//the battle is over: the rest of the guide at once (a win needs the shooting the guide teaches)
+		if(guidetime < 3f && !TasksController.instance.is_gameover){
 			return;
 		}
 		guidetime = 0;
@@ -102,6 +104,9 @@ public class Battle : MonoBehaviour {
 				break;
 		}
 		g.curstepindex ++;
+		if(TasksController.instance.is_gameover){
+			guide();
+		}
 	}
 
 	//a level's step; returns the number of enemies

@@ -1,4 +1,5 @@
 // Drives the game as the host's commands do (the engine is static: tests run one at a time).
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -30,5 +31,20 @@ public static class Drive
 			if (save[i + 1] is int) PlayerPrefs.SetInt((string)save[i], (int)save[i + 1]);
 			else PlayerPrefs.SetString((string)save[i], save[i + 1].ToString());
 		}
+	}
+
+	// The game quit and started again: a new process (statics, engine) on the same save, scene 0 up.
+	public static void Restart()
+	{
+		List<object> save = new List<object>();
+		foreach (string p in PlayerPrefs.All()) {
+			string k = p.Substring(0, p.IndexOf('='));
+			string s = PlayerPrefs.GetString(k, null);
+			save.Add(k);
+			save.Add(s != null ? (object)s : PlayerPrefs.GetInt(k));
+		}
+		Fresh(save.ToArray());
+		Application.LoadLevel(0);
+		Engine.Run(1f);
 	}
 }

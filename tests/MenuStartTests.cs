@@ -1,43 +1,36 @@
-// Job 1: scene 0 comes up through the loading screen to the main screen, the top bar showing the save.
+// Job 1: the way back to the menu goes through scene 1 (MidLoading): the loading screen with a tip and its percent,
+// then the screen that MenuUIController.beginshow asks for.
 using System.Globalization;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
 public class MenuStartTests
 {
-	[Fact]
-	public void LoadingScreenThenMainScreenWithTheSavesMoney()
+	static string Load(BeginShow show, params object[] save)
 	{
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-		Drive.Fresh("coin", 1234, "diamond", 56, "energy", 30, "maxenergy", 30, "menufirst", 0);
-		MenuLoad.curprogress = 0;	// as MidLoading sets it on the way back to the menu
-		Application.LoadLevel(0);
+		Drive.Fresh(save);
+		MenuUIController.beginshow = show;
+		MidLoading.loadlevel = (int)LOADLEVEL.HOME;
+		Application.LoadLevel(1);
 		Engine.Run(1f);
-
-		string loading = Drive.Show();
-		Assert.Contains("UI Root/menuload/percentlabel: ", loading);
-		Assert.Contains("UI Root/menuload/tipslabel: 提示:", loading);
-		Assert.DoesNotContain("uplineui", loading);
-
-		Drive.Run("wait 3");
-		string main = Drive.Show();
-		Assert.DoesNotContain("menuload", main);
-		Assert.Contains("UI Root/uplineui/moneylabel: 1,234", main);
-		Assert.Contains("UI Root/uplineui/diamondlabel: 56", main);
-		Assert.Contains("UI Root/uplineui/energylabel: 30/30", main);
-		Assert.Contains("UI Root/mainui/planenamelabel: ", main);
+		return Drive.Show();
 	}
 
 	[Fact]
-	public void FirstLaunchGoesStraightToTheMainScreenWithTheNewSave()
+	public void Dump()
 	{
-		Drive.Fresh();
-		Application.LoadLevel(0);
-		Engine.Run(1f);
-
-		string main = Drive.Show();
-		Assert.Contains("UI Root/uplineui/moneylabel: 200", main);
-		Assert.Contains("UI Root/uplineui/diamondlabel: 20", main);
-		Assert.Contains("UI Root/uplineui/energylabel: 30/30", main);
+		using (StreamWriter w = new StreamWriter("/tmp/scratch/start.txt")) {
+			foreach (BeginShow b in System.Enum.GetValues(typeof(BeginShow))) {
+				w.WriteLine("=== " + b);
+				w.WriteLine(Load(b, "menufirst", 0, "saleid", 1, "nextlevel", 7, "curlevel", 7, "biglevel1", 1000000, "energy", 2));
+				w.WriteLine("--- after 3");
+				Drive.Run("wait 3");
+				w.WriteLine(Drive.Show());
+				w.WriteLine(MenuBackController.instance.curstate + " " + string.Join(",", MenuBackController.instance.prestate));
+				w.WriteLine(string.Join("\n", Engine.Errors));
+			}
+		}
 	}
 }

@@ -1,0 +1,285 @@
+// Jobs 19, 20, 22, 23, 25, 27: a level from the menu (battle map, island, level, Start, scene 1, scene 2),
+// its HUD and first-battle guide, pause, relive, win and lose screens, and the results back in the menu.
+using System.Globalization;
+using UnityEngine;
+using Xunit;
+
+public class BattleLevelTests
+{
+	// From the main screen to level `level` (0-based) through typed commands; the guides already seen
+	// unless the save says otherwise. Stops `load` seconds after Start.
+	static void Start(int level, float load, params object[] save)
+	{
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		Drive.Fresh(save);
+		if (!PlayerPrefs.HasKey("gamefirst")) PlayerPrefs.SetInt("gamefirst", 0);
+		PlayerPrefs.SetInt("menufirst", 0);
+		Application.LoadLevel(0);
+		Engine.Run(4f);
+		Drive.Run("tap battlebtn", "wait 1", "tap btn" + (level / 6 + 1), "wait 1",
+			"tap level" + (level % 6 + 1) + "/levelbtn", "wait 1", "tap startbtn", "wait " + load);
+	}
+
+	// Level 1-2 (3 small buildings and a bunker): every enemy down.
+	static string[] Clear12 = { "kill smallbuild", "kill smallbuild", "kill smallbuild", "kill aibunker", "wait 2" };
+
+	[Fact]
+	public void Job19_LoadingScreenThenHudWithStickDialsAndMinimapMarks()
+	{
+		Start(0, 0.5f);
+		string loading = Drive.Show();
+		Assert.Contains("UI Root/loadui/tipslabel: 提示:", loading);
+		Assert.Contains("UI Root/loadui/percentlabel: ", loading);
+		Assert.DoesNotContain("mainui2d", loading);
+
+		Drive.Run("wait 3");
+		string hud = Drive.Show();
+		Assert.DoesNotContain("loadui", hud);
+		Assert.Contains("mainui2d/UIController/pausebtn: [pausebtn]", hud);
+		Assert.Contains("mainui2d/UIController/ctrlbtnobj: [ctrlbtnobj]", hud);	// stick, not tilt
+		Assert.DoesNotContain("ctrlgraobj", hud);
+		Assert.Contains("mainui2d/joystick/insideCircle", hud);
+		Assert.Contains("mainui2d/speed/ticks", hud);
+		Assert.Contains("mainui2d/height/ticks", hud);
+		// level 1-1: three enemy planes on the minimap; one shot down leaves it
+		minimapcontroller map = minimapcontroller.instance;
+		Assert.All(map.planeflag.GetRange(0, 3), t => Assert.NotEqual(Vector3.zero, t.localPosition));
+		Drive.Run("kill aiplane", "tap joyStickAreaBtn");
+		Assert.Equal(new Vector3(1000, 1000, 0), map.planeflag[0].localPosition);	// out of the map
+		Assert.Empty(Engine.Errors);
+
+		Start(0, 4f, "controltype", 1);	// tilt chosen in the settings
+		hud = Drive.Show();
+		Assert.Contains("mainui2d/UIController/ctrlgraobj: [ctrlgraobj]", hud);
+		Assert.DoesNotContain("ctrlbtnobj", hud);
+	}
+
+	[Fact]
+	public void Job19_FirstBattleGuideShowsTheHudStepByStep()
+	{
+		Start(0, 4f, "gamefirst", 1);
+		string s = Drive.Show();
+		Assert.Contains("mainui2d/speed/ticks", s);
+		Assert.Contains("fingerflag: [fingerflag]", s);
+		Assert.DoesNotContain("joystick", s);
+		Assert.DoesNotContain("minimap", s);
+		Assert.DoesNotContain("pausebtn", s);
+		Drive.Run("back");
+		Assert.Equal(GameUIState.normal, gamebackctl.instance.curstate);	// no pause in the guide
+
+		Drive.Run("wait 3");
+		Assert.Contains("mainui2d/joystick", Drive.Show());
+		Drive.Run("wait 3");
+		Assert.Contains("mainui2d/minimap", Drive.Show());
+		Drive.Run("wait 9");
+		s = Drive.Show();
+		Assert.Contains("pausebtn", s);
+		Assert.DoesNotContain("fingerflag", s);
+		Assert.Contains("gamefirst=0", Drive.Run("prefs"));
+	}
+
+	[Fact]
+	public void Job20_PauseShowsTitleAndGoalsThenContinueSettingsAndMenu()
+	{
+		Start(1, 4f, "curlevel", 1);
+		string s = Drive.Run("tap pausebtn", "show");
+		Assert.Contains("UI Root/pauseuilevel/titlename: 关卡 1-2", s);
+		Assert.Contains("UI Root/pauseuilevel/taskstarlabel0: 1. 完成这一关", s);
+		Assert.Contains("UI Root/pauseuilevel/taskstarlabel1: 2. 摧毁所有建筑物", s);
+		Assert.Contains("UI Root/pauseuilevel/taskstarlabel2: 3. 至少剩 50% 血量", s);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.False(Battle.Kill(AI_TYPE.smallbuild));	// nothing flies while paused
+
+		Drive.Run("tap continuebtn");
+		Assert.DoesNotContain("pauseuilevel", Drive.Show());
+		Assert.Equal(1f, Time.timeScale);
+
+		Drive.Run("back", "tap settingbtn");	// Back pauses too
+		s = Drive.Show();
+		Assert.Contains("UI Root/optionui/", s);
+		Assert.DoesNotContain("pauseuilevel", s);
+		Drive.Run("back");	// settings closed: the pause screen again
+		Assert.Contains("pauseuilevel/titlename", Drive.Show());
+
+		Drive.Run("tap pauseuilevel/mainbtn", "wait 5");
+		s = Drive.Show();
+		Assert.Contains("UI Root/mainui/battlebtn", s);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void Job22_WinShowsStarsRewardsAndDropSavesThenNextOpensTheNextLevel()
+	{
+		Start(1, 4f, "curlevel", 1, "levelstar0", 111, "biglevel0", 1000003, "coin", 500);
+		DataController.instance.DataLevel[1].dropitem[0].gailv = 100;	// the level's piece always drops
+		Drive.Run(Clear12);
+		string s = Drive.Show();
+		for (int i = 0; i < 3; i++) Assert.Contains("resultuilevel_win/upstarflag" + i, s);
+		Assert.Contains("resultuilevel_win/fixobj0/explabel: 50", s);
+		Assert.Contains("resultuilevel_win/fixobj1/moneylabel: 120", s);
+		Assert.Contains("resultuilevel_win/getobj0/getpiece0", s);
+		string p = Drive.Run("prefs");
+		foreach (string kv in new[] { "curlevel=2", "nextlevel=2", "levelstar1=111", "biglevel0=1000033",
+				"coin=620", "exp=50", "piecenum0=1", "daytask1=1", "item_achi8=4" })
+			Assert.Contains(kv + "\n", p);
+
+		Drive.Run("tap nextbtn", "wait 5");
+		s = Drive.Show();
+		Assert.Contains("LevelUI(Clone)/level2/starobj2/startrueflag2", s);
+		Assert.DoesNotContain("level3/lockflag", s);
+		Assert.Contains("level4/lockflag", s);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void Job23_LossPaysPartOfTheRewardThenRetrySpendsEnergy()
+	{
+		Start(1, 4f, "curlevel", 1, "falsefirst", 0);
+		Drive.Run("kill smallbuild", "die", "wait 3", "tap nobtn", "wait 1");
+		string s = Drive.Show();
+		Assert.Contains("UI Root/resultuilevel_lose/explabel: 15", s);	// step 1 of 1 reached: 30%
+		Assert.Contains("UI Root/resultuilevel_lose/moneylabel: 36", s);
+		Assert.Contains("UI Root/resultuilevel_lose/energylabel: 4", s);
+		string p = Drive.Run("prefs");
+		Assert.Contains("coin=236\n", p);
+		Assert.Contains("exp=15\n", p);
+		Assert.Contains("energy=26\n", p);
+
+		Drive.Run("tap retrybtn", "wait 0.5");
+		Assert.Contains("UI Root/loadui/percentlabel", Drive.Show());
+		Assert.Contains("energy=22\n", Drive.Run("prefs"));
+		Drive.Run("wait 3");
+		Assert.True(Battle.Kill(AI_TYPE.smallbuild));	// the same level again
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void Job25_ReliveFor5DiamondsGoesOnToTheWin()
+	{
+		Start(1, 4f, "curlevel", 1, "diamond", 12);
+		Drive.Run("die");
+		Assert.DoesNotContain("reliveui", Drive.Show());
+		Drive.Run("wait 3");
+		Assert.Contains("UI Root/reliveui/ownlabel: 你所拥有的 12", Drive.Show());
+		Assert.Equal(0f, Time.timeScale);
+
+		Drive.Run("tap yesbtn");
+		Assert.DoesNotContain("reliveui", Drive.Show());
+		Assert.Contains("diamond=7\n", Drive.Run("prefs"));
+		Drive.Run(Clear12);
+		string s = Drive.Show();
+		Assert.Contains("resultuilevel_win/upstarflag1", s);
+		Assert.DoesNotContain("upstarflag2", s);	// "at least 50% left" lost with the plane
+		Assert.Contains("levelstar1=11\n", Drive.Run("prefs"));
+	}
+
+	[Fact]
+	public void Job27_TheMenuShowsTheBattlesResults()
+	{
+		Start(1, 4f, "curlevel", 1, "levelstar0", 111, "biglevel0", 1000003);
+		DataController.instance.DataLevel[1].dropitem[0].gailv = 100;
+		Drive.Run(Clear12);
+		Drive.Run("tap mainbtn", "wait 5");
+		string s = Drive.Show();
+		Assert.Contains("UI Root/uplineui/moneylabel: 320", s);
+		Assert.Contains("UI Root/uplineui/energylabel: 26/30", s);
+		Drive.Run("tap storebtn", "wait 1", "tap item3");
+		Assert.Contains("garageui/buywi/buynumlabel: 1/10", Drive.Show());	// Su-27's pieces
+		Drive.Run("back", "wait 1", "tap rewardbtn", "wait 1", "tap achievementbtn");
+		Assert.Contains("achiui/items8/scrolllabel: 4/10", Drive.Show());	// 摧毁 10 建筑
+		Drive.Run("tap dailybtn");
+		Assert.Contains("dailyui/items1/scrolllabel: 1/3", Drive.Show());	// 通过3个关卡
+		Drive.Run("back", "wait 1", "tap battlebtn", "wait 1");
+		Assert.Contains("starwis0/starlabels0: 6/18", Drive.Show());
+		Drive.Run("tap btn1", "wait 1");
+		s = Drive.Show();
+		Assert.Contains("level2/starobj2/startrueflag2", s);
+		Assert.DoesNotContain("level3/lockflag", s);
+		Assert.Empty(Engine.Errors);
+	}
+
+	// The rules the jobs rest on.
+
+	[Fact]
+	public void FirstBattleWonBeforeItsGuideEndsGetsAllStarsOnceAndEndsTheGuide()
+	{
+		Start(0, 4f, "gamefirst", 1);
+		Drive.Run("die", "wait 3", "tap yesbtn", "kill aiplane", "kill aiplane", "kill aiplane", "wait 2");
+		string s = Drive.Show();
+		Assert.Contains("resultuilevel_win/upstarflag2", s);	// the first battle's gift, though shot down
+		Assert.Contains("resultuilevel_win/starflag1:", s);
+		Assert.Contains("gamefirst=0\n", Drive.Run("prefs"));
+
+		// the next battle: no guide, the stars as earned (HP goal missed), the best stars kept
+		Drive.Run("tap mainbtn", "wait 5", "tap battlebtn", "wait 1", "tap btn1", "wait 1",
+			"tap level1/levelbtn", "wait 1", "tap startbtn", "wait 4");
+		Assert.Contains("pausebtn", Drive.Show());
+		Drive.Run("die", "wait 3", "tap yesbtn", "kill aiplane", "kill aiplane", "kill aiplane", "wait 2");
+		s = Drive.Show();
+		Assert.Contains("resultuilevel_win/upstarflag1", s);
+		Assert.DoesNotContain("upstarflag2", s);
+		Assert.DoesNotContain("win/starflag1:", s);
+		string p = Drive.Run("prefs");
+		Assert.Contains("levelstar0=111\n", p);
+		Assert.Contains("curlevel=1\n", p);
+	}
+
+	[Fact]
+	public void TimeGoalIsMissedAfterItsMinutes()
+	{
+		Start(0, 4f);
+		Drive.Run("wait 180", "kill aiplane", "kill aiplane", "kill aiplane", "wait 2");
+		string s = Drive.Show();
+		Assert.Contains("resultuilevel_win/timelabel: 03:0", s);
+		Assert.Contains("resultuilevel_win/upstarflag1", s);
+		Assert.DoesNotContain("upstarflag2", s);	// 3 分钟完成关卡
+		string p = Drive.Run("prefs");
+		Assert.Contains("levelstar0=11\n", p);
+		Assert.Contains("biglevel0=1000002\n", p);
+		Assert.Contains("curlevel=1\n", p);
+	}
+
+	[Fact]
+	public void LossAtTheSecondStepPays60PercentAndChooseFighterOpensTheGarage()
+	{
+		Start(3, 4f, "curlevel", 3, "falsefirst", 0);
+		Drive.Run("kill aiplane", "kill aiplane", "kill aiplane");	// step 1 of 1-4 done
+		Assert.True(Battle.Kill(AI_TYPE.aiplane));	// step 2's planes are there
+		Drive.Run("die", "wait 3", "tap nobtn", "wait 1");
+		string s = Drive.Show();
+		Assert.Contains("resultuilevel_lose/explabel: 42", s);
+		Assert.Contains("resultuilevel_lose/moneylabel: 96", s);
+		Drive.Run("tap strongbtn", "wait 5");
+		Assert.Contains("UI Root/garageui/", Drive.Show());
+	}
+
+	[Fact]
+	public void ReliveWithoutDiamondsIsRefusedBackLosesAndRetryWithoutEnergyOpensTheEnergyShop()
+	{
+		Start(1, 4f, "curlevel", 1, "diamond", 4, "energy", 7, "falsefirst", 0);
+		Drive.Run("die", "wait 3", "tap yesbtn");
+		Assert.Equal(1f, GameUIController.instance.reliveui.hintwi.alpha);	// the "too few diamonds" hint
+		Assert.Contains("diamond=4\n", Drive.Run("prefs"));
+		Assert.False(Battle.Kill(AI_TYPE.smallbuild));	// still down
+
+		Drive.Run("back", "wait 1");	// Back declines
+		Assert.Contains("resultuilevel_lose/explabel", Drive.Show());
+		Drive.Run("tap retrybtn", "wait 5");
+		string s = Drive.Show();
+		Assert.Contains("UI Root/chargeui/selectfors2", s);	// the shop on its energy tab
+		Assert.Contains("/energylabel: 3/30", s);
+	}
+
+	[Fact]
+	public void WinningTheLastLevelOfAnIslandCreditsTheFinishIslandAchievement()
+	{
+		Start(5, 4f, "curlevel", 5, "biglevel0", 1033333);
+		Drive.Run("kill smallbuild", "kill smallbuild", "kill smallbuild", "kill aibunker",
+			"kill aiboss", "kill aiplane", "kill aiplane", "wait 3");
+		Assert.Contains("resultuilevel_win/upstarflag0", Drive.Show());
+		Drive.Run("tap mainbtn", "wait 5", "tap rewardbtn", "wait 1", "tap achievementbtn");
+		Assert.Contains("achiui/items0/scrolllabel: 1/1", Drive.Show());	// 完成关卡 1-6
+		Assert.Contains("item_achi0=1\n", Drive.Run("prefs"));
+	}
+}
