@@ -207,6 +207,10 @@ public static class Scenes
 			// the third energy item (max energy +10) is the widget that goes once bought 3 times
 			ChargeUI ch = (ChargeUI)c;
 			ch.energyitems[2].transform.parent = ch.item3wi.transform;
+		} else if (c is MainUI) {
+			// the button hints are off until showhint finds a reason (it only turns some of them on)
+			MainUI m = (MainUI)c;
+			foreach (UISprite s in new[] { m.moregamehint, m.rewardhint, m.challengehint, m.dailyhint, m.storehint }) s.enabled = false;
 		} else if (c is EffectUI) {
 			((EffectUI)c).moveeffect.gameObject.SetActive(false);
 		} else if (c is UIController) {

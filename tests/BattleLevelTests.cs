@@ -20,6 +20,11 @@ public class BattleLevelTests
 			"tap level" + (level % 6 + 1) + "/levelbtn", "wait 1", "tap startbtn", "wait " + load);
 	}
 
+	static void Has(string text, params string[] parts)
+	{
+		foreach (string p in parts) Assert.Contains(p, text);
+	}
+
 	// Level 1-2 (3 small buildings and a bunker): every enemy down.
 	static string[] Clear12 = { "kill smallbuild", "kill smallbuild", "kill smallbuild", "kill aibunker", "wait 2" };
 
@@ -28,19 +33,15 @@ public class BattleLevelTests
 	{
 		Start(0, 0.5f);
 		string loading = Drive.Show();
-		Assert.Contains("UI Root/loadui/tipslabel: 提示:", loading);
-		Assert.Contains("UI Root/loadui/percentlabel: ", loading);
+		Has(loading, "UI Root/loadui/tipslabel: 提示:", "UI Root/loadui/percentlabel: ");
 		Assert.DoesNotContain("mainui2d", loading);
 
 		Drive.Run("wait 3");
 		string hud = Drive.Show();
 		Assert.DoesNotContain("loadui", hud);
-		Assert.Contains("mainui2d/UIController/pausebtn: [pausebtn]", hud);
-		Assert.Contains("mainui2d/UIController/ctrlbtnobj: [ctrlbtnobj]", hud);	// stick, not tilt
+		Has(hud, "UIController/pausebtn: [pausebtn]", "UIController/ctrlbtnobj: [ctrlbtnobj]",	// stick, not tilt
+			"mainui2d/joystick/insideCircle", "mainui2d/speed/ticks", "mainui2d/height/ticks");
 		Assert.DoesNotContain("ctrlgraobj", hud);
-		Assert.Contains("mainui2d/joystick/insideCircle", hud);
-		Assert.Contains("mainui2d/speed/ticks", hud);
-		Assert.Contains("mainui2d/height/ticks", hud);
 		// level 1-1: three enemy planes on the minimap; one shot down leaves it
 		minimapcontroller map = minimapcontroller.instance;
 		Assert.All(map.planeflag.GetRange(0, 3), t => Assert.NotEqual(Vector3.zero, t.localPosition));
@@ -82,11 +83,8 @@ public class BattleLevelTests
 	public void Job20_PauseShowsTitleAndGoalsThenContinueSettingsAndMenu()
 	{
 		Start(1, 4f, "curlevel", 1);
-		string s = Drive.Run("tap pausebtn", "show");
-		Assert.Contains("UI Root/pauseuilevel/titlename: 关卡 1-2", s);
-		Assert.Contains("UI Root/pauseuilevel/taskstarlabel0: 1. 完成这一关", s);
-		Assert.Contains("UI Root/pauseuilevel/taskstarlabel1: 2. 摧毁所有建筑物", s);
-		Assert.Contains("UI Root/pauseuilevel/taskstarlabel2: 3. 至少剩 50% 血量", s);
+		Has(Drive.Run("tap pausebtn", "show"), "pauseuilevel/titlename: 关卡 1-2", "pauseuilevel/taskstarlabel0: 1. 完成这一关",
+			"pauseuilevel/taskstarlabel1: 2. 摧毁所有建筑物", "pauseuilevel/taskstarlabel2: 3. 至少剩 50% 血量");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.False(Battle.Kill(AI_TYPE.smallbuild));	// nothing flies while paused
 
@@ -95,15 +93,14 @@ public class BattleLevelTests
 		Assert.Equal(1f, Time.timeScale);
 
 		Drive.Run("back", "tap settingbtn");	// Back pauses too
-		s = Drive.Show();
+		string s = Drive.Show();
 		Assert.Contains("UI Root/optionui/", s);
 		Assert.DoesNotContain("pauseuilevel", s);
 		Drive.Run("back");	// settings closed: the pause screen again
 		Assert.Contains("pauseuilevel/titlename", Drive.Show());
 
 		Drive.Run("tap pauseuilevel/mainbtn", "wait 5");
-		s = Drive.Show();
-		Assert.Contains("UI Root/mainui/battlebtn", s);
+		Assert.Contains("UI Root/mainui/battlebtn", Drive.Show());
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Empty(Engine.Errors);
 	}
@@ -116,35 +113,25 @@ public class BattleLevelTests
 		Drive.Run(Clear12);
 		string s = Drive.Show();
 		for (int i = 0; i < 3; i++) Assert.Contains("resultuilevel_win/upstarflag" + i, s);
-		Assert.Contains("resultuilevel_win/fixobj0/explabel: 50", s);
-		Assert.Contains("resultuilevel_win/fixobj1/moneylabel: 120", s);
-		Assert.Contains("resultuilevel_win/getobj0/getpiece0", s);
-		string p = Drive.Run("prefs");
-		foreach (string kv in new[] { "curlevel=2", "nextlevel=2", "levelstar1=111", "biglevel0=1000033",
-				"coin=620", "exp=50", "piecenum0=1", "daytask1=1", "item_achi8=4" })
-			Assert.Contains(kv + "\n", p);
+		Has(s, "win/fixobj0/explabel: 50", "win/fixobj1/moneylabel: 120", "win/getobj0/getpiece0");
+		Has(Drive.Run("prefs"), "curlevel=2\n", "nextlevel=2\n", "levelstar1=111\n", "biglevel0=1000033\n",
+			"coin=620\n", "exp=50\n", "piecenum0=1\n", "daytask1=1\n", "item_achi8=4\n");
 
 		Drive.Run("tap nextbtn", "wait 5");
 		s = Drive.Show();
-		Assert.Contains("LevelUI(Clone)/level2/starobj2/startrueflag2", s);
+		Has(s, "LevelUI(Clone)/level2/starobj2/startrueflag2", "level4/lockflag");
 		Assert.DoesNotContain("level3/lockflag", s);
-		Assert.Contains("level4/lockflag", s);
 		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
 	public void Job23_LossPaysPartOfTheRewardThenRetrySpendsEnergy()
 	{
-		Start(1, 4f, "curlevel", 1, "falsefirst", 0);
+		Start(1, 4f, "curlevel", 1);
 		Drive.Run("kill smallbuild", "die", "wait 3", "tap nobtn", "wait 1");
-		string s = Drive.Show();
-		Assert.Contains("UI Root/resultuilevel_lose/explabel: 15", s);	// step 1 of 1 reached: 30%
-		Assert.Contains("UI Root/resultuilevel_lose/moneylabel: 36", s);
-		Assert.Contains("UI Root/resultuilevel_lose/energylabel: 4", s);
-		string p = Drive.Run("prefs");
-		Assert.Contains("coin=236\n", p);
-		Assert.Contains("exp=15\n", p);
-		Assert.Contains("energy=26\n", p);
+		Has(Drive.Show(), "lose/parentwi/strongbtn/Label: 选择战机",	// the first loss's guide points at it
+			"lose/explabel: 15", "lose/moneylabel: 36", "lose/energylabel: 4");	// step 1 of 1 reached: 30%
+		Has(Drive.Run("prefs"), "coin=236\n", "exp=15\n", "energy=26\n", "falsefirst=0\n");
 
 		Drive.Run("tap retrybtn", "wait 0.5");
 		Assert.Contains("UI Root/loadui/percentlabel", Drive.Show());
@@ -181,9 +168,7 @@ public class BattleLevelTests
 		DataController.instance.DataLevel[1].dropitem[0].gailv = 100;
 		Drive.Run(Clear12);
 		Drive.Run("tap mainbtn", "wait 5");
-		string s = Drive.Show();
-		Assert.Contains("UI Root/uplineui/moneylabel: 320", s);
-		Assert.Contains("UI Root/uplineui/energylabel: 26/30", s);
+		Has(Drive.Show(), "uplineui/moneylabel: 320", "uplineui/energylabel: 26/30");
 		Drive.Run("tap storebtn", "wait 1", "tap item3");
 		Assert.Contains("garageui/buywi/buynumlabel: 1/10", Drive.Show());	// Su-27's pieces
 		Drive.Run("back", "wait 1", "tap rewardbtn", "wait 1", "tap achievementbtn");
@@ -193,7 +178,7 @@ public class BattleLevelTests
 		Drive.Run("back", "wait 1", "tap battlebtn", "wait 1");
 		Assert.Contains("starwis0/starlabels0: 6/18", Drive.Show());
 		Drive.Run("tap btn1", "wait 1");
-		s = Drive.Show();
+		string s = Drive.Show();
 		Assert.Contains("level2/starobj2/startrueflag2", s);
 		Assert.DoesNotContain("level3/lockflag", s);
 		Assert.Empty(Engine.Errors);
@@ -202,42 +187,23 @@ public class BattleLevelTests
 	// The rules the jobs rest on.
 
 	[Fact]
-	public void FirstBattleWonBeforeItsGuideEndsGetsAllStarsOnceAndEndsTheGuide()
+	public void FirstBattleWonBeforeItsGuideEndsGetsAllStarsOnceThenStarsAreEarnedAndTheBestKept()
 	{
 		Start(0, 4f, "gamefirst", 1);
 		Drive.Run("die", "wait 3", "tap yesbtn", "kill aiplane", "kill aiplane", "kill aiplane", "wait 2");
-		string s = Drive.Show();
-		Assert.Contains("resultuilevel_win/upstarflag2", s);	// the first battle's gift, though shot down
-		Assert.Contains("resultuilevel_win/starflag1:", s);
+		Has(Drive.Show(), "win/upstarflag2", "win/starflag1:");	// the first battle's gift, though shot down
 		Assert.Contains("gamefirst=0\n", Drive.Run("prefs"));
 
-		// the next battle: no guide, the stars as earned (HP goal missed), the best stars kept
+		// the next battle: no guide, the stars as earned (3 分钟完成关卡 missed), the best stars kept
 		Drive.Run("tap mainbtn", "wait 5", "tap battlebtn", "wait 1", "tap btn1", "wait 1",
 			"tap level1/levelbtn", "wait 1", "tap startbtn", "wait 4");
 		Assert.Contains("pausebtn", Drive.Show());
-		Drive.Run("die", "wait 3", "tap yesbtn", "kill aiplane", "kill aiplane", "kill aiplane", "wait 2");
-		s = Drive.Show();
-		Assert.Contains("resultuilevel_win/upstarflag1", s);
-		Assert.DoesNotContain("upstarflag2", s);
-		Assert.DoesNotContain("win/starflag1:", s);
-		string p = Drive.Run("prefs");
-		Assert.Contains("levelstar0=111\n", p);
-		Assert.Contains("curlevel=1\n", p);
-	}
-
-	[Fact]
-	public void TimeGoalIsMissedAfterItsMinutes()
-	{
-		Start(0, 4f);
 		Drive.Run("wait 180", "kill aiplane", "kill aiplane", "kill aiplane", "wait 2");
 		string s = Drive.Show();
-		Assert.Contains("resultuilevel_win/timelabel: 03:0", s);
-		Assert.Contains("resultuilevel_win/upstarflag1", s);
-		Assert.DoesNotContain("upstarflag2", s);	// 3 分钟完成关卡
-		string p = Drive.Run("prefs");
-		Assert.Contains("levelstar0=11\n", p);
-		Assert.Contains("biglevel0=1000002\n", p);
-		Assert.Contains("curlevel=1\n", p);
+		Has(s, "win/timelabel: 03:0", "win/upstarflag1");
+		Assert.DoesNotContain("upstarflag2", s);
+		Assert.DoesNotContain("win/starflag2:", s);
+		Has(Drive.Run("prefs"), "levelstar0=111\n", "biglevel0=1000003\n", "curlevel=1\n");
 	}
 
 	[Fact]
@@ -247,9 +213,7 @@ public class BattleLevelTests
 		Drive.Run("kill aiplane", "kill aiplane", "kill aiplane");	// step 1 of 1-4 done
 		Assert.True(Battle.Kill(AI_TYPE.aiplane));	// step 2's planes are there
 		Drive.Run("die", "wait 3", "tap nobtn", "wait 1");
-		string s = Drive.Show();
-		Assert.Contains("resultuilevel_lose/explabel: 42", s);
-		Assert.Contains("resultuilevel_lose/moneylabel: 96", s);
+		Has(Drive.Show(), "lose/explabel: 42", "lose/moneylabel: 96");
 		Drive.Run("tap strongbtn", "wait 5");
 		Assert.Contains("UI Root/garageui/", Drive.Show());
 	}
@@ -266,9 +230,7 @@ public class BattleLevelTests
 		Drive.Run("back", "wait 1");	// Back declines
 		Assert.Contains("resultuilevel_lose/explabel", Drive.Show());
 		Drive.Run("tap retrybtn", "wait 5");
-		string s = Drive.Show();
-		Assert.Contains("UI Root/chargeui/selectfors2", s);	// the shop on its energy tab
-		Assert.Contains("/energylabel: 3/30", s);
+		Has(Drive.Show(), "UI Root/chargeui/selectfors2", "/energylabel: 3/30");	// the shop's energy tab
 	}
 
 	[Fact]

@@ -1,36 +1,89 @@
-// Job 1: the way back to the menu goes through scene 1 (MidLoading): the loading screen with a tip and its percent,
-// then the screen that MenuUIController.beginshow asks for.
+// Job 1: the menu comes up through scene 1 (MidLoading) as the game goes back to it: the loading screen with a tip
+// and its percent, then the screen that MenuUIController.beginshow asks for.
 using System.Globalization;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 public class MenuStartTests
 {
-	static string Load(BeginShow show, params object[] save)
+	// Back to the menu through scene 1, as the battle's result screens do; `seconds` after the load.
+	static string Load(BeginShow show, float seconds, params object[] save)
 	{
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Drive.Fresh(save);
 		MenuUIController.beginshow = show;
 		MidLoading.loadlevel = (int)LOADLEVEL.HOME;
 		Application.LoadLevel(1);
-		Engine.Run(1f);
+		Engine.Run(seconds);
 		return Drive.Show();
 	}
 
+	static MenuUIState State { get { return MenuBackController.instance.curstate; } }
+
 	[Fact]
-	public void Dump()
+	public void LoadingScreenWithTipAndPercentThenTheMainScreen()
 	{
-		using (StreamWriter w = new StreamWriter("/tmp/scratch/start.txt")) {
-			foreach (BeginShow b in System.Enum.GetValues(typeof(BeginShow))) {
-				w.WriteLine("=== " + b);
-				w.WriteLine(Load(b, "menufirst", 0, "saleid", 1, "nextlevel", 7, "curlevel", 7, "biglevel1", 1000000, "energy", 2));
-				w.WriteLine("--- after 3");
-				Drive.Run("wait 3");
-				w.WriteLine(Drive.Show());
-				w.WriteLine(MenuBackController.instance.curstate + " " + string.Join(",", MenuBackController.instance.prestate));
-				w.WriteLine(string.Join("\n", Engine.Errors));
-			}
-		}
+		string loading = Load(BeginShow.main, 1f, "coin", 1234, "diamond", 56, "energy", 30, "menufirst", 0, "saleid", 1);
+		Assert.Contains("UI Root/menuload/tipslabel: 提示:" + GlobalInf.tips[MenuLoad.tipsindex], loading);
+		Assert.Matches("UI Root/menuload/percentlabel: [1-9][0-9]?%", loading);
+		Assert.DoesNotContain("uplineui", loading);
+		Assert.DoesNotContain("mainui", loading);
+		int first = MenuLoad.curprogress;
+		Drive.Run("wait 1");
+		Assert.True(MenuLoad.curprogress > first && MenuLoad.curprogress < 100);
+		Assert.Equal(MenuUIState.loading, State);
+
+		Drive.Run("wait 2");
+		string main = Drive.Show();
+		Assert.DoesNotContain("menuload", main);
+		Assert.Contains("UI Root/uplineui/moneylabel: 1,234", main);
+		Assert.Contains("UI Root/uplineui/diamondlabel: 56", main);
+		Assert.Contains("UI Root/uplineui/energylabel: 30/30", main);
+		Assert.Contains("UI Root/mainui/planenamelabel: F-5E", main);
+		Assert.Equal(MenuUIState.mainui, State);
+		Assert.Empty(MenuBackController.instance.prestate);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void BeginShowOpensTheLevelListTheEnergyShopTheGarageOrTheChallenges()
+	{
+		object[] save = { "menufirst", 0, "saleid", 1, "curlevel", 7, "nextlevel", 7, "biglevel1", 1000000, "energy", 2 };
+		// level: the island of the next level, over the battle map
+		string s = Load(BeginShow.level, 4f, save);
+		Assert.Contains("UI Root/LevelUI(Clone)/titlelabel: 岛屿 2", s);
+		Assert.Equal(MenuUIState.levelui, State);
+		Assert.Equal(new[] { MenuUIState.mainui, MenuUIState.battleui }, MenuBackController.instance.prestate);
+		// level_energy: the shop's energy tab over the battle map
+		s = Load(BeginShow.level_energy, 4f, save);
+		Assert.Contains("UI Root/chargeui/selectfors2: [selectfors2]", s);
+		Assert.Contains("UI Root/chargeui/chargeitemobj2/energylabel: 2/30", s);
+		Assert.Contains("UI Root/BattleUI(Clone)/starwis1/starlabels1: 0/18", s);
+		Assert.Equal(MenuUIState.chargeui, State);
+		// garage: needs the garage object, which the menu loads 0.8 s after its start
+		s = Load(BeginShow.garage, 4f, save);
+		Assert.Contains("UI Root/garageui/planenamelabel: F-5E", s);
+		Assert.True(MenuUIController.instance.jikuobj.activeSelf);
+		Assert.Equal(MenuUIState.garageui, State);
+		// challenge
+		s = Load(BeginShow.challenge, 4f, save);
+		Assert.Contains("UI Root/challengeui/challengeitem0/area1wi/forchancewi/numlabel: 3/3", s);
+		Assert.Equal(MenuUIState.challengeui, State);
+		Assert.DoesNotContain("mainui/", s);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void FirstLaunchGoesStraightToTheMainScreenWithTheNewSave()
+	{
+		Drive.Fresh();
+		Application.LoadLevel(0);
+		Engine.Run(1f);
+
+		string main = Drive.Show();
+		Assert.Contains("UI Root/uplineui/moneylabel: 200", main);
+		Assert.Contains("UI Root/uplineui/diamondlabel: 20", main);
+		Assert.Contains("UI Root/uplineui/energylabel: 30/30", main);
+		Assert.Contains("UI Root/mainui/planenamelabel: F-5E", main);
 	}
 }

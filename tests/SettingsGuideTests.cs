@@ -67,8 +67,10 @@ public class SettingsGuideTests
 		PlayerPrefs.SetInt("gamefirst", 0);
 		Drive.Run("tap battlebtn", "wait 1", "tap btn1", "wait 1", "tap level1/levelbtn", "wait 1", "tap startbtn", "wait 6");
 		Joystick stick = Object.FindObjectOfType<Joystick>();
-		UICamera.currentTouch = new UICamera.MouseOrTouch { pos = stick.center + new Vector2(0, 100) };
-		stick.joyStickAreaBtn.onPress(stick.joyStickAreaBtn.gameObject, true);
+		UICamera.MouseOrTouch touch = new UICamera.MouseOrTouch { pos = new Vector2(100, 100) };
+		UICamera.currentTouch = touch;
+		stick.joyStickAreaBtn.onPress(stick.joyStickAreaBtn.gameObject, true);	// the stick centres on the touch
+		touch.pos += new Vector2(0, 100);	// and the finger moves up
 		Drive.Run("wait 1");
 		return stick;
 	}
