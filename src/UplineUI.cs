@@ -159,7 +159,7 @@ public class UplineUI : MonoBehaviour {
 			show_info();
 			numaddflag = false;
 		}
-		if(MenuPlayerprefs.instance.GetEnergyrota() < 1.0f){
+		if(MenuPlayerprefs.instance.GetEnergyrota() < 1.0f && !calenergyflag){
 			calenergyflag = true;
 			caltime = onetime;
 		}

@@ -82,13 +82,15 @@ public class MenuTests
 		Assert.Contains("chargeui/selectfors2: [selectfors2]", s);
 		Assert.Contains("chargeui/chargeitemobj2/timelabel: 剩余时间 : 04:", s);
 		Assert.Contains("uplineui/energylabel: 23/30", Drive.Run("wait 250", "show"));
-		Assert.Contains("uplineui/energylabel: 23/30", Drive.Run("wait 290", "show"));
-		Assert.Contains("uplineui/energylabel: 24/30", Drive.Run("wait 11", "show"));
+		Drive.Run("wait 150", "tap energy0");	// 1 energy for 1 diamond: the countdown goes on
+		Assert.Equal(24, PlayerPrefs.GetInt("energy"));
+		Assert.Contains("uplineui/energylabel: 24/30", Drive.Run("wait 140", "show"));
+		Assert.Contains("uplineui/energylabel: 25/30", Drive.Run("wait 11", "show"));
 		// away again while the game is in the background: 900 s more
 		Engine.Focus(false);
 		PlayerPrefs.SetString("energystarttime", (long.Parse(PlayerPrefs.GetString("energystarttime")) - 9000000000L).ToString());
 		Engine.Focus(true);
-		Assert.Contains("uplineui/energylabel: 27/30", Drive.Run("wait 0.1", "show"));
+		Assert.Contains("uplineui/energylabel: 28/30", Drive.Run("wait 0.1", "show"));
 
 		Assert.Contains("chargeui/selectfors0: [selectfors0]", Drive.Run("back", "tap uplineui/moneybtn", "show"));
 		Assert.Contains("chargeui/selectfors1: [selectfors1]", Drive.Run("back", "tap uplineui/diamondbtn", "show"));
