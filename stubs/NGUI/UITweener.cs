@@ -9,11 +9,6 @@ public abstract class UITweener : MonoBehaviour
 	float mFactor = 0f;
 	int mDirection = 1;
 
-	public float tweenFactor
-	{
-		get { return mFactor; }
-	}
-
 	// NGUI's editor sets from and to to the current value when a tween is added (Reset): a tween whose
 	// from and to were left at their defaults keeps the current value, and waits to be played
 	protected void Awake()

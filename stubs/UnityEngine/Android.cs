@@ -22,10 +22,7 @@ namespace UnityEngine
 		public T Call<T>(string methodName, params object[] args) { return Cast<T>(Java(methodName, args, false)); }
 		public void CallStatic(string methodName, params object[] args) { Java(methodName, args, true); }
 		public T CallStatic<T>(string methodName, params object[] args) { return Cast<T>(Java(methodName, args, true)); }
-		public T Get<T>(string fieldName) { return Cast<T>(Field(fieldName)); }
 		public T GetStatic<T>(string fieldName) { return Cast<T>(Field(fieldName)); }
-		public void Set<T>(string fieldName, T value) { }
-		public void SetStatic<T>(string fieldName, T value) { }
 		public void Dispose() { }
 		public override string ToString() { return className == "java.lang.String" && values.Length > 0 ? values[0].ToString() : className; }
 

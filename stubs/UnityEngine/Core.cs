@@ -14,7 +14,6 @@ namespace UnityEngine
 		internal bool isDestroyed;
 
 		public virtual string name { get { return objName; } set { objName = value; } }
-		public int GetInstanceID() { return id; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		// a destroyed object compares equal to null, as in Unity
@@ -30,31 +29,14 @@ namespace UnityEngine
 		public override int GetHashCode() { return id; }
 
 		public static void Destroy(Object obj) { Engine.Destroy(obj, 0); }
-		public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
-		public static void DontDestroyOnLoad(Object obj)
-		{
-			GameObject go = obj as GameObject ?? (obj is Component ? ((Component)obj).gameObject : null);
-			if (go != null) go.transform.root.gameObject.keep = true;
-		}
 		public static Object Instantiate(Object original) { return Engine.Instantiate(original, null); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Instantiate(original, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			Object o = Engine.Instantiate(original, null);
-			Transform t = o is GameObject ? ((GameObject)o).transform : ((Component)o).transform;
-			t.position = position;
-			t.rotation = rotation;
-			return o;
-		}
-		public static Object Instantiate(Object original, Transform parent) { return Engine.Instantiate(original, parent); }
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static Object FindObjectOfType(Type type)
 		{
 			Object[] all = FindObjectsOfType(type);
 			return all.Length > 0 ? all[0] : null;
 		}
-		public static T[] FindObjectsOfType<T>() where T : Object { return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o); }
 		// active scene objects only
 		public static Object[] FindObjectsOfType(Type type)
 		{
@@ -75,24 +57,11 @@ namespace UnityEngine
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
-		public bool CompareTag(string t) { return go.tag == t; }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
-		public Component GetComponent(string type) { return go.GetComponent(type); }
 		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
-		public Component GetComponentInChildren(Type type) { return go.GetComponentInChildren(type); }
 		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-		public void SendMessage(string method) { go.SendMessage(method); }
-		public void SendMessage(string method, object value) { go.SendMessage(method, value); }
-		public void SendMessage(string method, object value, SendMessageOptions options) { go.SendMessage(method, value, options); }
 	}
-
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
 	public class Behaviour : Component
 	{
@@ -102,7 +71,6 @@ namespace UnityEngine
 			get { return enabledFlag; }
 			set { if (enabledFlag == value) return; enabledFlag = value; if (go != null) Engine.Refresh(go, false); }
 		}
-		public bool isActiveAndEnabled { get { return enabledFlag && go.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -111,23 +79,15 @@ namespace UnityEngine
 		internal Action update, lateUpdate;
 
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-		public bool IsInvoking() { return Engine.IsInvoking(this, null); }
-		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
 			IEnumerator e = Engine.CallForEnumerator(this, methodName, value);
-			return e == null ? null : Engine.StartCoroutine(this, e, methodName);
+			return e == null ? null : Engine.StartCoroutine(this, e);
 		}
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
-		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.methodName == methodName); }
-		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.stack.Count > 0 && c.stack[0] == routine); }
-		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, c => c == routine); }
 		public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
 		public static void print(object message) { Debug.Log(message); }
 	}
@@ -135,12 +95,9 @@ namespace UnityEngine
 	public sealed class GameObject : Object
 	{
 		internal List<Component> comps = new List<Component>();
-		internal bool selfActive = true, isAsset, keep;
-		internal bool pendingDestroy;
+		internal bool selfActive = true, isAsset;
 		Transform trans;
-		string goTag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -149,16 +106,8 @@ namespace UnityEngine
 			comps.Add(trans);
 			Engine.Created(this);
 		}
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
 
 		public Transform transform { get { return trans; } }
-		public GameObject gameObject { get { return this; } }
-		public string tag { get { return goTag; } set { goTag = value; } }
-		public int layer;
-		public bool CompareTag(string t) { return goTag == t; }
 
 		public bool activeSelf { get { return selfActive; } }
 		public bool activeInHierarchy
@@ -170,7 +119,6 @@ namespace UnityEngine
 				return !isAsset && !isDestroyed;
 			}
 		}
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 		public void SetActive(bool value)
 		{
 			if (selfActive == value) return;
@@ -202,16 +150,6 @@ namespace UnityEngine
 			foreach (Component c in comps) if (c is T && !c.isDestroyed) return (T)(object)c;
 			return default(T);
 		}
-		public Component GetComponent(Type type)
-		{
-			foreach (Component c in comps) if (type.IsInstanceOfType(c) && !c.isDestroyed) return c;
-			return null;
-		}
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in comps) if (c.GetType().Name == type && !c.isDestroyed) return c;
-			return null;
-		}
 		public T[] GetComponents<T>()
 		{
 			List<T> l = new List<T>();
@@ -224,12 +162,6 @@ namespace UnityEngine
 		{
 			T[] all = GetComponentsInChildren<T>(includeInactive);
 			return all.Length > 0 ? all[0] : default(T);
-		}
-		public Component GetComponentInChildren(Type type)
-		{
-			List<Component> l = new List<Component>();
-			Collect(trans, false, l);
-			return l.Find(c => type.IsInstanceOfType(c));
 		}
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -245,27 +177,6 @@ namespace UnityEngine
 			if (!inactive && !t.go.activeInHierarchy) return;
 			foreach (Component c in t.go.comps) if (!c.isDestroyed) l.Add(c);
 			foreach (Transform ch in t.children) Collect(ch, inactive, l);
-		}
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = trans; (object)t != null; t = t.parentT)
-			{
-				T c = t.go.GetComponent<T>();
-				if (c != null && t.go.activeInHierarchy) return c;
-			}
-			return default(T);
-		}
-
-		public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string method, object value, SendMessageOptions options)
-		{
-			bool found = false;
-			if (activeInHierarchy)
-				foreach (Component c in comps.ToArray())
-					if (c is MonoBehaviour && !c.isDestroyed && Engine.CallMessage((MonoBehaviour)c, method, value)) found = true;
-			if (!found && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + method + " has no receiver!");
 		}
 
 		// finds an active scene object by name, or by a path "a/b/c" ("/a/b" starts at a root)
@@ -283,16 +194,6 @@ namespace UnityEngine
 				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
 			}
 			return null;
-		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			GameObject[] all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
-		}
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			return Engine.Scene().FindAll(g => g.goTag == tag && g.activeInHierarchy).ToArray();
 		}
 	}
 
@@ -317,11 +218,9 @@ namespace UnityEngine
 			get { return parentT == null ? lrot : parentT.rotation * lrot; }
 			set { lrot = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 		public Vector3 lossyScale { get { return parentT == null ? lscale : Vector3.Scale(parentT.lossyScale, lscale); } }
 		public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
-		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -335,27 +234,11 @@ namespace UnityEngine
 			return new Vector3(Div(v.x, lscale.x), Div(v.y, lscale.y), Div(v.z, lscale.z));
 		}
 		static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
 		public void Translate(float x, float y, float z, Space space) { Translate(new Vector3(x, y, z), space); }
-		public void Translate(Vector3 v) { Translate(v, Space.Self); }
 		public void Translate(Vector3 v, Space space) { position += space == Space.Self ? rotation * v : v; }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-		public void Rotate(Vector3 e) { Rotate(e, Space.Self); }
-		public void Rotate(Vector3 e, Space space)
-		{
-			Quaternion q = Quaternion.Euler(e);
-			if (space == Space.Self) lrot = lrot * q;
-			else rotation = q * rotation;
-		}
-		public void Rotate(Vector3 axis, float angle) { lrot = lrot * Quaternion.AngleAxis(angle, axis); }
-		public void LookAt(Transform target) { LookAt(target.position); }
-		public void LookAt(Vector3 p) { rotation = Quaternion.LookRotation(p - position); }
 
 		public Transform parent { get { return parentT; } set { SetParent(value, true); } }
-		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (p == parentT) return;
@@ -375,14 +258,8 @@ namespace UnityEngine
 			if (go.isAsset && p != null && !p.go.isAsset) Engine.ToScene(this);
 			Engine.Refresh(go, true);
 		}
-		public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
-		public int GetSiblingIndex() { return parentT == null ? 0 : parentT.children.IndexOf(this); }
-		public void SetAsLastSibling() { if (parentT != null) { parentT.children.Remove(this); parentT.children.Add(this); } }
-		public void SetAsFirstSibling() { if (parentT != null) { parentT.children.Remove(this); parentT.children.Insert(0, this); } }
-		public bool IsChildOf(Transform p) { for (Transform t = this; (object)t != null; t = t.parentT) if (t == p) return true; return false; }
-		public void DetachChildren() { foreach (Transform c in children.ToArray()) c.SetParent(null, true); }
 
 		// child by name, or by a path "a/b/c"; inactive children too
 		public Transform Find(string path)
@@ -398,7 +275,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string path) { return Find(path); }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 	}
 }

@@ -15,19 +15,9 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0.9f; } }
-		public bool allowSceneActivation = true;
-	}
-
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal string methodName;
 		internal List<IEnumerator> stack = new List<IEnumerator>();
 		internal bool done;
 		internal int waitFrame;
@@ -37,46 +27,23 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		internal static double now, real, sinceLoad;
+		internal static double now;
 		public static float deltaTime { get; internal set; } = Engine.FrameTime;
-		public static float unscaledDeltaTime { get; internal set; } = Engine.FrameTime;
 		public static float timeScale = 1f;
-		public static float fixedDeltaTime = 0.02f;
 		public static int frameCount { get; internal set; }
 		public static float time { get { return (float)now; } }
-		public static float unscaledTime { get { return (float)real; } }
-		public static float realtimeSinceStartup { get { return (float)real; } }
-		public static float timeSinceLevelLoad { get { return (float)sinceLoad; } }
 	}
-
-	public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor, OSXEditor }
 
 	public static class Application
 	{
 		internal static Dictionary<int, Action> scenes = new Dictionary<int, Action>();
 		internal static int pendingLevel = -1;
-		internal static List<AsyncOperation> pendingOps = new List<AsyncOperation>();
 		public static int loadedLevel { get; internal set; }
-		public static string loadedLevelName { get { return "scene" + loadedLevel; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
-		public static int targetFrameRate = 30;
-		public static bool runInBackground;
-		public static string persistentDataPath { get { return System.IO.Path.GetTempPath(); } }
 
 		public static void RegisterScene(int index, Action build) { scenes[index] = build; }
 		// the level is loaded at the end of the frame
 		public static void LoadLevel(int index) { pendingLevel = index; }
-		public static AsyncOperation LoadLevelAsync(int index)
-		{
-			pendingLevel = index;
-			AsyncOperation op = new AsyncOperation();
-			pendingOps.Add(op);
-			return op;
-		}
 		public static void Quit() { Engine.QuitRequested = true; }
-		public static void OpenURL(string url) { Debug.Log("[OpenURL] " + url); }
 	}
 
 	public static class Resources
@@ -96,9 +63,6 @@ namespace UnityEngine
 			built[path] = go;
 			return go;
 		}
-		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
-		public static Object Load(string path, Type type) { Object o = Load(path); return o != null && type.IsInstanceOfType(o) ? o : null; }
-		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
 	}
 
 	public static class Engine
@@ -136,11 +100,11 @@ namespace UnityEngine
 			scene.Clear(); assets.Clear(); behaviours.Clear(); invokes.Clear(); coroutines.Clear();
 			toDestroy.Clear(); timedDestroy.Clear();
 			deferAwake = 0; assetMode = false; quitSent = false; QuitRequested = false;
-			Application.scenes.Clear(); Application.pendingLevel = -1; Application.pendingOps.Clear(); Application.loadedLevel = 0;
+			Application.scenes.Clear(); Application.pendingLevel = -1; Application.loadedLevel = 0;
 			Resources.builders.Clear(); Resources.built.Clear();
 			PlayerPrefs.DeleteAll();
-			Time.now = Time.real = Time.sinceLoad = 0; Time.timeScale = 1; Time.frameCount = 0;
-			Time.deltaTime = Time.unscaledDeltaTime = FrameTime;
+			Time.now = 0; Time.timeScale = 1; Time.frameCount = 0;
+			Time.deltaTime = FrameTime;
 			Input.Clear();
 			Random.seed = 0;
 			Errors.Clear();
@@ -149,11 +113,8 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			Time.frameCount++;
-			Time.unscaledDeltaTime = FrameTime;
 			Time.deltaTime = FrameTime * Time.timeScale;
 			Time.now += Time.deltaTime;
-			Time.sinceLoad += Time.deltaTime;
-			Time.real += FrameTime;
 			Input.BeginFrame();
 
 			foreach (MonoBehaviour b in behaviours.ToArray())
@@ -301,8 +262,6 @@ namespace UnityEngine
 		{
 			GameObject go = new GameObject(src.name);
 			go.selfActive = src.selfActive;
-			go.tag = src.tag;
-			go.layer = src.layer;
 			map[src] = go;
 			map[src.transform] = go.transform;
 			go.transform.localPosition = src.transform.localPosition;
@@ -376,7 +335,6 @@ namespace UnityEngine
 			if (!obj) return;
 			if (t > 0) { timedDestroy.Add(new KeyValuePair<Object, double>(obj, Time.now + t)); return; }
 			if (!toDestroy.Contains(obj)) toDestroy.Add(obj);
-			if (obj is GameObject) ((GameObject)obj).pendingDestroy = true;
 		}
 
 		static void ProcessDestroys()
@@ -453,18 +411,15 @@ namespace UnityEngine
 				return;
 			}
 			foreach (GameObject go in scene.ToArray())
-				if (!go.isDestroyed && go.transform.parentT == null && !go.keep) DestroyNow(go);
+				if (!go.isDestroyed && go.transform.parentT == null) DestroyNow(go);
 			toDestroy.Clear();
 			timedDestroy.Clear();
 			Application.loadedLevel = level;
-			Time.sinceLoad = 0;
 			deferAwake++;
 			try { build(); }
 			catch (Exception e) { Report(e, "building level " + level); }
 			finally { deferAwake--; }
 			foreach (GameObject go in scene.ToArray()) Refresh(go, false);
-			foreach (AsyncOperation op in Application.pendingOps) op.isDone = true;
-			Application.pendingOps.Clear();
 		}
 
 		// ---------------------------------------------------------------- calls by name
@@ -490,19 +445,6 @@ namespace UnityEngine
 			try { return m.Invoke(b, args); }
 			catch (TargetInvocationException e) { Report(e.InnerException, b.GetType().Name + "." + name); }
 			return null;
-		}
-
-		internal static bool CallMessage(MonoBehaviour b, string name, object value)
-		{
-			MethodInfo m = Find(b.GetType(), name, 1);
-			if (m != null && (value == null ? !m.GetParameters()[0].ParameterType.IsValueType : m.GetParameters()[0].ParameterType.IsInstanceOfType(value)))
-			{
-				Call(b, name, new object[] { value });
-				return true;
-			}
-			if (Find(b.GetType(), name, 0) == null) return false;
-			Call(b, name, null);
-			return true;
 		}
 
 		static void Report(Exception e, string where)
@@ -539,7 +481,7 @@ namespace UnityEngine
 		{
 			b.started = true;
 			object r = Call(b, "Start", null);
-			if (r is IEnumerator && !b.isDestroyed) StartCoroutine(b, (IEnumerator)r, null);
+			if (r is IEnumerator && !b.isDestroyed) StartCoroutine(b, (IEnumerator)r);
 		}
 
 		internal static IEnumerator CallForEnumerator(MonoBehaviour b, string name, object value)
@@ -568,11 +510,6 @@ namespace UnityEngine
 			invokes.RemoveAll(i => i.cancelled);
 		}
 
-		internal static bool IsInvoking(MonoBehaviour b, string name)
-		{
-			return invokes.Exists(i => !i.cancelled && i.b == (object)b && (name == null || i.name == name));
-		}
-
 		static void RunInvokes()
 		{
 			foreach (Invocation i in invokes.ToArray())
@@ -588,7 +525,7 @@ namespace UnityEngine
 		}
 
 		// ---------------------------------------------------------------- coroutines (by game time)
-		internal static Coroutine StartCoroutine(MonoBehaviour b, IEnumerator routine, string name)
+		internal static Coroutine StartCoroutine(MonoBehaviour b, IEnumerator routine)
 		{
 			if (routine == null) return null;
 			if (!b.go.activeInHierarchy)
@@ -596,7 +533,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + b.name + "' is inactive!");
 				return null;
 			}
-			Coroutine c = new Coroutine { owner = b, methodName = name };
+			Coroutine c = new Coroutine { owner = b };
 			c.stack.Add(routine);
 			coroutines.Add(c);
 			Step(c);
@@ -633,7 +570,7 @@ namespace UnityEngine
 				if (y is IEnumerator) { c.stack.Add((IEnumerator)y); continue; }
 				c.waitFrame = Time.frameCount;
 				c.waitUntil = y is WaitForSeconds ? Time.now + ((WaitForSeconds)y).seconds : -1;
-				c.waitFor = y is Coroutine || y is AsyncOperation ? y : null;
+				c.waitFor = y is Coroutine ? y : null;
 				return;
 			}
 		}
@@ -641,7 +578,6 @@ namespace UnityEngine
 		static bool Ready(Coroutine c)
 		{
 			if (c.waitFor is Coroutine) return ((Coroutine)c.waitFor).done;
-			if (c.waitFor is AsyncOperation) return ((AsyncOperation)c.waitFor).isDone;
 			if (Time.frameCount <= c.waitFrame) return false;
 			return c.waitUntil < 0 || Time.now >= c.waitUntil - Eps;
 		}
