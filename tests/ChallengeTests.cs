@@ -17,7 +17,7 @@ public class ChallengeTests
 	[Fact]
 	public void Job12_CardsUnlockByProgressAndADifficultyStartsTheBattle()
 	{
-		RewardTests.Menu("curlevel", 7);	// levels 1-1 .. 2-1 cleared
+		Drive.Menu("curlevel", 7);	// levels 1-1 .. 2-1 cleared
 		Drive.Run("tap challengebtn", "wait 1");
 		string s = Drive.Show();
 		Assert.Contains(Card + "0/area1wi/forchancewi/numlabel: 3/3", s);	// TDM opens after level 1-6
@@ -59,7 +59,7 @@ public class ChallengeTests
 	[Fact]
 	public void Job12_ChancesComeBackOneEveryFourHours()
 	{
-		RewardTests.Menu("curlevel", 12, "energy", 3,
+		Drive.Menu("curlevel", 12, "energy", 3,
 			"challengenum1", 0, "challengetime1", Ticks(10.0 / 60),	// TDM: none left, the last 10 min ago
 			"challengenum2", 1, "challengetime2", Ticks(4 + 10.0 / 60),	// DTB: one came back 10 min ago
 			"challengenum3", 1, "challengetime3", Ticks(9),	// FFA: two came back, full again
@@ -94,7 +94,7 @@ public class ChallengeTests
 	[Fact]
 	public void Job12_InfoPopupNamesTheModeAndItsPieces()
 	{
-		RewardTests.Menu("curlevel", 12);
+		Drive.Menu("curlevel", 12);
 		Drive.Run("tap challengebtn", "wait 1", "tap challengeitem3/area1wi/helpbtn", "wait 1");
 		string s = Drive.Show();
 		Assert.Contains("UI Root/challinfoui/name_label: 生存", s);

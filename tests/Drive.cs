@@ -1,5 +1,6 @@
 // Drives the game as the host's commands do (the engine is static: tests run one at a time).
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -32,6 +33,19 @@ public static class Drive
 			else PlayerPrefs.SetString((string)save[i], save[i + 1].ToString());
 		}
 	}
+
+	// The main screen on this save (guide done, no sale pop-up unless the save asks for one); later pairs win.
+	public static void Menu(params object[] save)
+	{
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		List<object> all = new List<object> { "menufirst", 0, "saleid", 1, "popsaleflag", 0 };
+		all.AddRange(save);
+		Fresh(all.ToArray());
+		Application.LoadLevel(0);
+		Engine.Run(1f);
+	}
+
+	public static MenuUIState State { get { return MenuBackController.instance.curstate; } }
 
 	// The game quit and started again: a new process (statics, engine) on the same save, scene 0 up.
 	public static void Restart()

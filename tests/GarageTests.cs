@@ -5,23 +5,12 @@ using Xunit;
 
 public class GarageTests
 {
-	// The main screen on this save (guide done, no sale pop-up unless the save asks for one).
-	static void Menu(params object[] save)
-	{
-		object[] all = new object[save.Length + 6];
-		all[0] = "menufirst"; all[1] = 0; all[2] = "saleid"; all[3] = 1; all[4] = "popsaleflag"; all[5] = 0;
-		save.CopyTo(all, 6);	// later pairs win
-		Drive.Fresh(all);
-		Application.LoadLevel(0);
-		Engine.Run(1f);
-	}
 
-	static MenuUIState State { get { return MenuBackController.instance.curstate; } }
 
 	[Fact]
 	public void GarageBuysALockedPlaneForCoinsAfterTheConfirm()
 	{
-		Menu("exp", 500, "coin", 5000);	// rank 3
+		Drive.Menu("exp", 500, "coin", 5000);	// rank 3
 		string s = Drive.Run("tap storebtn", "tap item1", "show");
 		Assert.Contains("garageui/planenamelabel: MiG-21", s);
 		Assert.Contains("garageui/valuelabel0: 340", s);
@@ -36,7 +25,7 @@ public class GarageTests
 
 		s = Drive.Run("tap buybtn", "show");
 		Assert.Contains("garageui/confirmwi/spendnumlabel: 3000", s);
-		Assert.Equal(MenuUIState.confirm_buyplane, State);
+		Assert.Equal(MenuUIState.confirm_buyplane, Drive.State);
 		Assert.Equal(5000, PlayerPrefs.GetInt("coin"));
 
 		s = Drive.Run("tap okbtn", "show");
@@ -46,26 +35,26 @@ public class GarageTests
 		Assert.Contains("garageui/upgradewi/upgradebtn: ", s);
 		Assert.DoesNotContain("confirmwi", s);
 		Assert.DoesNotContain("planelock1", s);
-		Assert.Equal(MenuUIState.garageui, State);
+		Assert.Equal(MenuUIState.garageui, Drive.State);
 		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
 	public void CancelTooFewDiamondsAndTooLowARank()
 	{
-		Menu("exp", 500, "diamond", 20);
+		Drive.Menu("exp", 500, "diamond", 20);
 		Drive.Run("tap storebtn", "tap item2", "tap buybtn", "tap closebtn", "wait 1");
 		Assert.DoesNotContain("confirmwi", Drive.Show());
-		Assert.Equal(MenuUIState.garageui, State);
+		Assert.Equal(MenuUIState.garageui, Drive.State);
 
 		// 60 diamonds wanted: the shop opens on its diamond tab, nothing is bought
 		string s = Drive.Run("tap buybtn", "tap okbtn", "show");
 		Assert.Contains("garageui/buywi/buyflag: [GY_zuanShi_01]", s);
 		Assert.Contains("chargeui/selectfors1: ", s);
-		Assert.Equal(MenuUIState.chargeui, State);
+		Assert.Equal(MenuUIState.chargeui, Drive.State);
 		Assert.Equal(1, PlayerPrefs.GetInt("planelock2", 1));
 		Drive.Run("back");
-		Assert.Equal(MenuUIState.garageui, State);
+		Assert.Equal(MenuUIState.garageui, Drive.State);
 
 		// F-15 wants rank 8: a hint instead of the confirm
 		s = Drive.Run("tap item5", "tap buybtn", "show");
@@ -78,7 +67,7 @@ public class GarageTests
 	[Fact]
 	public void PiecesBuyAPlaneOrShowWhereThePieceDropsAndGoThere()
 	{
-		Menu("exp", 1500, "piecenum0", 4, "curlevel", 3);	// rank 4, levels up to 1-4 reached
+		Drive.Menu("exp", 1500, "piecenum0", 4, "curlevel", 3);	// rank 4, levels up to 1-4 reached
 		string s = Drive.Run("tap storebtn", "tap item3", "show");
 		Assert.Contains("garageui/buywi/buyflag: [GY_SP_0]", s);
 		Assert.Contains("garageui/buywi/buynumlabel: 4/10", s);
@@ -98,10 +87,10 @@ public class GarageTests
 		Assert.Contains("startui/titlename: 关卡1-2", s);
 		Assert.DoesNotContain("garageui", s);
 		Assert.DoesNotContain("getpieceui", s);
-		Assert.Equal(MenuUIState.startui, State);
+		Assert.Equal(MenuUIState.startui, Drive.State);
 
 		// enough pieces: bought, and the piece no longer drops from boxes
-		Menu("exp", 1500, "piecenum0", 12);
+		Drive.Menu("exp", 1500, "piecenum0", 12);
 		Drive.Run("tap storebtn", "tap item3", "tap piecebtn");
 		Assert.Contains("getpieceui/pieceflag: [GY_SP_0]", Drive.Show());
 		Drive.Run("back", "tap buybtn", "tap okbtn");
@@ -115,7 +104,7 @@ public class GarageTests
 	public void HotSaleOpensTheFirstSaleOfferOnTheMainScreen()
 	{
 		// issue 8.1: saleid 0 lands on saleui1 and state sale1
-		Menu("exp", 500, "saleid", 0, "salestarttime", DateTime.Now.Ticks.ToString());
+		Drive.Menu("exp", 500, "saleid", 0, "salestarttime", DateTime.Now.Ticks.ToString());
 		string s = Drive.Run("tap storebtn", "tap item2", "show");
 		Assert.Contains("garageui/hotsalewi/hotsalebtn: ", s);
 		Assert.DoesNotContain("hotsalebtn", Drive.Run("tap item3", "show"));
@@ -124,10 +113,10 @@ public class GarageTests
 		Assert.DoesNotContain("garageui", s);
 		Assert.Contains("mainui/planenamelabel: F-5E", s);
 		Assert.Contains("saleui1/timelabel: ", s);
-		Assert.Equal(MenuUIState.sale1, State);
+		Assert.Equal(MenuUIState.sale1, Drive.State);
 		Drive.Run("back", "wait 1");
 		Assert.DoesNotContain("saleui1", Drive.Show());
-		Assert.Equal(MenuUIState.mainui, State);
+		Assert.Equal(MenuUIState.mainui, Drive.State);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -135,7 +124,7 @@ public class GarageTests
 	public void RankAndPieceButtonsActOnThePlaneSelectedWhenTheGarageOpens()
 	{
 		// issue 8.4: show_hintflag used to leave planebuydata at plane 9 (a piece plane, rank 16)
-		Menu();
+		Drive.Menu();
 		Drive.Run("tap storebtn", "tap piecebtn");
 		Assert.DoesNotContain("getpieceui", Drive.Show());
 		Assert.Contains("hitinfoui/infolabel: 需要军衔: 三等兵", Drive.Run("tap needrankbtn", "show"));
@@ -146,9 +135,9 @@ public class GarageTests
 	[Fact]
 	public void UpgradeFromTheGarageSpendsCoinsPerLevel()
 	{
-		Menu("coin", 700);
+		Drive.Menu("coin", 700);
 		string s = Drive.Run("tap storebtn", "tap upgradebtn", "show");
-		Assert.Equal(MenuUIState.upgradeui, State);
+		Assert.Equal(MenuUIState.upgradeui, Drive.State);
 		Assert.Contains("upgradeui/btnsprite1: [QH_biaoQianWeiXuanZhong]", s);	// F-5E: armour and gun
 		Assert.Contains("upgradeui/btnsprite2: [QH_biaoQianWeiXuanZhongHui]", s);
 		Assert.Contains("item0/namelabel0: 轻型装甲", s);
@@ -174,7 +163,7 @@ public class GarageTests
 
 		// back twice: the shop, then the upgrades, to the garage
 		s = Drive.Run("back", "back", "show");
-		Assert.Equal(MenuUIState.garageui, State);
+		Assert.Equal(MenuUIState.garageui, Drive.State);
 		Assert.DoesNotContain("upgradeui/", s);
 		Assert.Contains("garageui/planenamelabel: F-5E", s);
 		Assert.Empty(Engine.Errors);
@@ -183,7 +172,7 @@ public class GarageTests
 	[Fact]
 	public void UpgradeTabsMaxLevelAndEquip()
 	{
-		Menu("armourlock0", 4, "armourlock1", 2);
+		Drive.Menu("armourlock0", 4, "armourlock1", 2);
 		string s = Drive.Run("tap storebtn", "tap upgradebtn", "show");
 		Assert.Contains("item0/nextlabel0: MAX", s);
 		Assert.DoesNotContain("upgradebtn0", s);
@@ -205,9 +194,9 @@ public class GarageTests
 	[Fact]
 	public void RankListMarksTheRankAndTheExpToTheNext()
 	{
-		Menu("exp", 50914);	// issue 8.3: rank 11, 13926 into it
+		Drive.Menu("exp", 50914);	// issue 8.3: rank 11, 13926 into it
 		string s = Drive.Run("tap junxianbtn", "wait 1", "show");
-		Assert.Equal(MenuUIState.showjunxian, State);
+		Assert.Equal(MenuUIState.showjunxian, Drive.State);
 		Assert.Contains("junxianui/rankflags18: [19.元帅]", s);
 		Assert.Contains("junxianui/explabel: 13926/15364", s);
 		Assert.Contains("junxianui/nextlabel: 下一军衔: 少校", s);
@@ -216,11 +205,11 @@ public class GarageTests
 		Assert.Equal(Color.yellow, j.ranknames[10].color);
 		Drive.Run("tap junxianui/closebtn", "wait 1");
 		Assert.DoesNotContain("junxianui", Drive.Show());
-		Assert.Equal(MenuUIState.mainui, State);
+		Assert.Equal(MenuUIState.mainui, Drive.State);
 
 		// from the garage's rank button; back returns to the garage
 		Drive.Run("tap storebtn", "tap rankbtn", "back");
-		Assert.Equal(MenuUIState.garageui, State);
+		Assert.Equal(MenuUIState.garageui, Drive.State);
 		Assert.DoesNotContain("junxianui", Drive.Show());
 		Assert.Empty(Engine.Errors);
 	}
@@ -228,11 +217,11 @@ public class GarageTests
 	[Fact]
 	public void HintPopupsShowTheirMessageAndCloseThemselves()
 	{
-		Menu();
+		Drive.Menu();
 		Drive.Run("tap storebtn");
 		Assert.Contains("hitinfoui/infolabel: 机枪: 在升级界面升级和装备", Drive.Run("tap weapon1", "show"));
 		Assert.Contains("hitinfoui/infolabel: 需要军衔: 上士", Drive.Run("tap item4", "tap buybtn", "show"));
 		Assert.DoesNotContain("hitinfoui", Drive.Run("wait 2", "show"));
-		Assert.Equal(MenuUIState.garageui, State);
+		Assert.Equal(MenuUIState.garageui, Drive.State);
 	}
 }

@@ -18,7 +18,6 @@ public class MenuStartTests
 		return Drive.Show();
 	}
 
-	static MenuUIState State { get { return MenuBackController.instance.curstate; } }
 
 	[Fact]
 	public void LoadingScreenWithTipAndPercentThenTheMainScreen()
@@ -31,7 +30,7 @@ public class MenuStartTests
 		int first = MenuLoad.curprogress;
 		Drive.Run("wait 1");
 		Assert.True(MenuLoad.curprogress > first && MenuLoad.curprogress < 100);
-		Assert.Equal(MenuUIState.loading, State);
+		Assert.Equal(MenuUIState.loading, Drive.State);
 
 		Drive.Run("wait 2");
 		string main = Drive.Show();
@@ -40,7 +39,7 @@ public class MenuStartTests
 		Assert.Contains("UI Root/uplineui/diamondlabel: 56", main);
 		Assert.Contains("UI Root/uplineui/energylabel: 30/30", main);
 		Assert.Contains("UI Root/mainui/planenamelabel: F-5E", main);
-		Assert.Equal(MenuUIState.mainui, State);
+		Assert.Equal(MenuUIState.mainui, Drive.State);
 		Assert.Empty(MenuBackController.instance.prestate);
 		Assert.Empty(Engine.Errors);
 	}
@@ -52,23 +51,23 @@ public class MenuStartTests
 		// level: the island of the next level, over the battle map
 		string s = Load(BeginShow.level, 4f, save);
 		Assert.Contains("UI Root/LevelUI(Clone)/titlelabel: 岛屿 2", s);
-		Assert.Equal(MenuUIState.levelui, State);
+		Assert.Equal(MenuUIState.levelui, Drive.State);
 		Assert.Equal(new[] { MenuUIState.mainui, MenuUIState.battleui }, MenuBackController.instance.prestate);
 		// level_energy: the shop's energy tab over the battle map
 		s = Load(BeginShow.level_energy, 4f, save);
 		Assert.Contains("UI Root/chargeui/selectfors2: [selectfors2]", s);
 		Assert.Contains("UI Root/chargeui/chargeitemobj2/energylabel: 2/30", s);
 		Assert.Contains("UI Root/BattleUI(Clone)/starwis1/starlabels1: 0/18", s);
-		Assert.Equal(MenuUIState.chargeui, State);
+		Assert.Equal(MenuUIState.chargeui, Drive.State);
 		// garage: needs the garage object, which the menu loads 0.8 s after its start
 		s = Load(BeginShow.garage, 4f, save);
 		Assert.Contains("UI Root/garageui/planenamelabel: F-5E", s);
 		Assert.True(MenuUIController.instance.jikuobj.activeSelf);
-		Assert.Equal(MenuUIState.garageui, State);
+		Assert.Equal(MenuUIState.garageui, Drive.State);
 		// challenge
 		s = Load(BeginShow.challenge, 4f, save);
 		Assert.Contains("UI Root/challengeui/challengeitem0/area1wi/forchancewi/numlabel: 3/3", s);
-		Assert.Equal(MenuUIState.challengeui, State);
+		Assert.Equal(MenuUIState.challengeui, Drive.State);
 		Assert.DoesNotContain("mainui/", s);
 		Assert.Empty(Engine.Errors);
 	}

@@ -8,19 +8,7 @@ using Xunit;
 
 public class MenuTests
 {
-	// The main screen on this save (guide done, no sale pop-up); later pairs win.
-	static void Menu(params object[] save)
-	{
-		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-		object[] all = new object[save.Length + 6];
-		all[0] = "menufirst"; all[1] = 0; all[2] = "saleid"; all[3] = 1; all[4] = "popsaleflag"; all[5] = 0;
-		save.CopyTo(all, 6);
-		Drive.Fresh(all);
-		Application.LoadLevel(0);
-		Engine.Run(1f);
-	}
 
-	static MenuUIState State { get { return MenuBackController.instance.curstate; } }
 
 	// A number from data/game.json, e.g. Data("levellockinfo", 1, "moneybuy").
 	static int Data(string table, int row, string field)
@@ -32,7 +20,7 @@ public class MenuTests
 	[Fact]
 	public void Job2_MainScreenBrowsesOwnedPlanesShowsRankAndHintsAndKeepsThePlane()
 	{
-		Menu("exp", 50914, "planelock3", 0, "planelock5", 0);
+		Drive.Menu("exp", 50914, "planelock3", 0, "planelock5", 0);
 		string s = Drive.Show();
 		Assert.Contains("mainui/planenamelabel: F-5E", s);
 		Assert.Contains("mainui/planelevellabel: 1", s);
@@ -58,7 +46,7 @@ public class MenuTests
 		Assert.Contains("mainui/planenamelabel: F-15", Drive.Run("back", "show"));
 
 		// no hints: the bonus taken today, the new planes seen, more games visited
-		Menu("platform_bonus_date", DateTime.Now.ToString("yyyy-MM-dd"), "planehint0", 0, "firstshowgame", 1);
+		Drive.Menu("platform_bonus_date", DateTime.Now.ToString("yyyy-MM-dd"), "planehint0", 0, "firstshowgame", 1);
 		s = Drive.Show();
 		Assert.DoesNotContain("dailyhint", s);
 		Assert.DoesNotContain("storehint", s);
@@ -71,7 +59,7 @@ public class MenuTests
 	public void Job3_TopBarShowsTheSaveRegainsEnergyAndOpensTheShopTabs()
 	{
 		string away = DateTime.Now.AddSeconds(-650).Ticks.ToString();	// 650 s away: +2, 250 s to the next
-		Menu("coin", 1234567, "diamond", 1234, "energy", 20, "energystarttime", away);
+		Drive.Menu("coin", 1234567, "diamond", 1234, "energy", 20, "energystarttime", away);
 		string s = Drive.Show();
 		Assert.Contains("uplineui/moneylabel: 1,234,567", s);
 		Assert.Contains("uplineui/diamondlabel: 1,234", s);
@@ -95,13 +83,13 @@ public class MenuTests
 		Assert.Contains("chargeui/selectfors0: [selectfors0]", Drive.Run("back", "tap uplineui/moneybtn", "show"));
 		Assert.Contains("chargeui/selectfors1: [selectfors1]", Drive.Run("back", "tap uplineui/diamondbtn", "show"));
 		Drive.Run("back");
-		Assert.Equal(MenuUIState.mainui, State);
+		Assert.Equal(MenuUIState.mainui, Drive.State);
 
 		// back button: one screen back; home button: back to the main screen, then on to the garage
 		Drive.Run("tap battlebtn", "tap btn1", "tap uplineui/backbtn");
-		Assert.Equal(MenuUIState.battleui, State);
+		Assert.Equal(MenuUIState.battleui, Drive.State);
 		Drive.Run("tap btn1", "tap level1/levelbtn", "tap uplineui/homebtn");
-		Assert.Equal(MenuUIState.garageui, State);
+		Assert.Equal(MenuUIState.garageui, Drive.State);
 		Assert.Equal(new[] { MenuUIState.mainui }, MenuBackController.instance.prestate);
 		Assert.DoesNotContain("LevelUI(Clone)", Drive.Show());
 		Assert.Empty(Engine.Errors);
@@ -111,7 +99,7 @@ public class MenuTests
 	public void Job4_BattleMapShowsStarsAndBuysAReachedIslandAfterTheConfirm()
 	{
 		int price = Data("levellockinfo", 1, "moneybuy");
-		Menu("coin", price + 50, "curlevel", 7, "biglevel0", 1000321);
+		Drive.Menu("coin", price + 50, "curlevel", 7, "biglevel0", 1000321);
 		string s = Drive.Run("tap battlebtn", "show");
 		Assert.Contains("BattleUI(Clone)/starwis0/starlabels0: 6/18", s);
 		Assert.Contains("BattleUI(Clone)/allstarlabel: 6", s);
@@ -121,14 +109,14 @@ public class MenuTests
 
 		// island 3 is not reached yet: a hint, nothing else
 		Assert.Contains("hitinfoui/infolabel: 请先解锁前面的岛屿", Drive.Run("tap btn3", "show"));
-		Assert.Equal(MenuUIState.battleui, State);
+		Assert.Equal(MenuUIState.battleui, Drive.State);
 		Assert.DoesNotContain("hitinfoui", Drive.Run("wait 2", "show"));
 
 		// island 2 is reached (level 8 unlocked): the confirm shows its price, then the coins buy it
 		s = Drive.Run("tap btn2", "show");
 		Assert.Contains("confirmwi/reqlabel: 需要 " + Data("levellockinfo", 1, "maxstar"), s);
 		Assert.Contains("confirmwi/spendnumlabel: 第 " + price, s);
-		Assert.Equal(MenuUIState.confirm_unlocklevel, State);
+		Assert.Equal(MenuUIState.confirm_unlocklevel, Drive.State);
 		Assert.Equal(price + 50, PlayerPrefs.GetInt("coin"));
 		s = Drive.Run("tap buybtn", "show");
 		Assert.Equal(50, PlayerPrefs.GetInt("coin"));
@@ -137,7 +125,7 @@ public class MenuTests
 		Assert.Contains("BattleUI(Clone)/starwis1/starlabels1: 0/18", s);
 		Assert.DoesNotContain("requirewi1", s);
 		Assert.DoesNotContain("confirmwi", s);
-		Assert.Equal(MenuUIState.battleui, State);
+		Assert.Equal(MenuUIState.battleui, Drive.State);
 		Assert.Contains("LevelUI(Clone)/titlelabel: 岛屿 2", Drive.Run("tap btn2", "show"));
 		Assert.Empty(Engine.Errors);
 	}
@@ -145,7 +133,7 @@ public class MenuTests
 	[Fact]
 	public void Job5_LevelListShowsLocksStarsAndBattleTypes()
 	{
-		Menu("curlevel", 8, "biglevel0", 1321321, "biglevel1", 1000012);
+		Drive.Menu("curlevel", 8, "biglevel0", 1321321, "biglevel1", 1000012);
 		string[] flag = { "", "ZY_biaoZhiFeiJi", "ZY_biaoZhiJianZhu", "ZY_biaoZhiZhanJian" };
 		string s = Drive.Run("tap battlebtn", "tap btn2", "show");
 		Assert.Contains("LevelUI(Clone)/titlelabel: 岛屿 2", s);
@@ -164,7 +152,7 @@ public class MenuTests
 
 		// a locked level: a hint; an open one: its start panel
 		Assert.Contains("hitinfoui/infolabel: 请先通过前面的关卡", Drive.Run("tap level4/levelbtn", "show"));
-		Assert.Equal(MenuUIState.levelui, State);
+		Assert.Equal(MenuUIState.levelui, Drive.State);
 		Assert.Contains("startui/titlename: 关卡2-3", Drive.Run("tap level3/levelbtn", "show"));
 
 		// the same six items on island 1 show their stars again
@@ -177,7 +165,7 @@ public class MenuTests
 	[Fact]
 	public void Job6_StartPanelShowsGoalsRewardsAndDropsThenStartSpendsEnergyAndLoadsTheBattle()
 	{
-		Menu("energy", 10, "curlevel", 7, "levelstar5", 101);
+		Drive.Menu("energy", 10, "curlevel", 7, "levelstar5", 101);
 		string s = Drive.Run("tap battlebtn", "tap btn1", "tap level6/levelbtn", "show");
 		Assert.Contains("startui/titlename: 关卡1-6", s);
 		Assert.Contains("startui/starinfo0: 1. 完成这一关", s);
@@ -209,7 +197,7 @@ public class MenuTests
 	[Fact]
 	public void Job17_BackClosesEachScreenAndExitsOnTheMainScreen()
 	{
-		Menu("curlevel", 7);
+		Drive.Menu("curlevel", 7);
 		string[][] paths = {
 			new[] { "tap battlebtn", "tap btn1", "tap level2/levelbtn", "tap getpieceitem0/itembtn" },
 			new[] { "tap battlebtn", "tap btn2" }, new[] { "tap storebtn", "tap upgradebtn" },
@@ -221,9 +209,9 @@ public class MenuTests
 			MenuUIState.bonusui, MenuUIState.showjunxian };
 		for (int p = 0; p < paths.Length; p++) {
 			Drive.Run(paths[p]);
-			Assert.Equal(first[p], State);
-			for (int i = 0; i < 5 && State != MenuUIState.mainui; i++) Drive.Run("back", "wait 1");
-			Assert.Equal(MenuUIState.mainui, State);
+			Assert.Equal(first[p], Drive.State);
+			for (int i = 0; i < 5 && Drive.State != MenuUIState.mainui; i++) Drive.Run("back", "wait 1");
+			Assert.Equal(MenuUIState.mainui, Drive.State);
 			Assert.Empty(MenuBackController.instance.prestate);
 			string s = Drive.Show();
 			foreach (string line in s.Split('\n'))

@@ -8,17 +8,6 @@ using Xunit;
 
 public class RewardTests
 {
-	// The main screen of a player past the guide, no sale popping up.
-	internal static void Menu(params object[] save)
-	{
-		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-		Drive.Fresh(save);
-		PlayerPrefs.SetInt("menufirst", 0);
-		PlayerPrefs.SetInt("popsaleflag", 0);
-		PlayerPrefs.SetString("salestarttime", DateTime.Now.Ticks.ToString());
-		Application.LoadLevel(0);
-		Engine.Run(3f);
-	}
 
 	static int Pref(string key) { return PlayerPrefs.GetInt(key); }
 
@@ -28,7 +17,7 @@ public class RewardTests
 	[Fact]
 	public void Job11_BuyBoxesForDiamondsOpenThemAndSeeTheReveal()
 	{
-		Menu("diamond", 100);
+		Drive.Menu("diamond", 100);
 		Drive.Run("tap boxbtn", "wait 1");
 		Assert.Contains(Box + "shownumlabel: 0", Drive.Show());
 
@@ -75,7 +64,7 @@ public class RewardTests
 	// The diamonds, coins and energy that opening n boxes pays (from a fresh seed), and the pieces.
 	static int[] Open(int boxes, params object[] save)
 	{
-		Menu(save.Concat(new object[] { "haveboxnum", boxes }).ToArray());
+		Drive.Menu(save.Concat(new object[] { "haveboxnum", boxes }).ToArray());
 		Drive.Run("tap boxbtn", "wait 1", "tap openallbtn", "wait 4");
 		int pieces = Enumerable.Range(0, 10).Sum(i => Pref("piecenum" + i));
 		return new[] { Pref("diamond") - 20, PlayerPrefs.GetInt("coin", 200) - 200, PlayerPrefs.GetInt("energy", 30) - 30, pieces };
@@ -105,7 +94,7 @@ public class RewardTests
 	public void Job11_AchievementTiersAreClaimedOneAtATime()
 	{
 		// 60 planes shot down: tier 1 (50) done, tier 2 (200) not; tier 3 of warships already claimed
-		Menu("item_achi6", 60, "item_achi7", 250, "starachi7", 3);
+		Drive.Menu("item_achi6", 60, "item_achi7", 250, "starachi7", 3);
 		Assert.Contains("UI Root/mainui/rewardhint", Drive.Show());
 		Drive.Run("tap rewardbtn", "wait 1");
 		string s = Drive.Show();
@@ -138,7 +127,7 @@ public class RewardTests
 	[Fact]
 	public void Job11_DailyTasksCountClaimOnceAndStartAgainTheNextDay()
 	{
-		Menu("haveboxnum", 1, "daytask5", 12, "daytaskday", DateTime.Now.ToString("yyyyMMdd"));
+		Drive.Menu("haveboxnum", 1, "daytask5", 12, "daytaskday", DateTime.Now.ToString("yyyyMMdd"));
 		Drive.Run("tap rewardbtn", "wait 1", "tap boxbtn", "wait 1", "tap openallbtn", "wait 4", "tap backbgbtn", "tap dailybtn", "wait 1");
 		string s = Drive.Show();
 		Assert.Contains(Daily + "4/infolabel: 打开1个宝箱", s);
@@ -176,7 +165,7 @@ public class RewardTests
 	[Fact]
 	public void Job13_FirstWeekTableOneClaimADay()
 	{
-		Menu();
+		Drive.Menu();
 		Assert.Contains("UI Root/mainui/dailyhint", Drive.Show());
 		Drive.Run("tap dailybtn", "wait 1");
 		string s = Drive.Show();
@@ -216,7 +205,7 @@ public class RewardTests
 	[Fact]
 	public void Job13_SeventhDayEndsTheFirstWeekThenTheUsualTable()
 	{
-		Menu(Claimed(6, 1));
+		Drive.Menu(Claimed(6, 1));
 		Drive.Run("tap dailybtn", "wait 1");
 		string s = Drive.Show();
 		for (int i = 0; i < 6; i++) Assert.Contains(Bonus + i + "/yessp", s);
@@ -226,7 +215,7 @@ public class RewardTests
 		Assert.Equal(2, Pref("bonusisfirst"));
 
 		// a week later: day 1 of the usual table
-		Menu(Claimed(7, 1, "bonusisfirst", 2));
+		Drive.Menu(Claimed(7, 1, "bonusisfirst", 2));
 		Drive.Run("tap dailybtn", "wait 1");
 		s = Drive.Show();
 		Assert.Contains(Bonus + "0/getnumlabel: 300", s);

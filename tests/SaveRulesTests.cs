@@ -8,23 +8,12 @@ using Xunit;
 
 public class SaveRulesTests
 {
-	static void Menu(params object[] save)
-	{
-		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-		object[] all = new object[save.Length + 6];
-		all[0] = "menufirst"; all[1] = 0; all[2] = "saleid"; all[3] = 1; all[4] = "popsaleflag"; all[5] = 0;
-		save.CopyTo(all, 6);
-		Drive.Fresh(all);
-		Application.LoadLevel(0);
-		Engine.Run(1f);
-	}
 
-	static MenuUIState State { get { return MenuBackController.instance.curstate; } }
 
 	[Fact]
 	public void SpendingMoreThanOneHasFailsChangesNothingAndOpensTheShopTab()
 	{
-		Menu("coin", 999, "diamond", 4, "energy", 3, "curlevel", 7);
+		Drive.Menu("coin", 999, "diamond", 4, "energy", 3, "curlevel", 7);
 		// coins: 999 for an island of 1000; it stays locked, the shop opens on its coin tab
 		string s = Drive.Run("tap battlebtn", "tap btn2", "tap buybtn", "show");
 		Assert.Contains("chargeui/selectfors0: [selectfors0]", s);
@@ -32,7 +21,7 @@ public class SaveRulesTests
 		Assert.Equal(999, PlayerPrefs.GetInt("coin"));
 		Assert.False(PlayerPrefs.HasKey("biglevel1"));
 		Assert.Contains("requirewi1/requirelabel1", Drive.Run("back", "show"));
-		Assert.Equal(MenuUIState.battleui, State);
+		Assert.Equal(MenuUIState.battleui, Drive.State);
 
 		// energy: 3 of the 4 that level 1-1 takes; no battle, the energy tab instead
 		s = Drive.Run("tap btn1", "tap level1/levelbtn", "tap startbtn", "show");
@@ -42,7 +31,7 @@ public class SaveRulesTests
 		Assert.False(PlayerPrefs.HasKey("levelfirst0"));
 		Drive.Run("wait 1");
 		Assert.Equal(0, Application.loadedLevel);
-		Assert.Equal(MenuUIState.chargeui, State);
+		Assert.Equal(MenuUIState.chargeui, Drive.State);
 
 		// diamonds: 5 energy for 5 diamonds with 4; the diamond tab instead
 		s = Drive.Run("tap energy1", "show");
@@ -56,14 +45,14 @@ public class SaveRulesTests
 	[Fact]
 	public void FullEnergyStopsRegainingInTheMenuAndForTimeAway()
 	{
-		Menu("energy", 29, "energystarttime", DateTime.Now.Ticks.ToString());
+		Drive.Menu("energy", 29, "energystarttime", DateTime.Now.Ticks.ToString());
 		Assert.Contains("uplineui/energylabel: 30/30", Drive.Run("wait 301", "show"));
 		Assert.Contains("uplineui/energylabel: 30/30", Drive.Run("wait 301", "show"));
 		Assert.Equal(30, PlayerPrefs.GetInt("energy"));
 		Assert.DoesNotContain("timelabel", Drive.Run("tap uplineui/energybtn", "show"));	// no countdown when full
 
 		// ten hours away with none left: up to the maximum only (a raised one)
-		Menu("energy", 0, "maxenergy", 40, "energystarttime", DateTime.Now.AddHours(-10).Ticks.ToString());
+		Drive.Menu("energy", 0, "maxenergy", 40, "energystarttime", DateTime.Now.AddHours(-10).Ticks.ToString());
 		Assert.Contains("uplineui/energylabel: 40/40", Drive.Show());
 		Assert.Equal(40, PlayerPrefs.GetInt("energy"));
 		Assert.Empty(Engine.Errors);

@@ -11,7 +11,7 @@ public class SettingsGuideTests
 	[Fact]
 	public void Job15_SettingsAreSavedKeptOverARestartAndCreditsOpenFromThem()
 	{
-		RewardTests.Menu();
+		Drive.Menu();
 		Drive.Run("tap settingbtn", "wait 1");
 		string s = Drive.Show();
 		Assert.Contains("UI Root/optionui/Panel/widgetscal/dibg/title/Label: 设置", s);
@@ -63,7 +63,7 @@ public class SettingsGuideTests
 	// Level 1-1 with the saved settings, the stick held toward the top of the screen for a second.
 	static Joystick HoldStickUp(params object[] save)
 	{
-		RewardTests.Menu(save);
+		Drive.Menu(save);
 		PlayerPrefs.SetInt("gamefirst", 0);
 		Drive.Run("tap battlebtn", "wait 1", "tap btn1", "wait 1", "tap level1/levelbtn", "wait 1", "tap startbtn", "wait 6");
 		Joystick stick = Object.FindObjectOfType<Joystick>();
@@ -134,7 +134,7 @@ public class SettingsGuideTests
 	[Fact]
 	public void Job18_AfterTheFirstDefeatTheGarageGuideLeadsToTheUpgrades()
 	{
-		RewardTests.Menu();
+		Drive.Menu();
 		PlayerPrefs.SetInt("menufirst", 2);	// as the first lost battle saves it
 		Drive.Restart();
 		Drive.Run("wait 2");

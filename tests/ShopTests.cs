@@ -6,18 +6,7 @@ using Xunit;
 
 public class ShopTests
 {
-	// The main screen on this save (guide done; no sale pop-up unless the save asks for one).
-	static void Menu(params object[] save)
-	{
-		object[] all = new object[save.Length + 6];
-		all[0] = "menufirst"; all[1] = 0; all[2] = "saleid"; all[3] = 1; all[4] = "popsaleflag"; all[5] = 0;
-		save.CopyTo(all, 6);	// later pairs win
-		Drive.Fresh(all);
-		Application.LoadLevel(0);
-		Engine.Run(1f);
-	}
 
-	static MenuUIState State { get { return MenuBackController.instance.curstate; } }
 
 	static string DaysAgo(double days)
 	{
@@ -27,9 +16,9 @@ public class ShopTests
 	[Fact]
 	public void EnergyTabSellsEnergyForDiamonds()
 	{
-		Menu("diamond", 100, "energy", 20);
+		Drive.Menu("diamond", 100, "energy", 20);
 		string s = Drive.Run("tap uplineui/energybtn", "show");
-		Assert.Equal(MenuUIState.chargeui, State);
+		Assert.Equal(MenuUIState.chargeui, Drive.State);
 		Assert.Contains("chargeui/selectfors2: ", s);
 		Assert.Contains("chargeitemobj2/energylabel: 20/30", s);
 		Assert.Contains("item3wi/spendlimitlabel: 10", s);
@@ -61,7 +50,7 @@ public class ShopTests
 	[Fact]
 	public void TooFewDiamondsTurnToTheDiamondTabAndPacksGoToBillingUnpaid()
 	{
-		Menu("diamond", 4, "energy", 20, "coin", 200);
+		Drive.Menu("diamond", 4, "energy", 20, "coin", 200);
 		string s = Drive.Run("tap uplineui/energybtn", "tap energy1", "show");
 		Assert.Contains("chargeui/selectfors1: ", s);
 		Assert.Contains("chargeitemobj1/diamond5: ", s);
@@ -78,7 +67,7 @@ public class ShopTests
 
 		s = Drive.Run("tap chargeui/closebtn", "show");
 		Assert.DoesNotContain("chargeui", s);
-		Assert.Equal(MenuUIState.mainui, State);
+		Assert.Equal(MenuUIState.mainui, Drive.State);
 		Assert.Contains("chargeui/selectfors0: ", Drive.Run("tap uplineui/moneybtn", "show"));
 		Assert.Contains("chargeui/selectfors1: ", Drive.Run("back", "tap uplineui/diamondbtn", "show"));
 		Assert.Empty(Engine.Errors);
@@ -88,10 +77,10 @@ public class ShopTests
 	public void FirstSaleOfferPopsOnTheMainScreenAndBuyingGoesToBilling()
 	{
 		// issue 8.1: a new game's offer (saleid 0) pops as saleui1 in state sale1
-		Menu("saleid", 0, "popsaleflag", 1, "salestarttime", DaysAgo(1));
+		Drive.Menu("saleid", 0, "popsaleflag", 1, "salestarttime", DaysAgo(1));
 		string s = Drive.Show();
 		Assert.Contains("saleui1/timelabel: 24:00:00", s);
-		Assert.Equal(MenuUIState.sale1, State);
+		Assert.Equal(MenuUIState.sale1, Drive.State);
 		Assert.Equal(0, PlayerPrefs.GetInt("popsaleflag"));
 
 		List<int> billed = new List<int>();
@@ -103,7 +92,7 @@ public class ShopTests
 
 		Drive.Run("tap saleui1/closebtn", "wait 1");
 		Assert.DoesNotContain("saleui1", Drive.Show());
-		Assert.Equal(MenuUIState.mainui, State);
+		Assert.Equal(MenuUIState.mainui, Drive.State);
 		Drive.Restart();
 		Assert.DoesNotContain("saleui", Drive.Show());
 		Assert.Empty(Engine.Errors);
@@ -113,24 +102,24 @@ public class ShopTests
 	public void ExpiredOffersGiveWayToTheSecondFromLevel17()
 	{
 		// offer 1 over before level 17: no offer (saleid 1)
-		Menu("saleid", 0, "salestarttime", DaysAgo(3), "curlevel", 5);
+		Drive.Menu("saleid", 0, "salestarttime", DaysAgo(3), "curlevel", 5);
 		Drive.Run("wait 1");
 		Assert.Equal(1, PlayerPrefs.GetInt("saleid"));
 		Assert.DoesNotContain("saleui", Drive.Show());
 
 		// from level 17: offer 2 pops with a new 2-day clock, bought through billing 13
-		Menu("saleid", 0, "salestarttime", DaysAgo(3), "curlevel", 17);
+		Drive.Menu("saleid", 0, "salestarttime", DaysAgo(3), "curlevel", 17);
 		Drive.Run("wait 1");
 		Assert.Equal(2, PlayerPrefs.GetInt("saleid"));
 		Assert.Contains("saleui2/timelabel: 48:00:00", Drive.Show());
-		Assert.Equal(MenuUIState.sale2, State);
+		Assert.Equal(MenuUIState.sale2, Drive.State);
 		List<int> billed = new List<int>();
 		Platform.BillingAnswer = billed.Add;
 		Drive.Run("tap saleui2/buybtn");
 		Assert.Equal(new[] { 13 }, billed);
 
 		// offer 2 over: none left (saleid 3)
-		Menu("saleid", 2, "salestarttime", DaysAgo(3), "curlevel", 17);
+		Drive.Menu("saleid", 2, "salestarttime", DaysAgo(3), "curlevel", 17);
 		Drive.Run("wait 1");
 		Assert.Equal(3, PlayerPrefs.GetInt("saleid"));
 		Assert.DoesNotContain("saleui", Drive.Show());
@@ -140,17 +129,17 @@ public class ShopTests
 	[Fact]
 	public void RewardedVideoFromTheTopBarPays100CoinsOr1Diamond()
 	{
-		Menu();
+		Drive.Menu();
 		string s = Drive.Run("tap ADsBtn", "show");
 		Assert.Contains("uplineui/AdLabel: +100", s);
 		Assert.Contains("AdReward/getnumlabel: 100", s);
 		Assert.Contains("AdReward/flagsp: [CZ_jinBi_02]", s);
-		Assert.Equal(MenuUIState.ADReward, State);
+		Assert.Equal(MenuUIState.ADReward, Drive.State);
 		s = Drive.Run("tap claimbtn", "wait 1", "show");
 		Assert.Equal(300, PlayerPrefs.GetInt("coin"));
 		Assert.Contains("uplineui/moneylabel: 300", s);
 		Assert.DoesNotContain("AdReward", s);
-		Assert.Equal(MenuUIState.mainui, State);
+		Assert.Equal(MenuUIState.mainui, Drive.State);
 
 		// the SDK's choice of a diamond reward
 		Drive.Fresh("menufirst", 0, "saleid", 1);
