@@ -159,6 +159,7 @@ public static class Scenes
 			g.dirflag = g.dirwi.transform;
 			((UISprite)g.fingerwi).spriteName = "fingerflag";	// the pictures that point at the HUD part to use
 			((UISprite)g.dirwi).spriteName = "dirflag";
+			g.dirwi.alpha = 0;	// the direction arrow shows from step 2 on (step2 sets alpha 1)
 			// the HUD parts that the guide hides and shows one by one
 			Transform hud = ((GameUIController)b.Screens[typeof(GameUIController)]).mainui2d.transform;
 			g.joystickobj = b.Screens[typeof(Joystick)].gameObject;
@@ -217,6 +218,9 @@ public static class Scenes
 			// the pause button and the stick / tilt control icons are pictures
 			UIController u = (UIController)c;
 			foreach (GameObject go in new[] { u.pausebtn, u.ctrlbtnobj, u.ctrlgraobj }) go.AddComponent<UISprite>().spriteName = go.name;
+		} else if (c is ReliveUI) {
+			// the "not enough diamonds" hint that a tap on yes fades in
+			SceneBuilder.Child(((ReliveUI)c).hintwi.transform, "hint").AddComponent<UISprite>().spriteName = "hintwi";
 		} else if (c is minimapcontroller) {
 			// one mark per unit slot, named as findlist_init sorts them
 			minimapcontroller m = (minimapcontroller)c;
