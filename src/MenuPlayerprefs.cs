@@ -319,7 +319,7 @@ public class MenuPlayerprefs : MonoBehaviour
 			DS_Plane[i].multipletype=PlayerPrefs.GetInt("planemultiple"+i,pb==null?-1:pb.multipletype);
 			DS_Plane[i].longtype=PlayerPrefs.GetInt("planelong"+i,pb==null?-1:pb.longtype);
 			DS_Plane[i].misstype=PlayerPrefs.GetInt("planemiss"+i,pb==null?-1:pb.misstype);
-			planehint[i]=PlayerPrefs.GetInt("planehint"+i,1);
+			planehint[i]=PlayerPrefs.GetInt("planehint"+i,i==0?0:1);//the first plane is owned from the start
 		}
 		for (int k=0; k<gunlock.Length; ++k) {
 			for (int kind=0; kind<4; ++kind) {
