@@ -2,6 +2,7 @@
 // next-level values from MenuDataController's weapon tables; upgrade for coins, equip on the plane.
 // weapontype = the tab: 0 armour, 1 machine gun, 2 multi-target missile, 3 long-range missile, 4 missile lure.
 using UnityEngine;
+using System.Collections.Generic;
 
 public class WeaponItem : MonoBehaviour {
 
@@ -57,82 +58,79 @@ public class WeaponItem : MonoBehaviour {
 		}
 	}
 
+	//机枪 多目标导弹 远程导弹 (weapontype 1..3) 共用一种表
+	List<weapon_gun> guns(){
+		MenuDataController md = MenuDataController.instance;
+		switch(weapontype){
+			case 1: return md.MachineGunData;
+			case 2: return md.MultipleData;
+		}
+		return md.longmissileData;
+	}
+
+	//武器等级存档; 导弹诱饵没有等级 (null)
+	DataSave_Weapon[] locks(){
+		MenuPlayerprefs mp = MenuPlayerprefs.instance;
+		switch(weapontype){
+			case 0: return mp.armourlock;
+			case 1: return mp.gunlock;
+			case 2: return mp.multiplelock;
+			case 3: return mp.longlock;
+		}
+		return null;
+	}
+
 	int getcount(){
 		MenuDataController md = MenuDataController.instance;
 		switch(weapontype){
 			case 0: return md.ArmourData.Count;
-			case 1: return md.MachineGunData.Count;
-			case 2: return md.MultipleData.Count;
-			case 3: return md.longmissileData.Count;
+			case 4: return md.YoudaodanData.Count;
 		}
-		return md.YoudaodanData.Count;
+		return guns().Count;
 	}
 
 	//-1 未解锁 (随飞机解锁); 导弹诱饵没有等级
 	int getlv(int k){
-		MenuPlayerprefs mp = MenuPlayerprefs.instance;
-		switch(weapontype){
-			case 0: return mp.armourlock[k].curlv;
-			case 1: return mp.gunlock[k].curlv;
-			case 2: return mp.multiplelock[k].curlv;
-			case 3: return mp.longlock[k].curlv;
-		}
-		return 0;
+		return weapontype == 4 ? 0 : locks()[k].curlv;
 	}
 
 	void setlv(int k,int lv){
-		MenuPlayerprefs mp = MenuPlayerprefs.instance;
-		switch(weapontype){
-			case 0: mp.armourlock[k].curlv = lv; break;
-			case 1: mp.gunlock[k].curlv = lv; break;
-			case 2: mp.multiplelock[k].curlv = lv; break;
-			case 3: mp.longlock[k].curlv = lv; break;
-		}
+		locks()[k].curlv = lv;
 	}
 
 	int getmaxlv(int k){
-		MenuDataController md = MenuDataController.instance;
 		switch(weapontype){
-			case 0: return md.ArmourData[k].hp.Length;
-			case 1: return md.MachineGunData[k].att.Length;
-			case 2: return md.MultipleData[k].att.Length;
-			case 3: return md.longmissileData[k].att.Length;
+			case 0: return MenuDataController.instance.ArmourData[k].hp.Length;
+			case 4: return 1;
 		}
-		return 1;
+		return guns()[k].att.Length;
 	}
 
 	//lv 升到 lv+1 的金币
 	int getprice(int k,int lv){
-		MenuDataController md = MenuDataController.instance;
 		switch(weapontype){
-			case 0: return md.ArmourData[k].price[lv];
-			case 1: return md.MachineGunData[k].price[lv];
-			case 2: return md.MultipleData[k].price[lv];
-			case 3: return md.longmissileData[k].price[lv];
+			case 0: return MenuDataController.instance.ArmourData[k].price[lv];
+			case 4: return 0;
 		}
-		return 0;
+		return guns()[k].price[lv];
 	}
 
 	string getname(int k){
 		MenuDataController md = MenuDataController.instance;
 		switch(weapontype){
 			case 0: return md.ArmourData[k].name;
-			case 1: return md.MachineGunData[k].name;
-			case 2: return md.MultipleData[k].name;
-			case 3: return md.longmissileData[k].name;
+			case 4: return md.YoudaodanData[k].name;
 		}
-		return md.YoudaodanData[k].name;
+		return guns()[k].name;
 	}
 
 	string getvalue(int k,int lv){
 		MenuDataController md = MenuDataController.instance;
 		switch(weapontype){
 			case 0: return "血量 " + md.ArmourData[k].hp[lv] + " 防御 " + md.ArmourData[k].def[lv];
-			case 1: return "攻击 " + md.MachineGunData[k].att[lv];
-			case 2: return "攻击 " + md.MultipleData[k].att[lv];
-			case 3: return "攻击 " + md.longmissileData[k].att[lv];
+			case 4: return "数量 " + md.YoudaodanData[k].num;
 		}
-		return "数量 " + md.YoudaodanData[k].num;
+		return "攻击 " + guns()[k].att[lv];
 	}
 
 	int getequip(){
