@@ -349,7 +349,7 @@ public class MenuPlayerprefs : MonoBehaviour
 	}
 	//kind: 0 装甲 1 机枪 2 多目标导弹 3 远程导弹 4 导弹诱饵 (UpgradeUI tabs)
 	string[] lockname=new string[]{"armourlock","gunlock","multiplelock","longlock"};
-	DataSave_Weapon[] getlock(int kind)
+	public DataSave_Weapon[] getlock(int kind)
 	{
 		switch(kind){
 		case 0: return armourlock;
@@ -358,7 +358,7 @@ public class MenuPlayerprefs : MonoBehaviour
 		}
 		return longlock;
 	}
-	int getequip(DataSave_Plane ds,int kind)
+	public int getequip(DataSave_Plane ds,int kind)
 	{
 		switch(kind){
 		case 0: return ds.armourtype;

@@ -68,18 +68,6 @@ public class WeaponItem : MonoBehaviour {
 		return md.longmissileData;
 	}
 
-	//武器等级存档; 导弹诱饵没有等级 (null)
-	DataSave_Weapon[] locks(){
-		MenuPlayerprefs mp = MenuPlayerprefs.instance;
-		switch(weapontype){
-			case 0: return mp.armourlock;
-			case 1: return mp.gunlock;
-			case 2: return mp.multiplelock;
-			case 3: return mp.longlock;
-		}
-		return null;
-	}
-
 	int getcount(){
 		MenuDataController md = MenuDataController.instance;
 		switch(weapontype){
@@ -91,11 +79,11 @@ public class WeaponItem : MonoBehaviour {
 
 	//-1 未解锁 (随飞机解锁); 导弹诱饵没有等级
 	int getlv(int k){
-		return weapontype == 4 ? 0 : locks()[k].curlv;
+		return weapontype == 4 ? 0 : MenuPlayerprefs.instance.getlock(weapontype)[k].curlv;
 	}
 
 	void setlv(int k,int lv){
-		locks()[k].curlv = lv;
+		MenuPlayerprefs.instance.getlock(weapontype)[k].curlv = lv;
 	}
 
 	int getmaxlv(int k){
@@ -135,13 +123,7 @@ public class WeaponItem : MonoBehaviour {
 
 	int getequip(){
 		MenuPlayerprefs mp = MenuPlayerprefs.instance;
-		switch(weapontype){
-			case 0: return mp.DS_Plane[curplane].armourtype;
-			case 1: return mp.DS_Plane[curplane].guntype;
-			case 2: return mp.DS_Plane[curplane].multipletype;
-			case 3: return mp.DS_Plane[curplane].longtype;
-		}
-		return mp.DS_Plane[curplane].misstype;
+		return mp.getequip(mp.DS_Plane[curplane], weapontype);
 	}
 
 	void setequip(int k){
