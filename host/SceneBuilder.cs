@@ -37,6 +37,7 @@ public class SceneBuilder
 		{"MenuLoad.speed", 600f}, {"MenuLoad.startx", -400f}, {"MenuLoad.endx", 400f},
 		{"TickMove.maxval", 100f},
 		{"minimapcontroller.showDis", 2000f},
+		{"UIship.waypos", new[] { new Vector3(200f, -100f, 0f), new Vector3(400f, -100f, 0f) }},	// the ship's route
 		{"Joystick.gravityCurve", AnimationCurve.Linear(-1f, -1f, 1f, 1f)},	// tilt: the phone's tilt to the stick
 	};
 

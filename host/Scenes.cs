@@ -36,6 +36,7 @@ public static class Scenes
 		Screens(b, ui, ui.UIrootParent, typeof(BattleUI), typeof(LevelUI), typeof(JikuCamera));
 		ui.menuload.gameObject.SetActive(true);
 		ui.effectui.gameObject.SetActive(true);
+		b.Fill(b.Screen<UIship>(ui.mainui.transform, "ship", true));	// the ship that sails the main screen
 	}
 
 	// The battle: data and bookkeeping objects, then under "UI Root" the HUD (pause button, stick, minimap,
@@ -204,6 +205,7 @@ public static class Scenes
 			g.showAnima.to = 1;
 			g.showAnima.enabled = false;
 			g.backshowbtn.transform.parent = g.showAnima.transform;
+			g.planescroll.onChange = g.ChangeScroll;	// the arrows hide at the ends of the list
 		} else if (c is ChargeUI) {
 			// the third energy item (max energy +10) is the widget that goes once bought 3 times
 			ChargeUI ch = (ChargeUI)c;
@@ -212,12 +214,28 @@ public static class Scenes
 			// the button hints are off until showhint finds a reason (it only turns some of them on)
 			MainUI m = (MainUI)c;
 			foreach (UISprite s in new[] { m.moregamehint, m.rewardhint, m.challengehint, m.dailyhint, m.storehint }) s.enabled = false;
+			// the last/next arrows are their buttons' pictures; the more-games hint sits on its button
+			UnityEngine.Object.Destroy(m.lastsp.gameObject);
+			UnityEngine.Object.Destroy(m.nextsp.gameObject);
+			m.lastsp = m.lastbtn.GetComponent<UISprite>();
+			m.nextsp = m.nextbtn.GetComponent<UISprite>();
+			m.moregamehint.transform.parent = m.moregamebtn.transform;
+		} else if (c is RewardUI) {
+			((RewardUI)c).achihint.enabled = false;	// the tabs' red dots: on only when GetHintinfo finds a reward
+			((RewardUI)c).dailyhint.enabled = false;
+		} else if (c is BattleUI) {
+			((BattleUI)c).scrollbar.onChange = ((BattleUI)c).ChangeScroll;	// the arrows hide at the ends of the map
 		} else if (c is EffectUI) {
 			((EffectUI)c).moveeffect.gameObject.SetActive(false);
 		} else if (c is UIController) {
 			// the pause button and the stick / tilt control icons are pictures
 			UIController u = (UIController)c;
 			foreach (GameObject go in new[] { u.pausebtn, u.ctrlbtnobj, u.ctrlgraobj }) go.AddComponent<UISprite>().spriteName = go.name;
+		} else if (c is ResultUITDM || c is ResultUIDTB) {
+			// the won title is a picture, the lost one a text
+			GameObject title = (GameObject)c.GetType().GetField("titlename").GetValue(c);
+			title.AddComponent<UISprite>().spriteName = "titlename";
+			((UILabel)c.GetType().GetField("falsename").GetValue(c)).text = "失败";
 		} else if (c is ReliveUI) {
 			// the "not enough diamonds" hint that a tap on yes fades in
 			SceneBuilder.Child(((ReliveUI)c).hintwi.transform, "hint").AddComponent<UISprite>().spriteName = "hintwi";

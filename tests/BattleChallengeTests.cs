@@ -101,6 +101,8 @@ public class BattleChallengeTests
 		string r = Drive.Show();
 		Assert.Equal(GameUIState.result, State);
 		Assert.Contains("result_dtb/infoLabelsFri0/name: 1. 你", r);
+		Assert.Contains("result_dtb/titlename: [titlename]", r);	// won: the title, not the lost text
+		Assert.DoesNotContain("falsename", r);
 		Assert.Contains("result_dtb/infoLabelsFri0/build: 3", r);
 		Assert.Contains("result_dtb/explabel: 275", r);	// a won DTB pays in full at any time
 		Assert.Contains("result_dtb/moneylabel: 700", r);
@@ -135,6 +137,8 @@ public class BattleChallengeTests
 		Drive.Run("die", "wait 300");
 		string t = Drive.Show();
 		Assert.Contains("result_tdm/infoLabelsFri4/name: 5. 你", t);
+		Assert.Contains("result_tdm/falsename: 失败", t);
+		Assert.DoesNotContain("titlename", t);
 		Assert.Contains("result_tdm/explabel: 20", t);
 		Assert.Contains("result_tdm/moneylabel: 40", t);
 		Assert.DoesNotContain("diamondlabel", t);

@@ -19,6 +19,7 @@ public class GarageTests
 		Assert.Contains("garageui/buywi/buyflag: [CZ_jinBi_02]", s);
 		Assert.Contains("garageui/buywi/buynumlabel: 3000", s);
 		Assert.Contains("garageui/planelock1: [planelock1]", s);
+		Assert.DoesNotContain("garageui/lastwi", s);	// the list at its start: no last arrow
 		Assert.Contains("garageui/hintflags2: ", s);	// new planes within the rank, until picked
 		Assert.DoesNotContain("hintflags1", s);
 		Assert.Equal(0, PlayerPrefs.GetInt("planehint1", 1));
@@ -218,6 +219,7 @@ public class GarageTests
 	public void HintPopupsShowTheirMessageAndCloseThemselves()
 	{
 		Drive.Menu();
+		Assert.Contains("hitinfoui/infolabel: 这是我们的舰队!", Drive.Run("tap shipbtn", "show"));	// the main screen's ship
 		Drive.Run("tap storebtn");
 		Assert.Contains("hitinfoui/infolabel: 机枪: 在升级界面升级和装备", Drive.Run("tap weapon1", "show"));
 		Assert.Contains("hitinfoui/infolabel: 需要军衔: 上士", Drive.Run("tap item4", "tap buybtn", "show"));

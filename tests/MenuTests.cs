@@ -29,7 +29,8 @@ public class MenuTests
 		Assert.Contains("mainui/currankname: 上尉", s);
 		Assert.Contains("mainui/storehint: [storehint]", s);
 		Assert.Contains("mainui/dailyhint: [dailyhint]", s);
-		Assert.Contains("mainui/moregamehint: [moregamehint]", s);
+		Assert.DoesNotContain("moregamehint", s);	// it sits on the more-games button, which is hidden
+		Assert.Contains("mainui/lastbtn: [lastbtn]", s);
 
 		s = Drive.Run("tap nextbtn", "tap nextbtn", "show");	// the second tap within 1 s is ignored
 		Assert.Contains("mainui/planenamelabel: Su-27", s);
@@ -51,7 +52,7 @@ public class MenuTests
 		Assert.DoesNotContain("dailyhint", s);
 		Assert.DoesNotContain("storehint", s);
 		Assert.DoesNotContain("moregamehint", s);
-		Assert.DoesNotContain("lastsp", s);	// one plane: no arrows
+		Assert.DoesNotContain("mainui/lastbtn", s);	// one plane: no arrows
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -126,6 +127,9 @@ public class MenuTests
 		Assert.DoesNotContain("requirewi1", s);
 		Assert.DoesNotContain("confirmwi", s);
 		Assert.Equal(MenuUIState.battleui, Drive.State);
+		Assert.Contains("BattleUI(Clone)/lastwi/lastbtn", s);	// island 2 in view: the map is off its start
+		for (int i = 0; i < 5; i++) Drive.Run("tap nextbtn", "wait 1");
+		Assert.DoesNotContain("nextbtn", Drive.Show());	// at the end its arrow hides
 		Assert.Contains("LevelUI(Clone)/titlelabel: 岛屿 2", Drive.Run("tap btn2", "show"));
 		Assert.Empty(Engine.Errors);
 	}

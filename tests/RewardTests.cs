@@ -19,10 +19,12 @@ public class RewardTests
 	{
 		Drive.Menu("diamond", 100);
 		Drive.Run("tap boxbtn", "wait 1");
-		Assert.Contains(Box + "shownumlabel: 0", Drive.Show());
+		string s = Drive.Show();
+		Assert.Contains(Box + "shownumlabel: 0", s);
+		Assert.DoesNotContain("rewardui/achihint", s);	// nothing to claim: no dot on the achievements tab
 
 		Drive.Run("tap buyonebtn", "tap buyfivebtn", "wait 2");	// 10 + 45 diamonds
-		string s = Drive.Show();
+		s = Drive.Show();
 		Assert.Contains(Box + "shownumlabel: 6", s);
 		Assert.Contains("UI Root/uplineui/diamondlabel: 45", s);
 		Drive.Run("tap buytenbtn");	// 85: too few, the shop opens on its diamond tab

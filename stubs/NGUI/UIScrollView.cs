@@ -1,14 +1,21 @@
-// Stand-in for NGUI 3's UISlider, UIScrollBar, UIScrollView and UIAnchor: state only.
+// Stand-in for NGUI 3's UISlider, UIScrollBar, UIScrollView and UIAnchor: state, and the slider's change notification.
 using UnityEngine;
 
 public class UISlider : MonoBehaviour
 {
 	float mValue = 1f;
+	// called when the value changes (the scene wires it)
+	public System.Action onChange;
 
 	public float value
 	{
 		get { return mValue; }
-		set { mValue = value < 0f ? 0f : (value > 1f ? 1f : value); }
+		set {
+			float v = value < 0f ? 0f : (value > 1f ? 1f : value);
+			if (v == mValue) return;
+			mValue = v;
+			if (onChange != null) onChange();
+		}
 	}
 }
 
