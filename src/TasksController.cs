@@ -91,7 +91,8 @@ public class TasksController : MonoBehaviour {
 		alltime += Time.deltaTime;
 		if(CurTask != null){
 			CurTask.TimeCal -= Time.deltaTime;
-			if(CurTask.TimeCal <= 0){
+			//生存模式没有时限, 只记时
+			if(CurTask.TimeCal <= 0 && CurTask != survivalchanllenge){
 				CurTask.TimeCal = 0;
 				gameover(true);
 			}

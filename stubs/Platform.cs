@@ -44,13 +44,15 @@ public class Platform
 	public static void ShowMoreGames() { Debug.Log("Platform: ShowMoreGames"); }
 	public static void Rating() { Debug.Log("Platform: Rating"); }
 
-	// rewarded video: always ready; watching it gives the reward at once
+	// rewarded video: always ready; watching it gives the reward at once; the videos carry
+	// 100 coins and 1 diamond turn and turn about
 	public static bool IsUnityAdsReady() { return true; }
 	public static bool IsUnityAdsCanShow() { return true; }
 	public static void ShowRewardVideoUnityAds()
 	{
 		Debug.Log("Platform: ShowRewardVideoUnityAds");
 		MenuUIController.instance.enable_adreward();
+		MenuPlayerprefs.IsDiamondADReward = !MenuPlayerprefs.IsDiamondADReward;
 	}
 
 	public static void ToastShort(string text) { Debug.Log("Toast: " + text); }

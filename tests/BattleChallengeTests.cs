@@ -151,7 +151,9 @@ public class BattleChallengeTests
 	public void SurvivalEndsWhenShotDownOrAfterTheLastWave_RewardOfTheWaveReached()
 	{
 		Start(3, "easy", 5f, "surbestwave0", 2);
-		Drive.Run("kill aiplane", "kill aiplane", "kill aiplane", "kill aiplane", "kill aiplane", "die", "wait 1");
+		Drive.Run("kill aiplane", "kill aiplane", "kill aiplane", "kill aiplane", "kill aiplane", "wait 400", "back");
+		Assert.Contains("pause_sur/wavelabel: 3", Drive.Show());	// no clock: still flying after 400 s
+		Drive.Run("tap continuebtn", "die", "wait 1");
 		string r = Drive.Show();
 		Assert.Equal(GameUIState.result, State);
 		Assert.Contains("result_sur/wavelabel: 3", r);

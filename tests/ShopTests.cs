@@ -130,8 +130,9 @@ public class ShopTests
 	public void RewardedVideoFromTheTopBarPays100CoinsOr1Diamond()
 	{
 		Drive.Menu();
+		Assert.Contains("uplineui/AdLabel: +100", Drive.Show());
 		string s = Drive.Run("tap ADsBtn", "show");
-		Assert.Contains("uplineui/AdLabel: +100", s);
+		Assert.Contains("uplineui/AdLabel: +1", s);	// the top bar announces the next video's reward
 		Assert.Contains("AdReward/getnumlabel: 100", s);
 		Assert.Contains("AdReward/flagsp: [CZ_jinBi_02]", s);
 		Assert.Equal(MenuUIState.ADReward, Drive.State);
@@ -141,18 +142,16 @@ public class ShopTests
 		Assert.DoesNotContain("AdReward", s);
 		Assert.Equal(MenuUIState.mainui, Drive.State);
 
-		// the SDK's choice of a diamond reward
-		Drive.Fresh("menufirst", 0, "saleid", 1);
-		MenuPlayerprefs.IsDiamondADReward = true;
-		Application.LoadLevel(0);
-		Engine.Run(1f);
+		// the next video carries a diamond, the one after it coins again
 		s = Drive.Run("tap ADsBtn", "show");
-		Assert.Contains("uplineui/AdLabel: +1", s);
+		Assert.Contains("uplineui/AdLabel: +100", s);
 		Assert.Contains("AdReward/getnumlabel: 1", s);
 		s = Drive.Run("tap claimbtn", "wait 1", "show");
 		Assert.Equal(21, PlayerPrefs.GetInt("diamond"));
-		Assert.Equal(200, PlayerPrefs.GetInt("coin", 200));
+		Assert.Equal(300, PlayerPrefs.GetInt("coin"));
 		Assert.Contains("uplineui/diamondlabel: 21", s);
+		Drive.Run("tap ADsBtn", "tap claimbtn", "wait 1");
+		Assert.Equal(400, PlayerPrefs.GetInt("coin"));
 		Assert.Empty(Engine.Errors);
 	}
 }
