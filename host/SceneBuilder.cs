@@ -51,7 +51,7 @@ public class SceneBuilder
 		{"BattleUI.confirmwi", "0 buybtn closebtn reqlabel spendnumlabel confirmani"},
 		{"BattleUI.lastwi", "lastbtn"}, {"BattleUI.nextwi", "nextbtn"},
 		{"BattleUI.starwis", "starlabels"}, {"BattleUI.requirewi", "requirelabel"},
-		{"ChallengeUI.lastwi", "lastbtn"}, {"ChallengeUI.nextwi", "nextbtn"},
+		{"ChallengeUI.lastwi", "lastbtn"}, {"ChallengeUI.nextwi", "nextbtn"}, {"MainUI.moregamebtn", "moregamehint"},
 		{"Challenge_item.area1wi", "picbtn helpbtn forlockwi forchancewi forhint"},
 		{"Challenge_item.area2wi", "modebtn closebtn backhint"}, {"Challenge_item.modebtn", "lockwi unlockwi"},
 		{"Challenge_item.lockwi", "locklabel"}, {"Challenge_item.unlockwi", "energylabel"},

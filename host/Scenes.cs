@@ -214,12 +214,11 @@ public static class Scenes
 			// the button hints are off until showhint finds a reason (it only turns some of them on)
 			MainUI m = (MainUI)c;
 			foreach (UISprite s in new[] { m.moregamehint, m.rewardhint, m.challengehint, m.dailyhint, m.storehint }) s.enabled = false;
-			// the last/next arrows are their buttons' pictures; the more-games hint sits on its button
+			// the last/next arrows are their buttons' pictures
 			UnityEngine.Object.Destroy(m.lastsp.gameObject);
 			UnityEngine.Object.Destroy(m.nextsp.gameObject);
 			m.lastsp = m.lastbtn.GetComponent<UISprite>();
 			m.nextsp = m.nextbtn.GetComponent<UISprite>();
-			m.moregamehint.transform.parent = m.moregamebtn.transform;
 		} else if (c is RewardUI) {
 			((RewardUI)c).achihint.enabled = false;	// the tabs' red dots: on only when GetHintinfo finds a reward
 			((RewardUI)c).dailyhint.enabled = false;
