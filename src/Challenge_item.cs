@@ -236,9 +236,9 @@ public class Challenge_item : MonoBehaviour {
 					}
 					else
 					{
+						intervaltime=chancetime;
 						timelabel.text="下一次 \n"+MyMath.longtimeset(intervaltime);
 						numlabel.text="" +ds_challenge.challengenum +"/3";
-						intervaltime=chancetime;
 						showtime=true;
 					}
 					ds_challenge.challengetime= System.DateTime.Now.Ticks.ToString();

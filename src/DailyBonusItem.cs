@@ -96,6 +96,8 @@ public class DailyBonusItem : MonoBehaviour
 			}
 		}
 		
+		selectsp.enabled = false;
+		yessp.enabled = false;
 		if(dayco == -1)
 		{
 			if(alday >= index)

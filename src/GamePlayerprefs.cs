@@ -159,7 +159,8 @@ public class GamePlayerprefs : MonoBehaviour
 	{
 		if(!bestwaveflag){
 			bestwaveflag=true;
-			surbestwave[mode]=PlayerPrefs.GetInt("surbestwave"+mode,0);
+			for(int i=0;i<surbestwave.Length;++i)
+				surbestwave[i]=PlayerPrefs.GetInt("surbestwave"+i,0);
 		}
 		return surbestwave[mode];
 	}

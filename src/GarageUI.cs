@@ -739,6 +739,7 @@ public class GarageUI : MonoBehaviour
                 break;
         }
         confirmwi.alpha = 0f;
+        isshowconform = false;
     }
     public void OnClickpiecebtn(GameObject btn)
     {
@@ -888,6 +889,7 @@ public class GarageUI : MonoBehaviour
         if (uiobj == null) uiobj = gameObject;
         NGUITools.SetActive(uiobj, true);
         if (curselect == -1) curselect = num;
+        personinfo_show();
         planeinfo_show(curselect);
         selecttra.parent = planebtn[curselect].transform;
         selecttra.localPosition = Vector3.zero;

@@ -44,7 +44,7 @@ public class InterfaceUI : MonoBehaviour {
         }
         if (transform.Find("Panel/option_bg/Container1/speedwiright/decalph/dir/info"))
         {
-            transform.Find("Panel/option_bg/Container1/speedwiright/decalph/dir/info").GetComponentInChildren<UILabel>().text = "向上";
+            transform.Find("Panel/option_bg/Container1/speedwiright/decalph/dir/info").GetComponentInChildren<UILabel>().text = "向下";
         }
         if (transform.Find("Panel/option_bg/Container1/viewwin/left/speed/dir/info"))
         {

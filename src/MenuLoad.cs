@@ -108,10 +108,7 @@ public class MenuLoad : MonoBehaviour {
 
         lightmoveflag = true;
 
-        startx *= (float)GlobalInf.screenRatioWidth / 800;
-        endx *= (float)GlobalInf.screenRatioWidth / 800;
-
-        lighttra.localPosition = new Vector3(startx, 30, 0);
+        lighttra.localPosition = new Vector3(startx * GlobalInf.screenRatioWidth / 800, 30, 0);
 
         lightsp.enabled = true;
     }
@@ -144,7 +141,7 @@ public class MenuLoad : MonoBehaviour {
         if (lightmoveflag)
         {
             lighttra.Translate(speed * Time.deltaTime, 0, 0, Space.Self);
-            if (endx - lighttra.localPosition.x < 1)
+            if (endx * GlobalInf.screenRatioWidth / 800 - lighttra.localPosition.x < 1)
             {
                 lightmoveflag = false;
                 lightsp.enabled = false;

@@ -686,11 +686,12 @@ public class MenuUIController : MonoBehaviour
 		case MenuUIState.confirm_unlocklevel:
 		case MenuUIState.showplaneui:
 		case MenuUIState.openboxui:
-				break;
+				return;
 		default:
 			return;
 		}
-		Debug.Log("!! ------------------------"+loadobj.GetComponentInChildren<UILabel>().text);
+		UILabel label = loadobj.GetComponentInChildren<UILabel>();
+		if(label != null) Debug.Log("!! ------------------------"+label.text);
 	}
 
 	void OnShowChild(Transform parent)

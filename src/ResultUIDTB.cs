@@ -307,11 +307,6 @@ public class ResultUIDTB : MonoBehaviour
 		{
 			num3 = (int)((float)this.challdata.falseexp * num * num2);
 			num5 = (int)((float)this.challdata.falsemoney * num * num2);
-			this.curexp = (float)GamePlayerprefs.instance.allexp;
-			this.endexp = (int)this.curexp + num3;
-			this.rateexp = (float)num3 / 2f;
-			this.expshow((int)this.curexp);
-			this.exprunflag = true;
 			if (num3 <= 0)
 			{
 				num3 = 1;
@@ -320,6 +315,11 @@ public class ResultUIDTB : MonoBehaviour
 			{
 				num5 = 1;
 			}
+			this.curexp = (float)GamePlayerprefs.instance.allexp;
+			this.endexp = (int)this.curexp + num3;
+			this.rateexp = (float)num3 / 2f;
+			this.expshow((int)this.curexp);
+			this.exprunflag = true;
 			this.explabel.text = string.Empty + num3;
 			this.moneylabel.text = string.Empty + num5;
 			NGUITools.SetActive(this.diamondobj, false);

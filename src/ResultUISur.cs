@@ -103,7 +103,7 @@ public class ResultUISur : MonoBehaviour {
         }
 
         wavelabel.text = "" + (TasksController.instance.curwave + 1);
-        bestlabel.text = "" + GamePlayerprefs.instance.readsurbestwave((int)GlobalInf.chanllenge_mode);
+        bestlabel.text = "" + Mathf.Max(GamePlayerprefs.instance.readsurbestwave((int)GlobalInf.chanllenge_mode), TasksController.instance.curwave + 1);
 
         if (finishwave > 3)
         {

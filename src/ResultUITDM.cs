@@ -216,11 +216,6 @@ public class ResultUITDM : MonoBehaviour {
             int showdiamond = (int)(challdata.diamond * an * timeratio);
             int showmoney = (int)(challdata.money * an * timeratio);
 
-            curexp = GamePlayerprefs.instance.allexp;
-            endexp = (int)curexp + (int)(challdata.exp * an * timeratio);
-            rateexp = (int)(challdata.exp * an * timeratio) / 2f;
-            expshow((int)curexp);
-            exprunflag = true;
             if (showexp <= 0)
             {
                 showexp = 1;
@@ -233,6 +228,11 @@ public class ResultUITDM : MonoBehaviour {
             {
                 showdiamond = 1;
             }
+            curexp = GamePlayerprefs.instance.allexp;
+            endexp = (int)curexp + showexp;
+            rateexp = showexp / 2f;
+            expshow((int)curexp);
+            exprunflag = true;
             explabel.text = "" + showexp;
             moneylabel.text = "" + showmoney;
             diamondlabel.text = "" + showdiamond;
@@ -268,11 +268,6 @@ public class ResultUITDM : MonoBehaviour {
             int showexp = (int)(challdata.falseexp * an * timeratio);
             int showmoney = (int)(challdata.falsemoney * an * timeratio);
 
-            curexp = GamePlayerprefs.instance.allexp;
-            endexp = (int)curexp + (int)(challdata.falseexp * an * timeratio);
-            rateexp = (int)(challdata.falseexp * an * timeratio) / 2f;
-            expshow((int)curexp);
-            exprunflag = true;
             if (showexp <= 0)
             {
                 showexp = 1;
@@ -281,6 +276,11 @@ public class ResultUITDM : MonoBehaviour {
             {
                 showmoney = 1;
             }
+            curexp = GamePlayerprefs.instance.allexp;
+            endexp = (int)curexp + showexp;
+            rateexp = showexp / 2f;
+            expshow((int)curexp);
+            exprunflag = true;
             explabel.text = "" + showexp;
             moneylabel.text = "" + showmoney;
 

@@ -36,7 +36,7 @@ public class ShowController : MonoBehaviour {
 	}
 
 	void OnDestroy(){
-		if(instance != null){
+		if(instance == this){
 			instance = null;
 		}
 	}

@@ -49,12 +49,14 @@ public class editsteppos:MonoBehaviour{
 	};
 
 	public void readinfo(){
+		curstep=-1;
 		for(int j=0;j<alldata.DataStep.Count;j++){
 			if(alldata.DataStep[j].ID==stepid){
 				curstep=j;
 				break;
 			}			
 		}
+		if(curstep==-1) return;
 
 		foreach(Transform par1 in transform){
 			int childIndex;

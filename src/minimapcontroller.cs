@@ -321,7 +321,7 @@ public class minimapcontroller : MonoBehaviour {
         }
     }
 
-    private void Destroy() {
+    private void OnDestroy() {
         if(instance != null) {
             instance = null;
         }
