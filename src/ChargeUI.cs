@@ -389,9 +389,13 @@ public class ChargeUI : MonoBehaviour {
 		    AndroidJavaObject context = obj_Activity.Call <AndroidJavaObject>("getApplicationContext");
 		    obj_Activity.Call("runOnUiThread",new AndroidJavaRunnable(()=>
 		                                                              {
-			    AndroidJavaObject strr = new AndroidJavaObject("java.lang.String",str.ToString());
-			    Toast.CallStatic<AndroidJavaObject>("makeText",context,strr,Toast.GetStatic<int>("LENGTH_SHORT")).Call("show");
+			    using(AndroidJavaObject strr = new AndroidJavaObject("java.lang.String",str.ToString()))
+			    using(AndroidJavaObject toast = Toast.CallStatic<AndroidJavaObject>("makeText",context,strr,Toast.GetStatic<int>("LENGTH_SHORT")))
+			    toast.Call("show");
+			    Toast.Dispose();
+			    context.Dispose();
             }));
+		    obj_Activity.Dispose();
         }
     }
 	
