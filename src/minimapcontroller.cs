@@ -322,7 +322,7 @@ public class minimapcontroller : MonoBehaviour {
     }
 
     private void OnDestroy() {
-        if(instance != null) {
+        if(instance == this) {
             instance = null;
         }
     }
