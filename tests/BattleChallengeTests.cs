@@ -1,4 +1,4 @@
-// Jobs 21, 24, 26: a challenge started from the menu (main screen, challenge card, difficulty), its pause
+// A challenge started from the menu (main screen, challenge card, difficulty), its pause
 // with score tables, waves and clock, its result (rank, rewards, save) and the settings, help pages and
 // popups of the battle with the back key.
 using System.Globalization;
@@ -30,7 +30,7 @@ public class BattleChallengeTests
 	}
 
 	[Fact]
-	public void Job21_TdmPauseShowsTablesAndClockThenContinueThenQuitToTheResult()
+	public void TdmPauseShowsTablesAndClockThenContinueThenQuitToTheResult()
 	{
 		Start(0, "easy");
 		Assert.Equal(GameUIState.normal, State);
@@ -94,7 +94,7 @@ public class BattleChallengeTests
 	}
 
 	[Fact]
-	public void Job24_DtbWonShowsRankAndRewardsSavedAndSeenBackInTheMenu()
+	public void DtbWonShowsRankAndRewardsSavedAndSeenBackInTheMenu()
 	{
 		Start(1, "medium");
 		Drive.Run("kill building", "kill building", "kill building", "wait 1");
@@ -196,7 +196,7 @@ public class BattleChallengeTests
 	}
 
 	[Fact]
-	public void Job26_SettingsAndBothHelpPagesFromThePause_BackStepsOut()
+	public void SettingsAndBothHelpPagesFromThePause_BackStepsOut()
 	{
 		Start(0, "easy");
 		Drive.Run("back", "tap pause_tdm/settingbtn", "tap gravityctlbtn", "tap invertybtn");

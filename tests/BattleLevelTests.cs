@@ -1,4 +1,4 @@
-// Jobs 19, 20, 22, 23, 25, 27: a level from the menu (battle map, island, level, Start, scene 1, scene 2),
+// A level from the menu (battle map, island, level, Start, scene 1, scene 2),
 // its HUD and first-battle guide, pause, relive, win and lose screens, and the results back in the menu.
 using System.Globalization;
 using UnityEngine;
@@ -29,7 +29,7 @@ public class BattleLevelTests
 	static string[] Clear12 = { "kill smallbuild", "kill smallbuild", "kill smallbuild", "kill aibunker", "wait 2" };
 
 	[Fact]
-	public void Job19_LoadingScreenThenHudWithStickDialsAndMinimapMarks()
+	public void LoadingScreenThenHudWithStickDialsAndMinimapMarks()
 	{
 		Start(0, 0.5f);
 		string loading = Drive.Show();
@@ -56,7 +56,7 @@ public class BattleLevelTests
 	}
 
 	[Fact]
-	public void Job19_FirstBattleGuideShowsTheHudStepByStep()
+	public void FirstBattleGuideShowsTheHudStepByStep()
 	{
 		Start(0, 4f, "gamefirst", 1);
 		string s = Drive.Show();
@@ -80,7 +80,7 @@ public class BattleLevelTests
 	}
 
 	[Fact]
-	public void Job20_PauseShowsTitleAndGoalsThenContinueSettingsAndMenu()
+	public void PauseShowsTitleAndGoalsThenContinueSettingsAndMenu()
 	{
 		Start(1, 4f, "curlevel", 1);
 		Has(Drive.Run("tap pausebtn", "show"), "pauseuilevel/titlename: 关卡 1-2", "pauseuilevel/taskstarlabel0: 1. 完成这一关",
@@ -106,7 +106,7 @@ public class BattleLevelTests
 	}
 
 	[Fact]
-	public void Job22_WinShowsStarsRewardsAndDropSavesThenNextOpensTheNextLevel()
+	public void WinShowsStarsRewardsAndDropSavesThenNextOpensTheNextLevel()
 	{
 		Start(1, 4f, "curlevel", 1, "levelstar0", 111, "biglevel0", 1000003, "coin", 500);
 		DataController.instance.DataLevel[1].dropitem[0].gailv = 100;	// the level's piece always drops
@@ -125,7 +125,7 @@ public class BattleLevelTests
 	}
 
 	[Fact]
-	public void Job23_LossPaysPartOfTheRewardThenRetrySpendsEnergy()
+	public void LossPaysPartOfTheRewardThenRetrySpendsEnergy()
 	{
 		Start(1, 4f, "curlevel", 1);
 		Drive.Run("kill smallbuild", "die", "wait 3", "tap nobtn", "wait 1");
@@ -142,7 +142,7 @@ public class BattleLevelTests
 	}
 
 	[Fact]
-	public void Job25_ReliveFor5DiamondsGoesOnToTheWin()
+	public void ReliveFor5DiamondsGoesOnToTheWin()
 	{
 		Start(1, 4f, "curlevel", 1, "diamond", 12);
 		Drive.Run("die");
@@ -162,7 +162,7 @@ public class BattleLevelTests
 	}
 
 	[Fact]
-	public void Job27_TheMenuShowsTheBattlesResults()
+	public void TheMenuShowsTheBattlesResults()
 	{
 		Start(1, 4f, "curlevel", 1, "levelstar0", 111, "biglevel0", 1000003);
 		DataController.instance.DataLevel[1].dropitem[0].gailv = 100;
@@ -184,7 +184,7 @@ public class BattleLevelTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	// The rules the jobs rest on.
+	// The rules the battles rest on.
 
 	[Fact]
 	public void FirstBattleWonBeforeItsGuideEndsGetsAllStarsOnceThenStarsAreEarnedAndTheBestKept()

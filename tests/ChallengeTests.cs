@@ -1,4 +1,4 @@
-// Job 12: challenges (TDM, DTB, FFA, Survival cards; 3 chances, one back every 4 h; difficulties unlocked
+// Challenges (TDM, DTB, FFA, Survival cards; 3 chances, one back every 4 h; difficulties unlocked
 // by progress; info popup; a difficulty started loads the battle).
 using System;
 using UnityEngine;
@@ -15,7 +15,7 @@ public class ChallengeTests
 	}
 
 	[Fact]
-	public void Job12_CardsUnlockByProgressAndADifficultyStartsTheBattle()
+	public void CardsUnlockByProgressAndADifficultyStartsTheBattle()
 	{
 		Drive.Menu("curlevel", 7);	// levels 1-1 .. 2-1 cleared
 		Drive.Run("tap challengebtn", "wait 1");
@@ -57,7 +57,7 @@ public class ChallengeTests
 	}
 
 	[Fact]
-	public void Job12_ChancesComeBackOneEveryFourHours()
+	public void ChancesComeBackOneEveryFourHours()
 	{
 		Drive.Menu("curlevel", 12, "energy", 3,
 			"challengenum1", 0, "challengetime1", Ticks(10.0 / 60),	// TDM: none left, the last 10 min ago
@@ -92,7 +92,7 @@ public class ChallengeTests
 	}
 
 	[Fact]
-	public void Job12_InfoPopupNamesTheModeAndItsPieces()
+	public void InfoPopupNamesTheModeAndItsPieces()
 	{
 		Drive.Menu("curlevel", 12);
 		Drive.Run("tap challengebtn", "wait 1", "tap challengeitem3/area1wi/helpbtn", "wait 1");

@@ -1,4 +1,4 @@
-// Jobs 7 (garage: buy planes, rank hint, pieces and where they drop, hot sale), 8 (weapon upgrades), 14 (rank list, hints).
+// The garage (buy planes, rank hint, pieces and where they drop, hot sale), weapon upgrades, the rank list and hints.
 using System;
 using UnityEngine;
 using Xunit;
@@ -104,7 +104,7 @@ public class GarageTests
 	[Fact]
 	public void HotSaleOpensTheFirstSaleOfferOnTheMainScreen()
 	{
-		// issue 8.1: saleid 0 lands on saleui1 and state sale1
+		// saleid 0 lands on saleui1 and state sale1
 		Drive.Menu("exp", 500, "saleid", 0, "salestarttime", DateTime.Now.Ticks.ToString());
 		string s = Drive.Run("tap storebtn", "tap item2", "show");
 		Assert.Contains("garageui/hotsalewi/hotsalebtn: ", s);
@@ -124,7 +124,7 @@ public class GarageTests
 	[Fact]
 	public void RankAndPieceButtonsActOnThePlaneSelectedWhenTheGarageOpens()
 	{
-		// issue 8.4: show_hintflag used to leave planebuydata at plane 9 (a piece plane, rank 16)
+		// show_hintflag must not leave planebuydata at plane 9 (a piece plane, rank 16)
 		Drive.Menu();
 		Drive.Run("tap storebtn", "tap piecebtn");
 		Assert.DoesNotContain("getpieceui", Drive.Show());
@@ -195,7 +195,7 @@ public class GarageTests
 	[Fact]
 	public void RankListMarksTheRankAndTheExpToTheNext()
 	{
-		Drive.Menu("exp", 50914);	// issue 8.3: rank 11, 13926 into it
+		Drive.Menu("exp", 50914);	// rank 11, 13926 into it
 		string s = Drive.Run("tap junxianbtn", "wait 1", "show");
 		Assert.Equal(MenuUIState.showjunxian, Drive.State);
 		Assert.Contains("junxianui/rankflags18: [19.元帅]", s);

@@ -1,4 +1,4 @@
-// Job 1: the menu comes up through scene 1 (MidLoading) as the game goes back to it: the loading screen with a tip
+// The menu comes up through scene 1 (MidLoading) as the game goes back to it: the loading screen with a tip
 // and its percent, then the screen that MenuUIController.beginshow asks for.
 using System.Globalization;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Jobs 2 (main screen), 3 (top bar), 4 (battle map), 5 (level list), 6 (level start panel), 17 (back key, exit).
+// The main screen, the top bar, the battle map, the level list, the level start panel, the back key and exit.
 using System;
 using System.Globalization;
 using System.IO;
@@ -18,7 +18,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job2_MainScreenBrowsesOwnedPlanesShowsRankAndHintsAndKeepsThePlane()
+	public void MainScreenBrowsesOwnedPlanesShowsRankAndHintsAndKeepsThePlane()
 	{
 		Drive.Menu("exp", 50914, "planelock3", 0, "planelock5", 0);
 		string s = Drive.Show();
@@ -57,7 +57,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job3_TopBarShowsTheSaveRegainsEnergyAndOpensTheShopTabs()
+	public void TopBarShowsTheSaveRegainsEnergyAndOpensTheShopTabs()
 	{
 		string away = DateTime.Now.AddSeconds(-650).Ticks.ToString();	// 650 s away: +2, 250 s to the next
 		Drive.Menu("coin", 1234567, "diamond", 1234, "energy", 20, "energystarttime", away);
@@ -97,7 +97,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job4_BattleMapShowsStarsAndBuysAReachedIslandAfterTheConfirm()
+	public void BattleMapShowsStarsAndBuysAReachedIslandAfterTheConfirm()
 	{
 		int price = Data("levellockinfo", 1, "moneybuy");
 		Drive.Menu("coin", price + 50, "curlevel", 7, "biglevel0", 1000321);
@@ -135,7 +135,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job5_LevelListShowsLocksStarsAndBattleTypes()
+	public void LevelListShowsLocksStarsAndBattleTypes()
 	{
 		Drive.Menu("curlevel", 8, "biglevel0", 1321321, "biglevel1", 1000012);
 		string[] flag = { "", "ZY_biaoZhiFeiJi", "ZY_biaoZhiJianZhu", "ZY_biaoZhiZhanJian" };
@@ -167,7 +167,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job6_StartPanelShowsGoalsRewardsAndDropsThenStartSpendsEnergyAndLoadsTheBattle()
+	public void StartPanelShowsGoalsRewardsAndDropsThenStartSpendsEnergyAndLoadsTheBattle()
 	{
 		Drive.Menu("energy", 10, "curlevel", 7, "levelstar5", 101);
 		string s = Drive.Run("tap battlebtn", "tap btn1", "tap level6/levelbtn", "show");
@@ -199,7 +199,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job17_BackClosesEachScreenAndExitsOnTheMainScreen()
+	public void BackClosesEachScreenAndExitsOnTheMainScreen()
 	{
 		Drive.Menu("curlevel", 7);
 		string[][] paths = {

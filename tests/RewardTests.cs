@@ -1,5 +1,5 @@
-// Job 11: rewards (box tab: buy, open, reveal, help; achievements; daily tasks).
-// Job 13: the daily login bonus (7-day table, one claim a day, first week and later weeks).
+// Rewards (box tab: buy, open, reveal, help; achievements; daily tasks).
+// The daily login bonus (7-day table, one claim a day, first week and later weeks).
 using System;
 using System.Globalization;
 using System.Linq;
@@ -15,7 +15,7 @@ public class RewardTests
 	const string Reveal = Box + "openbox_fun/GetRewardwi/";
 
 	[Fact]
-	public void Job11_BuyBoxesForDiamondsOpenThemAndSeeTheReveal()
+	public void BuyBoxesForDiamondsOpenThemAndSeeTheReveal()
 	{
 		Drive.Menu("diamond", 100);
 		Drive.Run("tap boxbtn", "wait 1");
@@ -73,13 +73,13 @@ public class RewardTests
 	}
 
 	[Fact]
-	public void Job11_EveryTenthBoxGivesAPieceAndWithNoPieceLeftEachBoxStillPays()
+	public void EveryTenthBoxGivesAPieceAndWithNoPieceLeftEachBoxStillPays()
 	{
 		// the 9th box opened (counting from 0) always holds a piece
 		Assert.Equal(1, Open(1, "allopenboxnum", 8)[3]);
 		Assert.Matches(@"GetRewardwi/piece\d/pieceflag: \[GY_SP_\d\]", Drive.Show());
 
-		// no piece can drop any more (issue 8.5): 5 boxes pay 5 boxes, not the first one only
+		// no piece can drop any more: 5 boxes pay 5 boxes, not the first one only
 		object[] allflagged = Enumerable.Range(0, 10).SelectMany(i => new object[] { "pieceflag" + i, 1 }).ToArray();
 		int[] one = Open(1, allflagged);
 		int[] five = Open(5, allflagged);
@@ -93,7 +93,7 @@ public class RewardTests
 	const string Achi = "UI Root/rewardui/itemobj1/achiui/items";
 
 	[Fact]
-	public void Job11_AchievementTiersAreClaimedOneAtATime()
+	public void AchievementTiersAreClaimedOneAtATime()
 	{
 		// 60 planes shot down: tier 1 (50) done, tier 2 (200) not; tier 3 of warships already claimed
 		Drive.Menu("item_achi6", 60, "item_achi7", 250, "starachi7", 3);
@@ -127,7 +127,7 @@ public class RewardTests
 	const string Daily = "UI Root/rewardui/itemobj2/dailyui/items";
 
 	[Fact]
-	public void Job11_DailyTasksCountClaimOnceAndStartAgainTheNextDay()
+	public void DailyTasksCountClaimOnceAndStartAgainTheNextDay()
 	{
 		Drive.Menu("haveboxnum", 1, "daytask5", 12, "daytaskday", DateTime.Now.ToString("yyyyMMdd"));
 		Drive.Run("tap rewardbtn", "wait 1", "tap boxbtn", "wait 1", "tap openallbtn", "wait 4", "tap backbgbtn", "tap dailybtn", "wait 1");
@@ -165,7 +165,7 @@ public class RewardTests
 	}
 
 	[Fact]
-	public void Job13_FirstWeekTableOneClaimADay()
+	public void FirstWeekTableOneClaimADay()
 	{
 		Drive.Menu();
 		Assert.Contains("UI Root/mainui/dailyhint", Drive.Show());
@@ -205,7 +205,7 @@ public class RewardTests
 	}
 
 	[Fact]
-	public void Job13_SeventhDayEndsTheFirstWeekThenTheUsualTable()
+	public void SeventhDayEndsTheFirstWeekThenTheUsualTable()
 	{
 		Drive.Menu(Claimed(6, 1));
 		Drive.Run("tap dailybtn", "wait 1");

@@ -1,5 +1,5 @@
-// The menu's save (MenuPlayerprefs, issue 3) as the jobs rest on it: spending more than one has fails and changes
-// nothing; full energy stops regaining; what the battle saves (GamePlayerprefs) is what the menu reads. Issue 8.3:
+// The menu's save (MenuPlayerprefs) as the menu's screens rest on it: spending more than one has fails and changes
+// nothing; full energy stops regaining; what the battle saves (GamePlayerprefs) is what the menu reads;
 // the rank stops at the first step of the exp table that doesn't fit.
 using System;
 using System.Globalization;

@@ -1,5 +1,5 @@
-// Job 15: settings (music, sound, invert Y, control type; credits), kept over a restart and used by the stick.
-// Job 18: the first-launch guide on the main screen and in the garage.
+// Settings (music, sound, invert Y, control type; credits), kept over a restart and used by the stick.
+// The first-launch guide on the main screen and in the garage.
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -9,7 +9,7 @@ public class SettingsGuideTests
 	static optionUI Options { get { return MenuUIController.instance.optionui; } }
 
 	[Fact]
-	public void Job15_SettingsAreSavedKeptOverARestartAndCreditsOpenFromThem()
+	public void SettingsAreSavedKeptOverARestartAndCreditsOpenFromThem()
 	{
 		Drive.Menu();
 		Drive.Run("tap settingbtn", "wait 1");
@@ -76,9 +76,9 @@ public class SettingsGuideTests
 	}
 
 	[Fact]
-	public void Job15_TheChosenControlTypeAndInvertYReachTheStick()
+	public void TheChosenControlTypeAndInvertYReachTheStick()
 	{
-		// the stick (issue 8.2: Joystick compares with PLANECTRLTYPE.BUTTON): up is up when Y is inverted
+		// the stick (Joystick compares with PLANECTRLTYPE.BUTTON): up is up when Y is inverted
 		HoldStickUp("controltype", 0, "isinverty", 1);
 		Assert.True(Joystick.joystickAxis.y > 0.5f);
 		Assert.Equal(Vector2.zero, Joystick.gravityAxis);
@@ -95,7 +95,7 @@ public class SettingsGuideTests
 	const string Guide = "UI Root/guideui/guidelabel: ";
 
 	[Fact]
-	public void Job18_FirstLaunchGuideLeadsFromTheMainScreenToTheFirstLevel()
+	public void FirstLaunchGuideLeadsFromTheMainScreenToTheFirstLevel()
 	{
 		Drive.Fresh();
 		Application.LoadLevel(0);
@@ -132,7 +132,7 @@ public class SettingsGuideTests
 	}
 
 	[Fact]
-	public void Job18_AfterTheFirstDefeatTheGarageGuideLeadsToTheUpgrades()
+	public void AfterTheFirstDefeatTheGarageGuideLeadsToTheUpgrades()
 	{
 		Drive.Menu();
 		PlayerPrefs.SetInt("menufirst", 2);	// as the first lost battle saves it

@@ -1,4 +1,4 @@
-// Jobs 9 (shop tabs, energy for diamonds, packs to billing), 10 (sale offers 1 and 2), 16 (rewarded video).
+// The shop tabs (energy for diamonds, packs to billing), sale offers 1 and 2, the rewarded video.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -76,7 +76,7 @@ public class ShopTests
 	[Fact]
 	public void FirstSaleOfferPopsOnTheMainScreenAndBuyingGoesToBilling()
 	{
-		// issue 8.1: a new game's offer (saleid 0) pops as saleui1 in state sale1
+		// a new game's offer (saleid 0) pops as saleui1 in state sale1
 		Drive.Menu("saleid", 0, "popsaleflag", 1, "salestarttime", DaysAgo(1));
 		string s = Drive.Show();
 		Assert.Contains("saleui1/timelabel: 24:00:00", s);
