@@ -76,13 +76,13 @@ public class PauseUIDTB : MonoBehaviour {
         frifightinfo = FriendPool.instance.GetFightInfo();
         frifightinfo.Add(plane_smothfollow.instance.GetPlayerFightinfo());
         sortinfo();
-        int num0 = 0;
-        int num1 = 0;
+        int enemycount = 0;
+        int fricount = 0;
         for (int i = 0; i < 5; i++)
         {
             if (i < enemyfightinfo.Count)
             {
-                num0 += enemyfightinfo[i].selfinfo.killnum_build;
+                enemycount += enemyfightinfo[i].selfinfo.killnum_build;
                 infoLabelsAI[i].name.text = (i + 1) + ". " + GlobalInf.ai_names[enemyfightinfo[i].planeindex];
                 infoLabelsAI[i].kill.text = string.Empty + enemyfightinfo[i].selfinfo.killnum_plane;
                 infoLabelsAI[i].death.text = string.Empty + enemyfightinfo[i].selfinfo.diednum;
@@ -97,7 +97,7 @@ public class PauseUIDTB : MonoBehaviour {
             }
             if (i < frifightinfo.Count)
             {
-                num1 += frifightinfo[i].selfinfo.killnum_build;
+                fricount += frifightinfo[i].selfinfo.killnum_build;
                 if (frifightinfo[i].planeindex == -1)
                 {
                     infoLabelsFri[i].name.text = (i + 1) + ". " + "你";
@@ -136,8 +136,8 @@ public class PauseUIDTB : MonoBehaviour {
             }
         }
 
-        aiScore.text = "分数:" + num0;
-        friScore.text = "分数:" + num1;
+        aiScore.text = "分数:" + enemycount;
+        friScore.text = "分数:" + fricount;
     }
 
     public void sortinfo()

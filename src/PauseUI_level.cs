@@ -26,8 +26,8 @@ public class PauseUI_level : MonoBehaviour {
 	}
 
 	public void init_ui_info(){
-		int indexflag = TasksController.instance.curlevelnum;
-		titlename.text = "关卡 " + (indexflag / 6 + 1) + "-" + (indexflag % 6 + 1);
+		int levelnum = TasksController.instance.curlevelnum;
+		titlename.text = "关卡 " + (levelnum / 6 + 1) + "-" + (levelnum % 6 + 1);
 		starinfo();
 	}
 	public void starinfo(){

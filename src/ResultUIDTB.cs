@@ -111,13 +111,13 @@ public class ResultUIDTB : MonoBehaviour
 	{
 		if (this.exprunflag)
 		{
-			if (this.curexp < (float)this.endexp)
+			if (this.curexp < this.endexp)
 			{
 				this.curexp += Time.deltaTime * this.rateexp;
 			}
 			else
 			{
-				this.curexp = (float)this.endexp;
+				this.curexp = this.endexp;
 				this.exprunflag = false;
 			}
 			this.expshow((int)this.curexp);
@@ -130,13 +130,13 @@ public class ResultUIDTB : MonoBehaviour
 		this.frifightinfo = FriendPool.instance.GetFightInfo();
 		this.frifightinfo.Add(plane_smothfollow.instance.GetPlayerFightinfo());
 		this.sortinfo();
-		int num = 0;
-		int num2 = 0;
+		int aiS = 0;
+		int friS = 0;
 		for (int i = 0; i < 5; i++)
 		{
 			if (i < this.enemyfightinfo.Count)
 			{
-				num += this.enemyfightinfo[i].selfinfo.killnum_build;
+				aiS += this.enemyfightinfo[i].selfinfo.killnum_build;
 				this.infoLabelsAI[i].name.text = string.Concat(new object[]
 				{
 					i + 1,
@@ -156,7 +156,7 @@ public class ResultUIDTB : MonoBehaviour
 			}
 			if (i < this.frifightinfo.Count)
 			{
-				num2 += this.frifightinfo[i].selfinfo.killnum_build;
+				friS += this.frifightinfo[i].selfinfo.killnum_build;
 				if (this.frifightinfo[i].planeindex == -1)
 				{
 					this.ranknum = i;
@@ -200,9 +200,9 @@ public class ResultUIDTB : MonoBehaviour
 				}
 			}
 		}
-		this.aiScore.text = "分数:" + num;
-		this.friScore.text = "分数:" + num2;
-		if (num <= num2 && num2 != 0)
+		this.aiScore.text = "分数:" + aiS;
+		this.friScore.text = "分数:" + friS;
+		if (aiS <= friS && friS != 0)
 		{
 			this.falsename.enabled = false;
 			NGUITools.SetActive(this.titlename, true);
@@ -237,17 +237,17 @@ public class ResultUIDTB : MonoBehaviour
 	public void rewardShow()
 	{
 		this.challdata = DataController.instance.dtbdata[GlobalInf.chanllenge_mode].challdata;
-		float num = DataController.instance.resultratio[this.ranknum];
-		float num2 = (300f - TasksController.instance.defendthebase.TimeCal) / 300f;
-		int num3 = 0;
-		int num4 = 0;
-		int num5 = 0;
-		float num6 = 300f - TasksController.instance.defendthebase.TimeCal;
-		if (num6 < 60f)
+		float rankratio = DataController.instance.resultratio[this.ranknum];
+		float timeratio = (300f - TasksController.instance.defendthebase.TimeCal) / 300f;
+		int showexp = 0;
+		int showdiamond = 0;
+		int showmoney = 0;
+		float cal = 300f - TasksController.instance.defendthebase.TimeCal;
+		if (cal < 60f)
 		{
 			Platform.flurryEvent_challenge(3, GlobalInf.chanllenge_mode, 1);
 		}
-		else if (num6 < 180f)
+		else if (cal < 180f)
 		{
 			Platform.flurryEvent_challenge(3, GlobalInf.chanllenge_mode, 2);
 		}
@@ -257,28 +257,28 @@ public class ResultUIDTB : MonoBehaviour
 		}
 		if (this.iswin)
 		{
-			num2 = 1f;
-			num3 = (int)((float)this.challdata.exp * num * num2);
-			num5 = (int)((float)this.challdata.money * num * num2);
-			num4 = (int)((float)this.challdata.diamond * num * num2);
-			if (num3 <= 0)
+			timeratio = 1f;
+			showexp = (int)(this.challdata.exp * rankratio * timeratio);
+			showmoney = (int)(this.challdata.money * rankratio * timeratio);
+			showdiamond = (int)(this.challdata.diamond * rankratio * timeratio);
+			if (showexp <= 0)
 			{
-				num3 = 1;
+				showexp = 1;
 			}
-			if (num5 <= 0)
+			if (showmoney <= 0)
 			{
-				num5 = 1;
+				showmoney = 1;
 			}
-			if (num4 <= 0)
+			if (showdiamond <= 0)
 			{
-				num4 = 1;
+				showdiamond = 1;
 			}
-			this.explabel.text = string.Empty + num3;
-			this.moneylabel.text = string.Empty + num5;
-			this.diamondlabel.text = string.Empty + num4;
-			this.curexp = (float)GamePlayerprefs.instance.allexp;
-			this.endexp = (int)this.curexp + num3;
-			this.rateexp = (float)num3 / 2f;
+			this.explabel.text = string.Empty + showexp;
+			this.moneylabel.text = string.Empty + showmoney;
+			this.diamondlabel.text = string.Empty + showdiamond;
+			this.curexp = GamePlayerprefs.instance.allexp;
+			this.endexp = (int)this.curexp + showexp;
+			this.rateexp = showexp / 2f;
 			this.expshow((int)this.curexp);
 			this.exprunflag = true;
 			if (this.challdata.dropitem.dropid != -1)
@@ -299,97 +299,97 @@ public class ResultUIDTB : MonoBehaviour
 			{
 				NGUITools.SetActive(this.pieceobj, false);
 			}
-			GamePlayerprefs.instance.add_exp(num3);
-			GamePlayerprefs.instance.add_money(num5);
-			GamePlayerprefs.instance.add_diamond(num4);
+			GamePlayerprefs.instance.add_exp(showexp);
+			GamePlayerprefs.instance.add_money(showmoney);
+			GamePlayerprefs.instance.add_diamond(showdiamond);
 		}
 		else
 		{
-			num3 = (int)((float)this.challdata.falseexp * num * num2);
-			num5 = (int)((float)this.challdata.falsemoney * num * num2);
-			if (num3 <= 0)
+			showexp = (int)(this.challdata.falseexp * rankratio * timeratio);
+			showmoney = (int)(this.challdata.falsemoney * rankratio * timeratio);
+			if (showexp <= 0)
 			{
-				num3 = 1;
+				showexp = 1;
 			}
-			if (num5 <= 0)
+			if (showmoney <= 0)
 			{
-				num5 = 1;
+				showmoney = 1;
 			}
-			this.curexp = (float)GamePlayerprefs.instance.allexp;
-			this.endexp = (int)this.curexp + num3;
-			this.rateexp = (float)num3 / 2f;
+			this.curexp = GamePlayerprefs.instance.allexp;
+			this.endexp = (int)this.curexp + showexp;
+			this.rateexp = showexp / 2f;
 			this.expshow((int)this.curexp);
 			this.exprunflag = true;
-			this.explabel.text = string.Empty + num3;
-			this.moneylabel.text = string.Empty + num5;
+			this.explabel.text = string.Empty + showexp;
+			this.moneylabel.text = string.Empty + showmoney;
 			NGUITools.SetActive(this.diamondobj, false);
 			NGUITools.SetActive(this.pieceobj, false);
-			GamePlayerprefs.instance.add_exp(num3);
-			GamePlayerprefs.instance.add_money(num5);
+			GamePlayerprefs.instance.add_exp(showexp);
+			GamePlayerprefs.instance.add_money(showmoney);
 		}
 	}
 
 	public void sortinfo()
 	{
-		int num;
-		for (int i = this.enemyfightinfo.Count - 1; i > 0; i = num)
+		int lastindex;
+		for (int i = this.enemyfightinfo.Count - 1; i > 0; i = lastindex)
 		{
-			num = 0;
+			lastindex = 0;
 			for (int j = 0; j < i; j++)
 			{
 				if (this.enemyfightinfo[j].selfinfo.killnum_build < this.enemyfightinfo[j + 1].selfinfo.killnum_build)
 				{
-					num = j;
-					planefightinfo value = this.enemyfightinfo[j];
+					lastindex = j;
+					planefightinfo temp = this.enemyfightinfo[j];
 					this.enemyfightinfo[j] = this.enemyfightinfo[j + 1];
-					this.enemyfightinfo[j + 1] = value;
+					this.enemyfightinfo[j + 1] = temp;
 				}
 				else if (this.enemyfightinfo[j].selfinfo.killnum_build == this.enemyfightinfo[j + 1].selfinfo.killnum_build)
 				{
 					if (this.enemyfightinfo[j].selfinfo.killnum_plane < this.enemyfightinfo[j + 1].selfinfo.killnum_plane)
 					{
-						num = j;
-						planefightinfo value2 = this.enemyfightinfo[j];
+						lastindex = j;
+						planefightinfo temp = this.enemyfightinfo[j];
 						this.enemyfightinfo[j] = this.enemyfightinfo[j + 1];
-						this.enemyfightinfo[j + 1] = value2;
+						this.enemyfightinfo[j + 1] = temp;
 					}
 					else if (this.enemyfightinfo[j].selfinfo.killnum_plane == this.enemyfightinfo[j + 1].selfinfo.killnum_plane && this.enemyfightinfo[j].selfinfo.diednum > this.enemyfightinfo[j + 1].selfinfo.diednum)
 					{
-						num = j;
-						planefightinfo value3 = this.enemyfightinfo[j];
+						lastindex = j;
+						planefightinfo temp = this.enemyfightinfo[j];
 						this.enemyfightinfo[j] = this.enemyfightinfo[j + 1];
-						this.enemyfightinfo[j + 1] = value3;
+						this.enemyfightinfo[j + 1] = temp;
 					}
 				}
 			}
 		}
-		for (int i = this.frifightinfo.Count - 1; i > 0; i = num)
+		for (int i = this.frifightinfo.Count - 1; i > 0; i = lastindex)
 		{
-			num = 0;
+			lastindex = 0;
 			for (int k = 0; k < i; k++)
 			{
 				if (this.frifightinfo[k].selfinfo.killnum_build < this.frifightinfo[k + 1].selfinfo.killnum_build)
 				{
-					num = k;
-					planefightinfo value4 = this.frifightinfo[k];
+					lastindex = k;
+					planefightinfo temp = this.frifightinfo[k];
 					this.frifightinfo[k] = this.frifightinfo[k + 1];
-					this.frifightinfo[k + 1] = value4;
+					this.frifightinfo[k + 1] = temp;
 				}
 				else if (this.frifightinfo[k].selfinfo.killnum_build == this.frifightinfo[k + 1].selfinfo.killnum_build)
 				{
 					if (this.frifightinfo[k].selfinfo.killnum_plane < this.frifightinfo[k + 1].selfinfo.killnum_plane)
 					{
-						num = k;
-						planefightinfo value5 = this.frifightinfo[k];
+						lastindex = k;
+						planefightinfo temp = this.frifightinfo[k];
 						this.frifightinfo[k] = this.frifightinfo[k + 1];
-						this.frifightinfo[k + 1] = value5;
+						this.frifightinfo[k + 1] = temp;
 					}
 					else if (this.frifightinfo[k].selfinfo.killnum_plane == this.frifightinfo[k + 1].selfinfo.killnum_plane && this.frifightinfo[k].selfinfo.diednum > this.frifightinfo[k + 1].selfinfo.diednum)
 					{
-						num = k;
-						planefightinfo value6 = this.frifightinfo[k];
+						lastindex = k;
+						planefightinfo temp = this.frifightinfo[k];
 						this.frifightinfo[k] = this.frifightinfo[k + 1];
-						this.frifightinfo[k + 1] = value6;
+						this.frifightinfo[k + 1] = temp;
 					}
 				}
 			}
@@ -419,7 +419,7 @@ public class ResultUIDTB : MonoBehaviour
 		}
 		else
 		{
-			this.expslider.value = (float)exp.curexp / (float)exp.maxexp;
+			this.expslider.value = (float)exp.curexp / exp.maxexp;
 			this.exp_label.text = string.Concat(new object[]
 			{
 				string.Empty,

@@ -97,13 +97,13 @@ public class ResultUIFFA : MonoBehaviour
 	{
 		if (this.exprunflag)
 		{
-			if (this.curexp < (float)this.endexp)
+			if (this.curexp < this.endexp)
 			{
 				this.curexp += Time.deltaTime * this.rateexp;
 			}
 			else
 			{
-				this.curexp = (float)this.endexp;
+				this.curexp = this.endexp;
 				this.exprunflag = false;
 			}
 			this.expshow((int)this.curexp);
@@ -203,17 +203,17 @@ public class ResultUIFFA : MonoBehaviour
 		{
 			this.ranknum = 4;
 		}
-		float num = DataController.instance.resultratio[this.ranknum];
-		float num2 = (300f - TasksController.instance.freeforall.TimeCal) / 300f;
-		int num3 = (int)((float)this.challdata.exp * num * num2);
-		int num4 = (int)((float)this.challdata.diamond * num * num2);
-		int num5 = (int)((float)this.challdata.money * num * num2);
-		float num6 = 300f - TasksController.instance.freeforall.TimeCal;
-		if (num6 < 60f)
+		float rankratio = DataController.instance.resultratio[this.ranknum];
+		float timeratio = (300f - TasksController.instance.freeforall.TimeCal) / 300f;
+		int showexp = (int)(this.challdata.exp * rankratio * timeratio);
+		int showdiamond = (int)(this.challdata.diamond * rankratio * timeratio);
+		int showmoney = (int)(this.challdata.money * rankratio * timeratio);
+		float cal = 300f - TasksController.instance.freeforall.TimeCal;
+		if (cal < 60f)
 		{
 			Platform.flurryEvent_challenge(4, GlobalInf.chanllenge_mode, 1);
 		}
-		else if (num6 < 180f)
+		else if (cal < 180f)
 		{
 			Platform.flurryEvent_challenge(4, GlobalInf.chanllenge_mode, 2);
 		}
@@ -221,24 +221,24 @@ public class ResultUIFFA : MonoBehaviour
 		{
 			Platform.flurryEvent_challenge(4, GlobalInf.chanllenge_mode, 3);
 		}
-		if (num3 <= 0)
+		if (showexp <= 0)
 		{
-			num3 = 1;
+			showexp = 1;
 		}
-		if (num5 <= 0)
+		if (showmoney <= 0)
 		{
-			num5 = 1;
+			showmoney = 1;
 		}
-		if (num4 <= 0)
+		if (showdiamond <= 0)
 		{
-			num4 = 1;
+			showdiamond = 1;
 		}
-		this.explabel.text = string.Empty + num3;
-		this.moneylabel.text = string.Empty + num5;
-		this.diamondlabel.text = string.Empty + num4;
-		this.curexp = (float)GamePlayerprefs.instance.allexp;
-		this.endexp = (int)this.curexp + num3;
-		this.rateexp = (float)num3 / 2f;
+		this.explabel.text = string.Empty + showexp;
+		this.moneylabel.text = string.Empty + showmoney;
+		this.diamondlabel.text = string.Empty + showdiamond;
+		this.curexp = GamePlayerprefs.instance.allexp;
+		this.endexp = (int)this.curexp + showexp;
+		this.rateexp = showexp / 2f;
 		this.expshow((int)this.curexp);
 		this.exprunflag = true;
 		if (this.challdata.dropitem.dropid != -1)
@@ -259,33 +259,33 @@ public class ResultUIFFA : MonoBehaviour
 		{
 			NGUITools.SetActive(this.pieceobj, false);
 		}
-		GamePlayerprefs.instance.add_exp(num3);
-		GamePlayerprefs.instance.add_money(num5);
-		GamePlayerprefs.instance.add_diamond(num4);
+		GamePlayerprefs.instance.add_exp(showexp);
+		GamePlayerprefs.instance.add_money(showmoney);
+		GamePlayerprefs.instance.add_diamond(showdiamond);
 		Platform.flurryEvent_ffa(this.ranknum);
 	}
 
 	public void sortinfo()
 	{
-		int num;
-		for (int i = this.allfightinfo.Count - 1; i > 0; i = num)
+		int lastindex;
+		for (int i = this.allfightinfo.Count - 1; i > 0; i = lastindex)
 		{
-			num = 0;
+			lastindex = 0;
 			for (int j = 0; j < i; j++)
 			{
 				if (this.allfightinfo[j].selfinfo.killnum_plane < this.allfightinfo[j + 1].selfinfo.killnum_plane)
 				{
-					num = j;
-					planefightinfo value = this.allfightinfo[j];
+					lastindex = j;
+					planefightinfo temp = this.allfightinfo[j];
 					this.allfightinfo[j] = this.allfightinfo[j + 1];
-					this.allfightinfo[j + 1] = value;
+					this.allfightinfo[j + 1] = temp;
 				}
 				else if (this.allfightinfo[j].selfinfo.killnum_plane == this.allfightinfo[j + 1].selfinfo.killnum_plane && this.allfightinfo[j].selfinfo.diednum > this.allfightinfo[j + 1].selfinfo.diednum)
 				{
-					num = j;
-					planefightinfo value2 = this.allfightinfo[j];
+					lastindex = j;
+					planefightinfo temp = this.allfightinfo[j];
 					this.allfightinfo[j] = this.allfightinfo[j + 1];
-					this.allfightinfo[j + 1] = value2;
+					this.allfightinfo[j + 1] = temp;
 				}
 			}
 		}
@@ -305,7 +305,7 @@ public class ResultUIFFA : MonoBehaviour
 		}
 		else
 		{
-			this.expslider.value = (float)exp.curexp / (float)exp.maxexp;
+			this.expslider.value = (float)exp.curexp / exp.maxexp;
 			this.exp_label.text = string.Concat(new object[]
 			{
 				string.Empty,

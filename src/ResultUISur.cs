@@ -103,7 +103,7 @@ public class ResultUISur : MonoBehaviour {
         }
 
         wavelabel.text = "" + (TasksController.instance.curwave + 1);
-        bestlabel.text = "" + Mathf.Max(GamePlayerprefs.instance.readsurbestwave((int)GlobalInf.chanllenge_mode), TasksController.instance.curwave + 1);
+        bestlabel.text = "" + Mathf.Max(GamePlayerprefs.instance.readsurbestwave(GlobalInf.chanllenge_mode), TasksController.instance.curwave + 1);
 
         if (finishwave > 3)
         {
@@ -120,7 +120,7 @@ public class ResultUISur : MonoBehaviour {
         GamePlayerprefs.instance.savefightinfo();
         GamePlayerprefs.instance.additemachi(10, 1);
 
-        switch ((int)GlobalInf.chanllenge_mode)
+        switch (GlobalInf.chanllenge_mode)
         {
             case 0:
                 GamePlayerprefs.instance.saveitemachi(11, TasksController.instance.curwave + 1);
@@ -138,25 +138,25 @@ public class ResultUISur : MonoBehaviour {
     
     public void rewardShow()
     {
-        cursurdata = DataController.instance.surdata[(int)GlobalInf.chanllenge_mode];
+        cursurdata = DataController.instance.surdata[GlobalInf.chanllenge_mode];
 
         float cal = 300f - TasksController.instance.survivalchanllenge.TimeCal;
         if (cal < 60)
         {
-            Platform.flurryEvent_challenge(1, (int)GlobalInf.chanllenge_mode, 1);
+            Platform.flurryEvent_challenge(1, GlobalInf.chanllenge_mode, 1);
         }
         else if (cal < 180)
         {
-            Platform.flurryEvent_challenge(1, (int)GlobalInf.chanllenge_mode, 2);
+            Platform.flurryEvent_challenge(1, GlobalInf.chanllenge_mode, 2);
         }
         else
         {
-            Platform.flurryEvent_challenge(1, (int)GlobalInf.chanllenge_mode, 3);
+            Platform.flurryEvent_challenge(1, GlobalInf.chanllenge_mode, 3);
         }
 
         curexp = GamePlayerprefs.instance.allexp;
         endexp = (int)curexp + cursurdata.explist[finishwave];
-        rateexp = (float)cursurdata.explist[finishwave] / 2f;
+        rateexp = cursurdata.explist[finishwave] / 2f;
         expshow((int)curexp);
         exprunflag = true;
 
@@ -192,7 +192,7 @@ public class ResultUISur : MonoBehaviour {
         GamePlayerprefs.instance.add_exp(cursurdata.explist[finishwave]);
         GamePlayerprefs.instance.add_money(cursurdata.moneylist[finishwave]);
         GamePlayerprefs.instance.add_diamond(cursurdata.gemlist[finishwave]);
-        GamePlayerprefs.instance.setsurbestwave((int)GlobalInf.chanllenge_mode, TasksController.instance.curwave + 1);
+        GamePlayerprefs.instance.setsurbestwave(GlobalInf.chanllenge_mode, TasksController.instance.curwave + 1);
         Platform.flurryEvent_sur(TasksController.instance.curwave + 1);
     }
 
@@ -210,7 +210,7 @@ public class ResultUISur : MonoBehaviour {
         }
         else
         {
-            expslider.value = (float)d.curexp / (float)d.maxexp;
+            expslider.value = (float)d.curexp / d.maxexp;
             exp_label.text = "" + d.curexp + "/" + d.maxexp;
             currankflag.spriteName = "" + d.level + '.' + d.name;
             nextrankflag.spriteName = "" + (d.level + 1) + '.' + d.nextname;

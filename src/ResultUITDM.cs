@@ -166,7 +166,7 @@ public class ResultUITDM : MonoBehaviour {
             falsename.enabled = false;
             NGUITools.SetActive(titlename, true);
             iswin = true;
-            Platform.flurryEvent_challenge(2, (int)GlobalInf.chanllenge_mode, 4);
+            Platform.flurryEvent_challenge(2, GlobalInf.chanllenge_mode, 4);
             MonoInstance<AudioController>.instance.play(AudioType.UI_gameover_suc, 0f);
         }
         else
@@ -174,7 +174,7 @@ public class ResultUITDM : MonoBehaviour {
             falsename.enabled = true;
             NGUITools.SetActive(titlename, false);
             iswin = false;
-            Platform.flurryEvent_challenge(2, (int)GlobalInf.chanllenge_mode, 5);
+            Platform.flurryEvent_challenge(2, GlobalInf.chanllenge_mode, 5);
         }
         rewardShow();
         saveAchi();
@@ -192,29 +192,29 @@ public class ResultUITDM : MonoBehaviour {
 
     public void rewardShow()
     {
-        challdata = DataController.instance.tdmdata[(int)GlobalInf.chanllenge_mode].challdata;
-        float an = DataController.instance.resultratio[ranknum];
+        challdata = DataController.instance.tdmdata[GlobalInf.chanllenge_mode].challdata;
+        float rankratio = DataController.instance.resultratio[ranknum];
         float timeratio = (300f - TasksController.instance.teamdeathmatch.TimeCal) / 300f;
 
         float cal = 300f - TasksController.instance.teamdeathmatch.TimeCal;
         if (cal < 60)
         {
-            Platform.flurryEvent_challenge(2, (int)GlobalInf.chanllenge_mode, 1);
+            Platform.flurryEvent_challenge(2, GlobalInf.chanllenge_mode, 1);
         }
         else if (cal < 180)
         {
-            Platform.flurryEvent_challenge(2, (int)GlobalInf.chanllenge_mode, 2);
+            Platform.flurryEvent_challenge(2, GlobalInf.chanllenge_mode, 2);
         }
         else
         {
-            Platform.flurryEvent_challenge(2, (int)GlobalInf.chanllenge_mode, 3);
+            Platform.flurryEvent_challenge(2, GlobalInf.chanllenge_mode, 3);
         }
 
         if (iswin)
         {
-            int showexp = (int)(challdata.exp * an * timeratio);
-            int showdiamond = (int)(challdata.diamond * an * timeratio);
-            int showmoney = (int)(challdata.money * an * timeratio);
+            int showexp = (int)(challdata.exp * rankratio * timeratio);
+            int showdiamond = (int)(challdata.diamond * rankratio * timeratio);
+            int showmoney = (int)(challdata.money * rankratio * timeratio);
 
             if (showexp <= 0)
             {
@@ -265,8 +265,8 @@ public class ResultUITDM : MonoBehaviour {
         }
         else
         {
-            int showexp = (int)(challdata.falseexp * an * timeratio);
-            int showmoney = (int)(challdata.falsemoney * an * timeratio);
+            int showexp = (int)(challdata.falseexp * rankratio * timeratio);
+            int showmoney = (int)(challdata.falsemoney * rankratio * timeratio);
 
             if (showexp <= 0)
             {
@@ -372,7 +372,7 @@ public class ResultUITDM : MonoBehaviour {
         }
         else
         {
-            expslider.value = (float)d.curexp / (float)d.maxexp;
+            expslider.value = (float)d.curexp / d.maxexp;
             exp_label.text = "" + d.curexp + "/" + d.maxexp;
             currankflag.spriteName = "" + d.level + '.' + d.name;
             nextrankflag.spriteName = "" + (d.level + 1) + '.' + d.nextname;

@@ -55,10 +55,10 @@ public class ResultUI_level_lose : MonoBehaviour {
 	public void initinfo(){
 	
 		curgamelevel_info = TasksController.instance.curgamelevel;
-		int num = TasksController.instance.GetTasknum();
+		int tasknum = TasksController.instance.GetTasknum();
 		
 		float rate = 0.8f;
-		switch(num) {
+		switch(tasknum) {
 			case 1: rate = 0.3f;break;
 			case 2: rate = 0.6f;break;
 			case 3: rate = 0.8f;break;

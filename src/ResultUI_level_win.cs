@@ -83,13 +83,13 @@ public class ResultUI_level_win : MonoBehaviour {
 	
 	IEnumerator ShowStar() {
 		int i = 0;
-		float j;
+		float waittime;
 		
 		for(i = 0;i < 3;i++){
-			j = 0.0f;
-			while(j < 0.3f){
+			waittime = 0.0f;
+			while(waittime < 0.3f){
 				yield return 0;
-				j += Time.deltaTime;
+				waittime += Time.deltaTime;
 			}
 			
 			if(starshowflag[i]) {
@@ -100,10 +100,10 @@ public class ResultUI_level_win : MonoBehaviour {
 			}
 		}
 		
-		j = 0f;
-		while(j < 0.3f){
+		waittime = 0f;
+		while(waittime < 0.3f){
 				yield return 0;
-				j += Time.deltaTime;
+				waittime += Time.deltaTime;
 			}
 		
 		colliderwi.alpha = 0.0f;
@@ -145,10 +145,10 @@ public class ResultUI_level_win : MonoBehaviour {
 	}
 	
 	public void levelinfoshow(){
-		bool[] bb = TasksController.instance.check_star();
+		bool[] star = TasksController.instance.check_star();
 		if(GlobalInf.gamefirst){
-			for(int i = 0;i < bb.Length;i++){
-				bb[i] = true;
+			for(int i = 0;i < star.Length;i++){
+				star[i] = true;
 			}
 			if(TasksController.instance.alltime > 300f){
 				timelabel.text =  MyMath.TimeSet(280f);
@@ -161,15 +161,15 @@ public class ResultUI_level_win : MonoBehaviour {
 		}
 		
 		
-		int num = 0;
+		int starnum = 0;
 		for(int i = 0;i < 3;i++){
-			if(bb[i]){
-				num ++;
+			if(star[i]){
+				starnum ++;
 			}
 		}
 		
 		for(int i = 0;i < 3;i++){
-			if(i < num){
+			if(i < starnum){
 				starshowflag[i] = true;
 			}else{
 				starshowflag[i] = false;
@@ -231,7 +231,7 @@ public class ResultUI_level_win : MonoBehaviour {
 					taskstarlabel[i].text += "成功竞速";
 					break;
 			}
-			if(bb[i]){
+			if(star[i]){
 				starflag[i].enabled = true;
 			}else{
 				starflag[i].enabled = false;
@@ -286,9 +286,9 @@ public class ResultUI_level_win : MonoBehaviour {
 			}
 		}
 
-        Platform.flurryEvent_level(GlobalInf.CurrentLevel, 5+num);
+        Platform.flurryEvent_level(GlobalInf.CurrentLevel, 5+starnum);
 
-        GamePlayerprefs.instance.save_level_info(bb);
+        GamePlayerprefs.instance.save_level_info(star);
         //存储经验和金钱
         GamePlayerprefs.instance.add_exp(curgamelevel_info.success_exp);
         GamePlayerprefs.instance.add_money(curgamelevel_info.success_gold);
