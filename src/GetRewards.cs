@@ -1,4 +1,4 @@
-// The game's reward popup (missing from the sources; MenuUIController.enable_getreward, state getreward).
+// The game's reward popup (MenuUIController.enable_getreward, state getreward).
 // id: 0 diamonds, 1 coins, 2.. piece id-2; isone: a one-shot notice that closes itself.
 using UnityEngine;
 

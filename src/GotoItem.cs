@@ -1,4 +1,4 @@
-// One "where this piece drops" row of GetPieceUI (missing from the sources): a level, a challenge or the boxes.
+// One "where this piece drops" row of GetPieceUI: a level, a challenge or the boxes.
 using UnityEngine;
 
 public class GotoItem : MonoBehaviour {

@@ -1,4 +1,4 @@
-// The game's first-launch guide in the menu (missing from the sources).
+// The game's first-launch guide in the menu.
 // isone true (menufirst 1): main -> battle map -> first island -> first level -> start panel.
 // isone false (menufirst 2, after the first defeat): garage -> upgrade.
 // While it runs the back key is blocked (GlobalInf.menuuifirst) and the top bar's home and the garage's

@@ -1,4 +1,4 @@
-// The garage camera on Resources "obj/garage" (missing from the sources). The 3D view is a blank
+// The garage camera on Resources "obj/garage". The 3D view is a blank
 // placeholder: it puts the view back on ResetRotate.
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// The game's rank list (missing from the sources): the 19 ranks, the player's marked, exp to the next.
+// The game's rank list: the 19 ranks, the player's marked, exp to the next.
 using UnityEngine;
 
 public class JunxianUI : MonoBehaviour {

@@ -1,4 +1,4 @@
-// The game's level list of an island (missing from the sources; prefab "UI/menuui/LevelUI"): 6 level_item_ui.
+// The game's level list of an island (prefab "UI/menuui/LevelUI"): 6 level_item_ui.
 using UnityEngine;
 
 public class LevelUI : MonoBehaviour {

@@ -1,4 +1,4 @@
-//画质 (effects only at the top quality, (int)>=100)
+//画质 (effects only at the top quality, HIGH)
 public enum QUALITY
 {
 	HIGH = 100

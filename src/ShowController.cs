@@ -1,4 +1,4 @@
-// The game's 3D plane show on the main screen (missing from the sources). The 3D view is a blank
+// The game's 3D plane show on the main screen. The 3D view is a blank
 // placeholder: it keeps which plane is shown, one (empty) object per plane.
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// One weapon tab of UpgradeUI (missing from the sources): the weapons of its kind with their level and
+// One weapon tab of UpgradeUI: the weapons of its kind with their level and
 // next-level values from MenuDataController's weapon tables; upgrade for coins, equip on the plane.
 // weapontype = the tab: 0 armour, 1 machine gun, 2 multi-target missile, 3 long-range missile, 4 missile lure.
 using UnityEngine;

@@ -1,4 +1,4 @@
-// The game's box help popup (missing from the sources).
+// The game's box help popup.
 using UnityEngine;
 
 public class boxinfoUI : MonoBehaviour {

@@ -1,4 +1,4 @@
-// One daily task row of DailyUI (missing from the sources): progress from MenuPlayerprefs.daytask_item
+// One daily task row of DailyUI: progress from MenuPlayerprefs.daytask_item
 // against MenuDataController.DayData, -1 once claimed; claiming pays the reward.
 using UnityEngine;
 

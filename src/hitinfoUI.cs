@@ -1,4 +1,4 @@
-// The game's hint popup (missing from the sources): a short message for a hitinfoid, closing itself.
+// The game's hint popup: a short message for a hitinfoid, closing itself.
 using UnityEngine;
 
 public class hitinfoUI : MonoBehaviour {
