@@ -78,7 +78,7 @@ public class MenuUIController : MonoBehaviour
 			jikucam = jikuobj.GetComponent<JikuCamera>();
 		}
 
-		jikuobj.SetActiveRecursive(false);
+		jikuobj.SetActiveRecursively(false);
 	}
 	
 	//load finish begin
@@ -504,12 +504,12 @@ public class MenuUIController : MonoBehaviour
 	public void enable_jiku()
 	{
 		Debug.Log("!! enable_jiku ==================");
-		jikuobj.SetActiveRecursive(true);
+		jikuobj.SetActiveRecursively(true);
 	}
 	public void disable_jiku()
 	{
 		Debug.Log("!! disable_jiku ==================");
-		jikuobj.SetActiveRecursive(false);
+		jikuobj.SetActiveRecursively(false);
 	}
 
 	public void enable_garage(int num)
@@ -582,7 +582,7 @@ public class MenuUIController : MonoBehaviour
 			loadobj.transform.localPosition = Vector3.zero;
 			loadobj.transform.localScale = new Vector3(1f,1f,1f);
 			garageui = loadobj.GetComponent<GarageUI>();
-			loadobj.SetActiveRecursive(false);
+			loadobj.SetActiveRecursively(false);
 			return;
 		case MenuUIState.chargeui:
 			Debug.Log("chargeui load......");
@@ -591,7 +591,7 @@ public class MenuUIController : MonoBehaviour
 			loadobj.transform.localPosition = Vector3.zero;
 			loadobj.transform.localScale = new Vector3(1f,1f,1f);
 			chargeui = loadobj.GetComponent<ChargeUI>();
-			loadobj.SetActiveRecursive(false);
+			loadobj.SetActiveRecursively(false);
 			return;
 		case MenuUIState.challengeui:
 			Debug.Log("challengeui load......");
@@ -600,7 +600,7 @@ public class MenuUIController : MonoBehaviour
 			loadobj.transform.localPosition = Vector3.zero;
 			loadobj.transform.localScale = new Vector3(1f,1f,1f);
 			challengeui = loadobj.GetComponent<ChallengeUI>();
-			loadobj.SetActiveRecursive(false);
+			loadobj.SetActiveRecursively(false);
 			return;
 		case MenuUIState.battleui:
 			loadobj = Instantiate(Resources.Load("UI/menuui/BattleUI")) as GameObject;
@@ -608,7 +608,7 @@ public class MenuUIController : MonoBehaviour
 			loadobj.transform.localPosition = Vector3.zero;
 			loadobj.transform.localScale = new Vector3(1f,1f,1f);
 			battleui = loadobj.GetComponent<BattleUI>();
-			loadobj.SetActiveRecursive(false);
+			loadobj.SetActiveRecursively(false);
 			return;
 		case MenuUIState.levelui:
 			loadobj = Instantiate(Resources.Load("UI/menuui/LevelUI")) as GameObject;
@@ -616,7 +616,7 @@ public class MenuUIController : MonoBehaviour
 			loadobj.transform.localPosition = Vector3.zero;
 			loadobj.transform.localScale = new Vector3(1f,1f,1f);
 			levelui = loadobj.GetComponent<LevelUI>();
-			loadobj.SetActiveRecursive(false);
+			loadobj.SetActiveRecursively(false);
 			return;
 		case MenuUIState.startui:
 			Debug.Log("startui load......");
@@ -625,7 +625,7 @@ public class MenuUIController : MonoBehaviour
 			loadobj.transform.localPosition = Vector3.zero;
 			loadobj.transform.localScale = new Vector3(1f,1f,1f);
 			startui = loadobj.GetComponent<StartUI>();
-			loadobj.SetActiveRecursive(false);
+			loadobj.SetActiveRecursively(false);
 			return;
 		case MenuUIState.rewardui:
 			Debug.Log("garageui load......");
@@ -634,7 +634,7 @@ public class MenuUIController : MonoBehaviour
 			loadobj.transform.localPosition = Vector3.zero;
 			loadobj.transform.localScale = new Vector3(1f,1f,1f);
 			rewardui = loadobj.GetComponent<RewardUI>();
-			loadobj.SetActiveRecursive(false);
+			loadobj.SetActiveRecursively(false);
 			return;
 		case MenuUIState.upgradeui:
 			Debug.Log("upgradeui load......");
@@ -643,7 +643,7 @@ public class MenuUIController : MonoBehaviour
 			loadobj.transform.localPosition = Vector3.zero;
 			loadobj.transform.localScale = new Vector3(1f,1f,1f);
 			upgradeui = loadobj.GetComponent<UpgradeUI>();
-			loadobj.SetActiveRecursive(false);
+			loadobj.SetActiveRecursively(false);
 			return;
 		case MenuUIState.showpieceui:
 			Debug.Log("showpieceui load......");
@@ -652,7 +652,7 @@ public class MenuUIController : MonoBehaviour
 			loadobj.transform.localPosition = Vector3.zero;
 			loadobj.transform.localScale = new Vector3(1f,1f,1f);
 			showpieceui = loadobj.GetComponent<ShowPieceUI>();
-			loadobj.SetActiveRecursive(false);
+			loadobj.SetActiveRecursively(false);
 			return;
 		case MenuUIState.showjunxian:
 			Debug.Log("showjunxian load......");
@@ -661,7 +661,7 @@ public class MenuUIController : MonoBehaviour
 			loadobj.transform.localPosition = Vector3.zero;
 			loadobj.transform.localScale = new Vector3(1f,1f,1f);
 			junxianui = loadobj.GetComponent<JunxianUI>();
-			loadobj.SetActiveRecursive(false);
+			loadobj.SetActiveRecursively(false);
 			return;
 		case MenuUIState.getpiece:
 			Debug.Log("getpiece load......");
@@ -670,7 +670,7 @@ public class MenuUIController : MonoBehaviour
 			loadobj.transform.localPosition = Vector3.zero;
 			loadobj.transform.localScale = new Vector3(1f,1f,1f);
 			getpieceui = loadobj.GetComponent<GetPieceUI>();
-			loadobj.SetActiveRecursive(false);
+			loadobj.SetActiveRecursively(false);
 			return;
 		case MenuUIState.challinfo:
 				Debug.Log("challinfo load......");
@@ -679,7 +679,7 @@ public class MenuUIController : MonoBehaviour
 				loadobj.transform.localPosition = Vector3.zero;
 				loadobj.transform.localScale = new Vector3(1f,1f,1f);
 				challinfoui = loadobj.GetComponent<Chall_infoUI>();
-				loadobj.SetActiveRecursive(false);
+				loadobj.SetActiveRecursively(false);
 				break;
 		case MenuUIState.hitinfoui:
 		case MenuUIState.confirm_buyplane:

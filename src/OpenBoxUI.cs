@@ -91,11 +91,11 @@ public class OpenBoxUI : MonoBehaviour
 	public void init_ui_info()
 	{
 		MenuBackController.instance.ChangeMenuUIstate(MenuUIState.openboxui);
-		camobj.SetActiveRecursive(true);
-		boxobj.SetActiveRecursive(true);
-		kuangobj.SetActiveRecursive(true);
-		lightobj.SetActiveRecursive(false);
-		lightbobj.SetActiveRecursive(false);
+		camobj.SetActiveRecursively(true);
+		boxobj.SetActiveRecursively(true);
+		kuangobj.SetActiveRecursively(true);
+		lightobj.SetActiveRecursively(false);
+		lightbobj.SetActiveRecursively(false);
 		backflag.alpha = 0;
 		openanima.Play("openbox");
 		StartCoroutine("timercal");
@@ -108,23 +108,23 @@ public class OpenBoxUI : MonoBehaviour
 			yield return 0;
 		}
 		
-		lightobj.SetActiveRecursive(true);
+		lightobj.SetActiveRecursively(true);
 		MonoInstance<AudioController>.instance.play(AudioType.openbox,0f);
 		for(float timer = 0; timer < 0.9f ; timer += Time.deltaTime)
 		{
 			yield return 0;
 		}
 		
-		lightbobj.SetActiveRecursive(true);
+		lightbobj.SetActiveRecursively(true);
 		
 		for(float timer = 0; timer < 0.15f ; timer += Time.deltaTime)
 		{
 			yield return 0;
 		}
 		
-		camobj.SetActiveRecursive(false);
-		boxobj.SetActiveRecursive(false);
-		kuangobj.SetActiveRecursive(false);
+		camobj.SetActiveRecursively(false);
+		boxobj.SetActiveRecursively(false);
+		kuangobj.SetActiveRecursively(false);
 		
 		GetRewardwi.alpha = 1;
 		animaflag = true;

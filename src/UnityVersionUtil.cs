@@ -11,6 +11,6 @@ public static class UnityVersionUtil
 	}
 	public static void SetActiveRecursive(GameObject obj,bool state)
 	{
-		obj.SetActiveRecursive(state);
+		obj.SetActiveRecursively(state);
 	}
 }

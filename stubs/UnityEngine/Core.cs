@@ -130,7 +130,6 @@ namespace UnityEngine
 			SetAll(trans, value);
 			Engine.Refresh(this, true);
 		}
-		public void SetActiveRecursive(bool value) { SetActiveRecursively(value); }
 		static void SetAll(Transform t, bool v)
 		{
 			t.go.selfActive = v;
