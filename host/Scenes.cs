@@ -59,9 +59,9 @@ public static class Scenes
 		b.Screen<Joystick>(hud, "joystick", true).gameObject.AddComponent<BoxCollider>();
 		b.Screen<minimapcontroller>(hud, "minimap", true);
 		Battle battle = b.Screen<Battle>(null, "Battle", true);
-		battle.speedtick = (TickMove)b.Screen(typeof(TickMove), hud, "speed", true);
+		battle.speedtick = b.Screen<TickMove>(hud, "speed", true);
 		battle.speedtick.isspeed = true;
-		battle.heighttick = (TickMove)b.Screen(typeof(TickMove), hud, "height", true);
+		battle.heighttick = b.Screen<TickMove>(hud, "height", true);
 		b.Fill(battle.speedtick);
 		b.Fill(battle.heighttick);
 		battle.heighttick.maxval = 1000f;	// the height dial's scale (the speed dial's is 100)

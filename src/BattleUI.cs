@@ -192,11 +192,11 @@ public class BattleUI : MonoBehaviour {
 		}
 	}
 	
-	public void island_click(int num){
-		if (levelinfo[num] / 1000000 == 0){
+	public void island_click(int island){
+		if (levelinfo[island] / 1000000 == 0){
 			MonoInstance<AudioController>.instance.play(AudioType.UI_pophit);
-			if (cur_level_num >= num*6){
-				conformindex = num;
+			if (cur_level_num >= island*6){
+				conformindex = island;
 				isshowconform = true;
 				confirmwi.alpha = 1f;
 				confirmani["PopWinAnimation"].time = 0f;
@@ -204,8 +204,8 @@ public class BattleUI : MonoBehaviour {
 				confirmani.Play();
 				MenuBackController.instance.ChangeMenuUIstate(MenuUIState.confirm_unlocklevel);
 				
-				reqlabel.text = "需要 " + levellockinfo[num].maxstar;
-				spendnumlabel.text = "第 " + levellockinfo[num].moneybuy;
+				reqlabel.text = "需要 " + levellockinfo[island].maxstar;
+				spendnumlabel.text = "第 " + levellockinfo[island].moneybuy;
 				return;
 			}
 			MenuUIController.instance.enable_hitinfoui(hitinfoid.battlelock);
@@ -213,7 +213,7 @@ public class BattleUI : MonoBehaviour {
 		}
 		
 		MonoInstance<AudioController>.instance.play(AudioType.UI_BTN);
-		MenuUIController.instance.enable_levelui(num);
+		MenuUIController.instance.enable_levelui(island);
 		disable();
 	}
 	

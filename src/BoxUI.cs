@@ -277,15 +277,15 @@ public class BoxUI : MonoBehaviour {
 			fixitem[2].alpha = 0f;
 		}
 		
-		int tnum = 0;
+		int piecenum = 0;
 		for (int i = 0; i < pieceitem.Length;i++){
-			tnum = 0;
+			piecenum = 0;
 			for (int j = 0;j < piecelist.Count;j++){
 				if (MenuDataController.instance.piecedata[i].templateid == piecelist[j].id)
-					tnum++;
+					piecenum++;
 			}
-			if (tnum > 0){
-				pieceitem[i].enable(MenuDataController.instance.piecedata[i],tnum);
+			if (piecenum > 0){
+				pieceitem[i].enable(MenuDataController.instance.piecedata[i],piecenum);
 				if (num < 7){
 					pieceitem[i].transform.localPosition = new Vector3(-200 + num * 70,34,0);
 					itemanimas[i+3].to = new Vector3(-200 + num * 70,34,0);

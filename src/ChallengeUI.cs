@@ -77,9 +77,7 @@ public class ChallengeUI :MonoBehaviour  {
 				scrollmoveflag=false;
 				preRotationY=rotationY;
 				
-				Touch dt=	Input.GetTouch(0);
-				Vector2 pos = dt.deltaPosition;
-				if(pos.x!=0)
+				if(Input.GetTouch(0).deltaPosition.x!=0)
 				{
 					deltaposx= Input.GetTouch(0).deltaPosition.x;
 				}
@@ -265,11 +263,11 @@ public class ChallengeUI :MonoBehaviour  {
 	
 	void OnShowText(Transform transform)
 	{
-		UILabel[] newlabel = transform.GetComponentsInChildren<UILabel>();			//建筑物上面的子物体都取出来
+		UILabel[] labellist = transform.GetComponentsInChildren<UILabel>();			//建筑物上面的子物体都取出来
 		
-		for (int i = 0; i < newlabel.Length; i++) 
+		for (int i = 0; i < labellist.Length; i++) 
 		{
-			Debug.Log("!!字体父对象的名字是："+newlabel[i].transform.parent.name + "字体的名字是：" + newlabel[i].transform.name +"字体是"+newlabel[i].text);
+			Debug.Log("!!字体父对象的名字是："+labellist[i].transform.parent.name + "字体的名字是：" + labellist[i].transform.name +"字体是"+labellist[i].text);
 		}
 	}
 	

@@ -25,10 +25,10 @@ public class DailyBonusItem : MonoBehaviour
 		
 	}
 	
-	public void enable(int index,BonusData data,int dayco,int alday)
+	public void enable(int index,BonusData data,int daycount,int alreadgetcount)
 	{
-		Debug.Log ("!! index =["+ index +"] ,  alday = " + alday);
-		curday = dayco;
+		Debug.Log ("!! index =["+ index +"] ,  alday = " + alreadgetcount);
+		curday = daycount;
 		dailyindex = index;    //从0开始  共7天
         curbonusdata = data;
 		titlename.text = "星期" + (index + 1);
@@ -98,9 +98,9 @@ public class DailyBonusItem : MonoBehaviour
 		
 		selectsp.enabled = false;
 		yessp.enabled = false;
-		if(dayco == -1)
+		if(daycount == -1)
 		{
-			if(alday >= index)
+			if(alreadgetcount >= index)
 			{
 				yessp.enabled = true;
 			}
@@ -108,16 +108,16 @@ public class DailyBonusItem : MonoBehaviour
 		else
 		{
 			if(PlayerPrefs.HasKey(DateTime.Now.Year + "-" + DateTime.Now.Month + "-" + DateTime.Now.Day) == false &&
-				alday == index)
+				alreadgetcount == index)
 			{
 				selectsp.enabled = true;
 			}
-			else if(alday == index)
+			else if(alreadgetcount == index)
 			{
 				yessp.enabled = true;
 			}
 			
-			if(alday > index)
+			if(alreadgetcount > index)
 			{
 				yessp.enabled = true;
 			}

@@ -47,6 +47,6 @@ public class DailyUI : MonoBehaviour {
 		{
 			yield return 0;
 		}
-		barbarbar.value = (float)(showitem-2)/(float)(items.Length-3);
+		barbarbar.value = (float)(showitem-2)/(items.Length-3);
 	}
 }

@@ -231,11 +231,11 @@ public class GamePlayerprefs : MonoBehaviour
 			PlayerPrefs.SetInt("item_achi"+index,ds_item_achi[index]);
 		}
 	}
-	public void saveFinishlevel(int curl)
+	public void saveFinishlevel(int curlv)
 	{
-		if(ds_item_achi[0]<(curl+1)/6){
-			ds_item_achi[0]=(curl+1)/6;
-			ds_item_achi[1]=(curl+1)/6;
+		if(ds_item_achi[0]<(curlv+1)/6){
+			ds_item_achi[0]=(curlv+1)/6;
+			ds_item_achi[1]=(curlv+1)/6;
 			PlayerPrefs.SetInt("item_achi0",ds_item_achi[0]);
 			PlayerPrefs.SetInt("item_achi1",ds_item_achi[1]);
 		}
@@ -252,19 +252,19 @@ public class GamePlayerprefs : MonoBehaviour
 	//游戏战斗结束保存统计信息
 	public void savefightinfo()
 	{
-		FightInfo tempff=plane_smothfollow.instance.fightinfo; 
-		if(tempff.killnum_plane!=0){
-			additemachi(6,tempff.killnum_plane);
-			savedailytask(5,tempff.killnum_plane);
+		FightInfo fightinfo=plane_smothfollow.instance.fightinfo; 
+		if(fightinfo.killnum_plane!=0){
+			additemachi(6,fightinfo.killnum_plane);
+			savedailytask(5,fightinfo.killnum_plane);
 		}
-		if(tempff.killnum_ship!=0){
-			additemachi(7,tempff.killnum_ship);
+		if(fightinfo.killnum_ship!=0){
+			additemachi(7,fightinfo.killnum_ship);
 		}
-		if(tempff.killnum_build!=0){
-			additemachi(8,tempff.killnum_build);
+		if(fightinfo.killnum_build!=0){
+			additemachi(8,fightinfo.killnum_build);
 		}
-		if(tempff.diednum!=0){
-			additemachi(9,tempff.diednum);
+		if(fightinfo.diednum!=0){
+			additemachi(9,fightinfo.diednum);
 		}
 	}
 	public void readpiece()
@@ -340,14 +340,14 @@ public class GamePlayerprefs : MonoBehaviour
 		}
 		int curlv=PlayerPrefs.GetInt("curlevel");
 
-		int starget=PlayerPrefs.GetInt("biglevel"+(int)(GlobalInf.CurrentLevel/6));
+		int starget=PlayerPrefs.GetInt("biglevel"+(GlobalInf.CurrentLevel/6));
 		if(GlobalInf.CurrentLevel==curlv)
 			saveFinishlevel(curlv);
 		starget=starget%1000000;
-		int ikk=GlobalInf.CurrentLevel%6;
+		int digit=GlobalInf.CurrentLevel%6;
 		t=1;
-		while(ikk>0){
-			ikk--;
+		while(digit>0){
+			digit--;
 			t*=10;
 		}
 		if(starget%(t*10)<starnum*t){
@@ -363,7 +363,7 @@ public class GamePlayerprefs : MonoBehaviour
 				if((curlv+1)%6==0)
 					GamePlayerprefs.instance.set_popsaleflag();
 			}
-			PlayerPrefs.SetInt("biglevel"+(int)(GlobalInf.CurrentLevel/6),starget);
+			PlayerPrefs.SetInt("biglevel"+(GlobalInf.CurrentLevel/6),starget);
 			PlayerPrefs.SetInt("levelstar"+GlobalInf.CurrentLevel,starset);
 		}
 
@@ -446,8 +446,7 @@ public class GamePlayerprefs : MonoBehaviour
 			islostfocus=true;
 			
 			int delenergy=GetDelEnergy();
-			System.DateTime newtime=System.DateTime.Now;
-			if(newtime.Hour<19)
+			if(System.DateTime.Now.Hour<19)
 			{
 				if(((19-System.DateTime.Now.Hour)*60*60-System.DateTime.Now.Minute*60-System.DateTime.Now.Second)>=(delenergy*300) && delenergy>0)
 				{

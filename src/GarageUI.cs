@@ -406,8 +406,7 @@ public class GarageUI : MonoBehaviour
         bool prompt = false;
         for (int i = 0; i < 10; i++)
         {
-            plane_buy planebuydata = MenuDataController.instance.PlaneData[i];
-            if (ranklevel >= planebuydata.unlocklevel && MenuPlayerprefs.instance.planehint[i] == 1)
+            if (ranklevel >= MenuDataController.instance.PlaneData[i].unlocklevel && MenuPlayerprefs.instance.planehint[i] == 1)
             {
                 hintflags[i].enabled = true;
                 prompt = true;
@@ -533,9 +532,9 @@ public class GarageUI : MonoBehaviour
     /// </summary>
     public void show_star()
     {
-        int temp = (int)(planebuydata.star * 10);
-        int intstar = temp / 10;
-        int halfstar = temp % 10 == 0 ? 0 : 1;
+        int curstarx10 = (int)(planebuydata.star * 10);
+        int intstar = curstarx10 / 10;
+        int halfstar = curstarx10 % 10 == 0 ? 0 : 1;
         bool ishalfstar = halfstar == 1;
         for (int i = 0; i < forstars.Length; i++)
         {
@@ -884,11 +883,11 @@ public class GarageUI : MonoBehaviour
         MenuUIController.instance.AutoSaleui();
 
     }
-    public void enable(int num)
+    public void enable(int planeindex)
     {
         if (uiobj == null) uiobj = gameObject;
         NGUITools.SetActive(uiobj, true);
-        if (curselect == -1) curselect = num;
+        if (curselect == -1) curselect = planeindex;
         personinfo_show();
         planeinfo_show(curselect);
         selecttra.parent = planebtn[curselect].transform;

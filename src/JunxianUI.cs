@@ -37,9 +37,9 @@ public class JunxianUI : MonoBehaviour {
 	public void init_ui_info(){
 		curexpdata = MenuPlayerprefs.instance.GetExp();
 		for(int i = 0; i < rankflags.Length; i++){
-			string name = MenuPlayerprefs.instance.getplayername(i);
-			rankflags[i].spriteName = string.Empty + (i + 1) + "." + name;
-			ranknames[i].text = name;
+			string rankname = MenuPlayerprefs.instance.getplayername(i);
+			rankflags[i].spriteName = string.Empty + (i + 1) + "." + rankname;
+			ranknames[i].text = rankname;
 			if(i == curexpdata.level - 1){
 				ranknames[i].color = Color.yellow;
 				selecttra.parent = rankflags[i].transform;

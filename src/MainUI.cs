@@ -59,7 +59,7 @@ public class MainUI : MonoBehaviour
 	int intersec;
 	public static int caltime = 0;
 	int saletime = 60*60*24*2; //2 day
-	float temptime;
+	float sectime;
 	int chahintid;
 	expdata curexpdata;
 	
@@ -108,10 +108,10 @@ public class MainUI : MonoBehaviour
 		
 		if(showsaletime)
 		{
-			temptime += Time.deltaTime;
-			if(temptime>=1.0f)
+			sectime += Time.deltaTime;
+			if(sectime>=1.0f)
 			{
-				temptime = 0.0f;
+				sectime = 0.0f;
 				caltime = caltime - 1;
 				saletimelabel.text = MyMath.longtimeset(caltime);
 				if(caltime<=0)
@@ -318,20 +318,20 @@ public class MainUI : MonoBehaviour
 	public void show_star()
 	{
 		int	curstarx10 = (int)(MenuDataController.instance.PlaneData[CurPlane].star*10);
-		int curstax10_int = curstarx10/10;
-		int is_decimal = curstarx10%10==0?0:1;
-		bool flag =is_decimal!=0;
+		int intstar = curstarx10/10;
+		int halfstar = curstarx10%10==0?0:1;
+		bool ishalfstar =halfstar!=0;
 		
 		for (int i = 0; i < forstars.Length; i++)
 		{
-			if(i<curstax10_int)
+			if(i<intstar)
 			{
 				
 				forstars[i].spriteName = "JS_xing2";
 				forstars[i].enabled = true;
 				
 			}
-			else if(i==curstax10_int && flag!=false)
+			else if(i==intstar && ishalfstar!=false)
 			{
 				forstars[i].spriteName = "JS_banXing";
 				forstars[i].enabled = true;

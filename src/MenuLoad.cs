@@ -134,7 +134,7 @@ public class MenuLoad : MonoBehaviour {
             ratio = 0.5f;
         }
 
-        planeendx = (float)bgsp.width * ratio;
+        planeendx = bgsp.width * ratio;
 
         thumbtra.localPosition = new Vector3(planeendx, 0, 0);
 

@@ -286,9 +286,9 @@ public class MenuUIController : MonoBehaviour
 	public void enable_exitui()
 	{
 		Debug.Log("!! enable_exitui ==================");
-		AndroidJavaClass AC = new AndroidJavaClass("org.roid.sharp.ILBridge");
-		AndroidJavaObject AJ = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
-		AC.CallStatic("exit", AJ);
+		AndroidJavaClass bridge = new AndroidJavaClass("org.roid.sharp.ILBridge");
+		AndroidJavaObject activity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
+		bridge.CallStatic("exit", activity);
 	}
 	public void disable_exitui()
 	{
@@ -512,12 +512,12 @@ public class MenuUIController : MonoBehaviour
 		jikuobj.SetActiveRecursively(false);
 	}
 
-	public void enable_garage(int num)
+	public void enable_garage(int planeindex)
 	{
 		Debug.Log("!! enable_garage ==================");
 		disappear_planetime();
 		enable_jiku();
-		garageui.enable(num);
+		garageui.enable(planeindex);
 		MenuBackController.instance.ChangeMenuUIstate(MenuUIState.garageui);
 	}
 
@@ -705,10 +705,10 @@ public class MenuUIController : MonoBehaviour
 
 	void OnShowText(Transform transform)
 	{
-		UILabel[] tx = transform.GetComponentsInChildren<UILabel>();
-		for(int i = 0; i < tx.Length ; i ++)
+		UILabel[] labels = transform.GetComponentsInChildren<UILabel>();
+		for(int i = 0; i < labels.Length ; i ++)
 		{
-			Debug.Log("!!字体父对象的名字是："+tx[i].transform.parent.name+"字体的名字是："+tx[i].transform.name+"字体是"+tx[i].text);
+			Debug.Log("!!字体父对象的名字是："+labels[i].transform.parent.name+"字体的名字是："+labels[i].transform.name+"字体是"+labels[i].text);
 		}
 	}
 }

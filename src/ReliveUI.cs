@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class ReliveUI : MonoBehaviour {
-	private GameObject optionobj;
+	private GameObject uiobj;
 	
 	public UIEventListener yesbtn;
 	public UIEventListener nobtn;
@@ -33,10 +33,10 @@ public class ReliveUI : MonoBehaviour {
 	}
 	
 	public void enable(){
-		if(optionobj == null){
-			optionobj = gameObject;
+		if(uiobj == null){
+			uiobj = gameObject;
 		}
-		NGUITools.SetActive(optionobj,true);
+		NGUITools.SetActive(uiobj,true);
 		isshow = true;
 		Time.timeScale = 0;
 		ownlabel.text = "你所拥有的 " + GamePlayerprefs.instance.alldiamond;
@@ -54,10 +54,10 @@ public class ReliveUI : MonoBehaviour {
 	}
 	
 	public void disable(){
-		if(optionobj == null){
-			optionobj = gameObject;
+		if(uiobj == null){
+			uiobj = gameObject;
 		}
-		NGUITools.SetActive(optionobj,false);
+		NGUITools.SetActive(uiobj,false);
 		gamebackctl.instance.BackGameUIstate();
 		Time.timeScale = 1;
 	}

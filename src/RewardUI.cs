@@ -50,17 +50,17 @@ public class RewardUI : MonoBehaviour {
 	}
 
 	public bool GetHintinfo(){
-		bool tt = false;
+		bool ishint = false;
 		if(achiui.hintenable()){
 			achihint.enabled = true;
-			tt = true;
+			ishint = true;
 		}
 		if(dailyui.hintenable()){
 			dailyhint.enabled = true;
-			tt = true;
+			ishint = true;
 		}
 
-		return tt;
+		return ishint;
 	}
 
 	public void OnClickboxBtn(GameObject btn){

@@ -31,12 +31,12 @@ public class StartUI : MonoBehaviour {
 	
 	}
 
-	public void init_ui_info(int num){
-		levelnum = num;
+	public void init_ui_info(int lvnum){
+		levelnum = lvnum;
 
 		MenuPlayerprefs.instance.readAllLevel();
-		islevelfirst = MenuPlayerprefs.instance.getlevel_first(num);
-		int levelstarnum = MenuPlayerprefs.instance.levelstar[num];
+		islevelfirst = MenuPlayerprefs.instance.getlevel_first(lvnum);
+		int levelstarnum = MenuPlayerprefs.instance.levelstar[lvnum];
 		int dostarnum =0 ;
 		
 		for(int i=0;i< 3 ;i++){
@@ -57,7 +57,7 @@ public class StartUI : MonoBehaviour {
 			}
 		}
 
-		curlevelinfo = MenuDataController.instance.levelinfo[num];
+		curlevelinfo = MenuDataController.instance.levelinfo[lvnum];
 		LevelStar	tempstar = new LevelStar();
 		for(int i=0;i<3;i++){
 			tempstar = MenuDataController.instance.starinfo[curlevelinfo.starid[i]];
@@ -118,7 +118,7 @@ public class StartUI : MonoBehaviour {
 		explabel.text = ""+curlevelinfo.success_exp;
 		moneylabel.text = string.Empty+curlevelinfo.success_gold;
 
-		titlename.text = "关卡"+(num/6+1)+"-"+(num%6+1);
+		titlename.text = "关卡"+(lvnum/6+1)+"-"+(lvnum%6+1);
 
 
 		for(int i=0 ;i<2;i++){

@@ -199,30 +199,30 @@ public class TasksController : MonoBehaviour {
 
 	//完成的星级任务
 	public bool[] check_star(){
-		bool[] bb = new bool[3];
+		bool[] star = new bool[3];
 		for(int i=0;i<3;i++){
 			LevelStar ls = StarList[i];
 			switch(ls.type){
 				case 2:
 					//没有被击落过
-					bb[i] = plane_smothfollow.instance.fightinfo.diednum == 0;
+					star[i] = plane_smothfollow.instance.fightinfo.diednum == 0;
 					break;
 				case 3:
-					bb[i] = Battle.instance.countunits(false, ls.sontype, false) == 0;
+					star[i] = Battle.instance.countunits(false, ls.sontype, false) == 0;
 					break;
 				case 4:
-					bb[i] = Battle.instance.countunits(true, ls.sontype, true) == 0;
+					star[i] = Battle.instance.countunits(true, ls.sontype, true) == 0;
 					break;
 				case 5:
-					bb[i] = alltime <= ls.sontype;
+					star[i] = alltime <= ls.sontype;
 					break;
 				default:
 					//完成关卡 潜伏 竞速: 关卡胜利
-					bb[i] = issuc;
+					star[i] = issuc;
 					break;
 			}
 		}
-		return bb;
+		return star;
 	}
 
 	//到达的进程 1 起

@@ -22,7 +22,7 @@ public class UplineUI : MonoBehaviour {
 	private long		curtime;
 	private int			intersec;
 	public int			caltime;
-	private float		temptime ;
+	private float		sectime ;
 	public TweenPosition uplineanima;
 	public TweenPosition parentanima;
 	public UILabel			AdLabel;
@@ -63,8 +63,8 @@ public class UplineUI : MonoBehaviour {
 	void Update(){
 
 		if(calenergyflag){
-			temptime += Time.deltaTime;
-			if(temptime >= 1.0f){
+			sectime += Time.deltaTime;
+			if(sectime >= 1.0f){
 				caltime -- ;
 				if(caltime <= 0){
 					caltime = onetime;
@@ -76,7 +76,7 @@ public class UplineUI : MonoBehaviour {
 						MenuPlayerprefs.instance.SetEnergyStarttime(System.DateTime.Now.Ticks.ToString());
 					}
 				}
-				temptime = 0.0f;
+				sectime = 0.0f;
 			}
 		}
 
@@ -145,12 +145,12 @@ public class UplineUI : MonoBehaviour {
 		ShowAdsBtn();
 	}
 
-	public void infoUpdate(bool istrue = false){
+	public void infoUpdate(bool effect = false){
 		if(GlobalInf.CurrentQuality < QUALITY.HIGH){
-			istrue = false;
+			effect = false;
 		}
 
-		if(!istrue){
+		if(!effect){
 			curmoney = MenuPlayerprefs.instance.allmoney;
 			curdiamond = MenuPlayerprefs.instance.alldiamond;
 			curenergy = MenuPlayerprefs.instance.allenergy;

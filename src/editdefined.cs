@@ -58,50 +58,50 @@ public class editsteppos:MonoBehaviour{
 		}
 		if(curstep==-1) return;
 
-		foreach(Transform par1 in transform){
+		foreach(Transform par in transform){
 			int childIndex;
-			if (stepChildIndex.TryGetValue(par1.name, out childIndex)) {
+			if (stepChildIndex.TryGetValue(par.name, out childIndex)) {
 				switch (childIndex) {
 				case 0:
-					foreach(Transform tr1 in par1){
-						alldata.DataStep[curstep].despos=tr1.transform.position;
+					foreach(Transform tr in par){
+						alldata.DataStep[curstep].despos=tr.transform.position;
 					}
 					break;
 				case 1:
-					addpos(true,0,par1);
+					addpos(true,0,par);
 					break;
 				case 2:
-					addpos(true,1,par1);
+					addpos(true,1,par);
 					break;	
 				case 3:
-					addpos(true,2,par1);
+					addpos(true,2,par);
 					break;	
 				case 4:
-					addpos(true,3,par1);
+					addpos(true,3,par);
 					break;		
 				case 5:
-					addpos(true,4,par1);
+					addpos(true,4,par);
 					break;		
 				case 6:
-					addpos(true,5,par1);
+					addpos(true,5,par);
 					break;	
 				case 7:
-					addpos(false,0,par1);
+					addpos(false,0,par);
 					break;	
 				case 8:
-					addpos(false,1,par1);
+					addpos(false,1,par);
 					break;	
 				case 9:
-					addpos(false,2,par1);
+					addpos(false,2,par);
 					break;	
 				case 10:
-					addpos(false,3,par1);
+					addpos(false,3,par);
 					break;	
 				case 11:
-					addpos(false,4,par1);
+					addpos(false,4,par);
 					break;	
 				case 12:
-					addpos(false,5,par1);
+					addpos(false,5,par);
 					break;	
 				}
 			}
@@ -113,22 +113,22 @@ public class editsteppos:MonoBehaviour{
 			if(ind<alldata.DataStep[curstep].enemy_id_num.Count){
 				alldata.DataStep[curstep].enemy_id_num[ind].pos_rot.Clear();
 
-				foreach(Transform tr1 in par){
+				foreach(Transform tr in par){
 					tempposrot=null;
 					tempposrot=new PosRot();
-					tempposrot.pos=tr1.position;
-					tempposrot.rot=tr1.eulerAngles;
+					tempposrot.pos=tr.position;
+					tempposrot.rot=tr.eulerAngles;
 					alldata.DataStep[curstep].enemy_id_num[ind].pos_rot.Add(tempposrot);
 				}			
 			}
 		}else{
 			if(ind<alldata.DataStep[curstep].fri_id_num.Count){
 				alldata.DataStep[curstep].fri_id_num[ind].pos_rot.Clear();
-				foreach(Transform tr1 in par){
+				foreach(Transform tr in par){
 					tempposrot=null;
 					tempposrot=new PosRot();
-					tempposrot.pos=tr1.position;
-					tempposrot.rot=tr1.eulerAngles;
+					tempposrot.pos=tr.position;
+					tempposrot.rot=tr.eulerAngles;
 					alldata.DataStep[curstep].fri_id_num[ind].pos_rot.Add(tempposrot);
 				}			
 			}
@@ -170,16 +170,16 @@ public class editlevel:MonoBehaviour{
 		alldata.DataLevel[level].jidi1id=-1;
 		alldata.DataLevel[level].jidi2id=-1;
 		alldata.DataLevel[level].island=-1;
-		foreach(Transform par1 in transform){
+		foreach(Transform child in transform){
 			int childIndex;
-			if (levelChildIndex.TryGetValue(par1.name, out childIndex)) {
+			if (levelChildIndex.TryGetValue(child.name, out childIndex)) {
 				switch (childIndex) {
 				case 0:
-					alldata.DataLevel[level].start_pr.pos=par1.position;
-					alldata.DataLevel[level].start_pr.rot=par1.eulerAngles;
+					alldata.DataLevel[level].start_pr.pos=child.position;
+					alldata.DataLevel[level].start_pr.rot=child.eulerAngles;
 					break;
 				case 1:
-					alldata.DataLevel[level].center=par1.position;
+					alldata.DataLevel[level].center=child.position;
 					break;
 				case 2:
 					alldata.DataLevel[level].jidi2id=0;

@@ -17,7 +17,7 @@ public class level_item_ui : MonoBehaviour {
 		levelbtn.onClick +=OnClicklevelBtn;
 	}
 
-	public void showUI(int num,int curlevel){
+	public void showUI(int starnum,int curlevel){
 		if(levelnum<=curlevel){
 			islock=false;
 			switch(battletype){
@@ -32,7 +32,7 @@ public class level_item_ui : MonoBehaviour {
 					break;
 			}
 			for(int i=0;i<startrueflag.Count;i++){
-				if(i<num){
+				if(i<starnum){
 					startrueflag[i].enabled=true;
 				}else{
 					startrueflag[i].enabled=false;

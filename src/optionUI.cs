@@ -311,9 +311,9 @@ public class optionUI : MonoBehaviour {
     /// <param name="transform"></param>
     private void OnShowText(Transform transform)
     {
-        UILabel[] parent = transform.GetComponentsInChildren<UILabel>();
-        for (int i = 0; i < parent.Length; i++) {
-            Debug.Log("!!字体父对象的名字是：" + parent[i].transform.parent.name + "字体的名字是：" + parent[i].transform.name + "字体是" + parent[i].text);
+        UILabel[] labels = transform.GetComponentsInChildren<UILabel>();
+        for (int i = 0; i < labels.Length; i++) {
+            Debug.Log("!!字体父对象的名字是：" + labels[i].transform.parent.name + "字体的名字是：" + labels[i].transform.name + "字体是" + labels[i].text);
         }
     }
 }

@@ -20,8 +20,8 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && !o.isDestroyed; }
 		public static bool operator ==(Object a, Object b)
 		{
-			bool an = !a, bn = !b;
-			if (an || bn) return an && bn;
+			bool aNull = !a, bNull = !b;
+			if (aNull || bNull) return aNull && bNull;
 			return ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
