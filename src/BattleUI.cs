@@ -229,7 +229,7 @@ public class BattleUI : MonoBehaviour {
 			Platform.flurryEvent_buylevel(conformindex);
 		} else {
 			MonoInstance<AudioController>.instance.play(AudioType.UI_BTN1);
-			MenuUIController.instance.enable_chargeui(0);
+			MenuUIController.instance.enable_chargeui((int)CHARGE.MONEY);
 		}
 		
 		confirmwi.alpha = 0f;

@@ -64,7 +64,7 @@ public class BoxUI : MonoBehaviour {
 			MonoInstance<AudioController>.instance.play(AudioType.UI_BUY);
 			curboxnum += getboxnum[0];
 			MenuPlayerprefs.instance.savebox(getboxnum[0]);
-			if ((int)GlobalInf.CurrentQuality < 100)
+			if (GlobalInf.CurrentQuality < QUALITY.HIGH)
 				shownumlabel.text = string.Empty + curboxnum;
 			
 			MenuUIController.instance.enable_effectui(buyonebtn.transform.position,3);
@@ -81,7 +81,7 @@ public class BoxUI : MonoBehaviour {
 			MonoInstance<AudioController>.instance.play(AudioType.UI_BUY);
 			curboxnum += getboxnum[1];
 			MenuPlayerprefs.instance.savebox(getboxnum[1]);
-			if ((int)GlobalInf.CurrentQuality < 100)
+			if (GlobalInf.CurrentQuality < QUALITY.HIGH)
 				shownumlabel.text = string.Empty + curboxnum;
 			
 			MenuUIController.instance.enable_effectui(buyfivebtn.transform.position,3);
@@ -98,7 +98,7 @@ public class BoxUI : MonoBehaviour {
 			MonoInstance<AudioController>.instance.play(AudioType.UI_BUY);
 			curboxnum += getboxnum[2];
 			MenuPlayerprefs.instance.savebox(getboxnum[2]);
-			if ((int)GlobalInf.CurrentQuality < 100)
+			if (GlobalInf.CurrentQuality < QUALITY.HIGH)
 				shownumlabel.text = string.Empty + curboxnum;
 			
 			MenuUIController.instance.enable_effectui(buytenbtn.transform.position,3);

@@ -172,11 +172,11 @@ public class Challenge_item : MonoBehaviour {
 			starttime=long.Parse(ds_challenge.challengetime);
 		}
 		
-		long caltime=System.DateTime.Now.Ticks-starttime;
+		long intervalticks=System.DateTime.Now.Ticks-starttime;
 		
-		if(caltime >0)
+		if(intervalticks >0)
 		{
-			intervaltime=(int)(caltime/10000000);
+			intervaltime=(int)(intervalticks/System.TimeSpan.TicksPerSecond);
 		}
 		else
 		{
@@ -197,7 +197,7 @@ public class Challenge_item : MonoBehaviour {
 			}
 			else
 			{
-				ds_challenge.challengetime=  (System.DateTime.Now.Ticks- (intervaltime %chancetime)*10000000L) .ToString();
+				ds_challenge.challengetime=  (System.DateTime.Now.Ticks- (intervaltime %chancetime)*System.TimeSpan.TicksPerSecond) .ToString();
 				intervaltime=chancetime-(intervaltime %chancetime);
 				numlabel.text="" +ds_challenge.challengenum +"/3";
 				timelabel.text="下一次 \n"+MyMath.longtimeset(intervaltime);

@@ -40,7 +40,7 @@ public class EffectUI : MonoBehaviour
 	
 	public void enable(Vector3 start ,int effecttype)
 	{
-		if( showeffect ||(int)GlobalInf.CurrentQuality < 100)       //只有最高才显示特效
+		if( showeffect ||GlobalInf.CurrentQuality < QUALITY.HIGH)       //只有最高才显示特效
 		{
 			return;
 		}

@@ -111,7 +111,7 @@ public class GamePlayerprefs : MonoBehaviour
 		saleid=PlayerPrefs.GetInt("saleid",0);
 		SaleStartTime=PlayerPrefs.GetString("salestarttime","1");
 
-		if((int)GlobalInf.gamemode==0){
+		if(GlobalInf.gamemode==TASKMODE.level){
 			levelfirst_win=getlevel_first_win(GlobalInf.CurrentLevel);
 			levelfirst_lose=getlevel_first_lose(GlobalInf.CurrentLevel);
 			falsefirst=PlayerPrefs.GetInt("falsefirst",1);
@@ -384,24 +384,24 @@ public class GamePlayerprefs : MonoBehaviour
 		expdata edata=new expdata();
 		edata.allexp=expnum;
 		edata.level=0;
-		int arraytempnum=0;
-		for (int i=0; i<18; ++i) {
+		int rankindex=0;
+		for (int i=0; i<playerExp.Length; ++i) {
 			if(expnum-playerExp[i]>=0){
 				expnum-=playerExp[i];
-				arraytempnum=i+1;				
+				rankindex=i+1;				
 			}else{
 				break;
 			}
 		}		
-		edata.level=arraytempnum+1;
-		edata.name=rankname[arraytempnum];
+		edata.level=rankindex+1;
+		edata.name=rankname[rankindex];
 		edata.curexp=expnum;
-		if(arraytempnum>=18){
+		if(rankindex>=playerExp.Length){
 			edata.maxexp=0;
 			edata.nextname=null;
 		}else{
-			edata.maxexp=playerExp[arraytempnum];
-			edata.nextname=rankname[arraytempnum+1];
+			edata.maxexp=playerExp[rankindex];
+			edata.nextname=rankname[rankindex+1];
 		}
 		return edata;
 	}

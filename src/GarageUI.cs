@@ -702,7 +702,7 @@ public class GarageUI : MonoBehaviour
                 else
                 {
                     MonoInstance<AudioController>.instance.play(AudioType.UI_BTN1, 0f);
-                    MenuUIController.instance.enable_chargeui(1);
+                    MenuUIController.instance.enable_chargeui((int)CHARGE.DIAMOND);
                 }
                 break;
             case (int)Type_LockPlane.NEEDMONEY://金币
@@ -717,7 +717,7 @@ public class GarageUI : MonoBehaviour
                 else
                 {
                     MonoInstance<AudioController>.instance.play(AudioType.UI_BTN1, 0f);
-                    MenuUIController.instance.enable_chargeui(0);
+                    MenuUIController.instance.enable_chargeui((int)CHARGE.MONEY);
                 }
                 break;
             case (int)Type_LockPlane.NEEDPIECE://碎片

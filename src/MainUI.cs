@@ -238,7 +238,7 @@ public class MainUI : MonoBehaviour
 				MenuPlayerprefs.instance.save_sale(0);
 			}
 			curtime = DateTime.Now.Ticks;
-			intersec = (int)((curtime-sale_sarttime)/10000000);
+			intersec = (int)((curtime-sale_sarttime)/TimeSpan.TicksPerSecond);
 			if(intersec < 0)
 			{
 				intersec = 0;

@@ -228,24 +228,24 @@ public class MenuPlayerprefs : MonoBehaviour
 		expdata edata=new expdata();
 		edata.allexp=expnum;
 		edata.level=0;
-		int arraytempnum=0;
-		for (int i=0; i<18; ++i) {
+		int rankindex=0;
+		for (int i=0; i<playerExp.Length; ++i) {
 			if(expnum-playerExp[i]>=0){
 				expnum-=playerExp[i];
-				arraytempnum=i+1;				
+				rankindex=i+1;				
 			}else{
 				break;
 			}
 		}		
-		edata.level=arraytempnum+1;
-		edata.name=rankname[arraytempnum];
+		edata.level=rankindex+1;
+		edata.name=rankname[rankindex];
 		edata.curexp=expnum;
-		if(arraytempnum>=18){
+		if(rankindex>=playerExp.Length){
 			edata.maxexp=0;
 			edata.nextname=null;
 		}else{
-			edata.maxexp=playerExp[arraytempnum];
-			edata.nextname=rankname[arraytempnum+1];
+			edata.maxexp=playerExp[rankindex];
+			edata.nextname=rankname[rankindex+1];
 		}
 		return edata;
 	}

@@ -110,7 +110,7 @@ public class MenuUIController : MonoBehaviour
 			enable_mainui();
 			disable_mainui();
 			enable_battleui();
-			enable_chargeui(2);
+			enable_chargeui((int)CHARGE.ENERGY);
 			break;
 		case BeginShow.garage:
 			enable_upline();

@@ -74,7 +74,7 @@ public class ShowPieceUI : MonoBehaviour {
 	}
 	
 	public void disable(){
-		if(MidLoading.loadlevel == 2){
+		if(MidLoading.loadlevel == (int)LOADLEVEL.LEVEL){
 			gamebackctl.instance.BackGameUIstate();
 		}else{
 			MenuBackController.instance.BackMenuUIstate();

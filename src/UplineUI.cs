@@ -117,7 +117,7 @@ public class UplineUI : MonoBehaviour {
 			calenergyflag = true;
 			energystarttime = long.Parse(MenuPlayerprefs.instance.EnergyStartTime);
 			curtime = System.DateTime.Now.Ticks;
-			intersec = (int)((curtime - energystarttime) / 10000000);
+			intersec = (int)((curtime - energystarttime) / System.TimeSpan.TicksPerSecond);
 			
 			if(intersec < 0){
 				intersec = 0;
@@ -128,13 +128,13 @@ public class UplineUI : MonoBehaviour {
 				}else{
 					calenergyflag = true;
 					caltime = onetime - intersec % onetime;
-					energystarttime = (System.DateTime.Now.Ticks/10000000 - intersec % onetime) * 10000000;
+					energystarttime = (System.DateTime.Now.Ticks/System.TimeSpan.TicksPerSecond - intersec % onetime) * System.TimeSpan.TicksPerSecond;
 					MenuPlayerprefs.instance.SetEnergyStarttime(energystarttime.ToString());
 				}
 			}else{
 				calenergyflag = true;
 				caltime = onetime - intersec % onetime;
-				energystarttime = (System.DateTime.Now.Ticks/10000000 - intersec % onetime) * 10000000;
+				energystarttime = (System.DateTime.Now.Ticks/System.TimeSpan.TicksPerSecond - intersec % onetime) * System.TimeSpan.TicksPerSecond;
 				MenuPlayerprefs.instance.SetEnergyStarttime(energystarttime.ToString());
 			}
 			

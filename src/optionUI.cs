@@ -134,7 +134,7 @@ public class optionUI : MonoBehaviour {
         } else {
             yselect.transform.localPosition = new Vector3(24, 0, 0);
         }
-        if(MidLoading.loadlevel != 2) {
+        if(MidLoading.loadlevel != (int)LOADLEVEL.LEVEL) {
             scaleanima.Stop();
             scaleanima.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
             Invoke("animplay",Time.deltaTime*2);
@@ -170,7 +170,7 @@ public class optionUI : MonoBehaviour {
             GlobalInf.ismusic = true;
             PlayerPrefs.SetInt("ismusic", 1);
             //打开（如果为战斗界面 不开启）
-            if(MidLoading.loadlevel == 0) {
+            if(MidLoading.loadlevel == (int)LOADLEVEL.HOME) {
                 MonoInstance<AudioController>.instance.turnOnMusic();
             }
         }
@@ -212,7 +212,7 @@ public class optionUI : MonoBehaviour {
             GlobalInf.PlaneCtrlType = PLANECTRLTYPE.BUTTON;
             MonoInstance<AudioController>.instance.play(AudioType.UI_BTN);
             //游戏界面右下角的图标 替换
-            if(MidLoading.loadlevel == 2) {
+            if(MidLoading.loadlevel == (int)LOADLEVEL.LEVEL) {
                 UIController.instance.setcontrollUI();
             }
             btnselect.enabled = true;
@@ -227,7 +227,7 @@ public class optionUI : MonoBehaviour {
             GlobalInf.PlaneCtrlType = PLANECTRLTYPE.GRAVITY;
             MonoInstance<AudioController>.instance.play(AudioType.UI_BTN);
             //游戏界面右下角的图标 替换
-            if (MidLoading.loadlevel == 2) {
+            if (MidLoading.loadlevel == (int)LOADLEVEL.LEVEL) {
                 UIController.instance.setcontrollUI();
             }
             btnselect.enabled = false;
@@ -240,7 +240,7 @@ public class optionUI : MonoBehaviour {
         Debug.Log("!! OnClickcreditsBtn =====" + btn.name+"--"+MidLoading.loadlevel);
 
         //如果为主界面 关闭设置界面 显示致谢界面 否则显示插屏广告
-        if (MidLoading.loadlevel == 0) {
+        if (MidLoading.loadlevel == (int)LOADLEVEL.HOME) {
             MonoInstance<AudioController>.instance.play(AudioType.UI_BTN1);
             disable();
             MenuUIController.instance.enable_creditsui();
@@ -267,7 +267,7 @@ public class optionUI : MonoBehaviour {
         isshow = false;
 
         //如果为主界面 关闭动画
-        if (MidLoading.loadlevel != 2) {
+        if (MidLoading.loadlevel != (int)LOADLEVEL.LEVEL) {
             scaleanima["PopWinAnimation"].time = scaleanima.clip.length;
             scaleanima["PopWinAnimation"].speed = -1;
             scaleanima.Play();
@@ -285,7 +285,7 @@ public class optionUI : MonoBehaviour {
         }
         NGUITools.SetActive(optionobj,false);
 
-        if (MidLoading.loadlevel == 2) {
+        if (MidLoading.loadlevel == (int)LOADLEVEL.LEVEL) {
             gamebackctl.instance.BackGameUIstate();
         }
         else {
