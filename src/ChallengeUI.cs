@@ -77,7 +77,7 @@ public class ChallengeUI :MonoBehaviour  {
 				scrollmoveflag=false;
 				preRotationY=rotationY;
 				
-				if(Input.GetTouch(0).deltaPosition.x!=0)
+				if(touch.deltaPosition.x!=0)
 				{
 					deltaposx= Input.GetTouch(0).deltaPosition.x;
 				}
